@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class ConnectedToJsonApi : IntegrationAnalyticEvent
+    {
+        public ConnectedToJsonApi() : base(ConnectedToApiEventName)
+        {
+            AddProperty(ApiProtocolPropertyName, JsonProtocolName);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class ConnectedToXmlApi : IntegrationAnalyticEvent
+    {
+        public ConnectedToXmlApi() : base(ConnectedToApiEventName)
+        {
+            AddProperty(ApiProtocolPropertyName, XmlProtocolName);
+        }
+    }
+}

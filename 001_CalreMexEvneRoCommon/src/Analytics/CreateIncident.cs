@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class CreateIncident : InteractionAnalyticEvent
+    {
+        public CreateIncident() : base(CreateIncidentEventName)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    /// <summary>
+    /// The error text is left out when null or blank; the mode is always recorded.
+    /// </summary>
+    public class ExternalUserSignInFailed : SecurityAnalyticEvent
+    {
+        public ExternalUserSignInFailed(string message) : base(ExternalUserSignInFailedEventName)
+        {
+            AddProperty(AuthTypePropertyName, ExternalAuthenticationMode);
+            AddProperty(ErrorPropertyName, message);
+        }
+    }
+}

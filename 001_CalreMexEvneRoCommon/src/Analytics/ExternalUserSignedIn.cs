@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class ExternalUserSignedIn : SecurityAnalyticEvent
+    {
+        public ExternalUserSignedIn() : base(ExternalUserSignedInEventName)
+        {
+            AddProperty(AuthTypePropertyName, ExternalAuthenticationMode);
+        }
+    }
+}

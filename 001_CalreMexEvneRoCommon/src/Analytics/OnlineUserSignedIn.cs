@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class OnlineUserSignedIn : SecurityAnalyticEvent
+    {
+        public OnlineUserSignedIn() : base(ExternalUserSignedInEventName)
+        {
+            AddProperty(AuthTypePropertyName, OnlineAuthenticationMode);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class OpenMobileSite : InteractionAnalyticEvent
+    {
+        public OpenMobileSite() : base(OpenMobileSiteEventName)
+        {
+        }
+    }
+}

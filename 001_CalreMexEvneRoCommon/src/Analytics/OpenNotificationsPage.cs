@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class OpenNotificationsPage : InteractionAnalyticEvent
+    {
+        public OpenNotificationsPage() : base(OpenNotificationsPageEventName)
+        {
+        }
+    }
+}

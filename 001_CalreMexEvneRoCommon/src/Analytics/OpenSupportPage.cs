@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class OpenSupportPage : InteractionAnalyticEvent
+    {
+        public OpenSupportPage() : base(OpenSupportPageEventName)
+        {
+        }
+    }
+}

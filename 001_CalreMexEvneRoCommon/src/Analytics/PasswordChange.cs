@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class PasswordChange : SecurityAnalyticEvent
+    {
+        public PasswordChange() : base(PasswordChangeEventName)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class SendNotification : InteractionAnalyticEvent
+    {
+        public SendNotification() : base(SendNotificationEventName)
+        {
+        }
+    }
+}

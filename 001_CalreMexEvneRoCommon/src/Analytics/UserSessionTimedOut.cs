@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Analytics
+{
+    public class UserSessionTimedOut : SecurityAnalyticEvent
+    {
+        public UserSessionTimedOut() : base(UserSessionTimedOutEventName)
+        {
+        }
+    }
+}

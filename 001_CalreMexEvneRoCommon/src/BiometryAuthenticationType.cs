@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common
+{
+    public enum BiometryAuthenticationType
+    {
+        None,
+        TouchId,
+        FaceId
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalreMex.EvneRo.Common.Entities
+{
+    public enum EntityRelationType
+    {
+        None,
+        ItemId,
+        FieldValue
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common.Entities
+{
+    public enum EntityViewType
+    {
+        None,
+        ListView,
+        FormView,
+        ObjectView
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace CalreMex.EvneRo.Common.Entities
+{
+    /// <summary>
+    /// The total unread count is the sum over all folders, and 0 when there are no folders.
+    /// </summary>
+    public class MessageBox
+    {
+        public IList<MessageFolder> Folders { get; set; }
+
+        [IgnoreDataMember]
+        public int UnreadMessagesCount
+        {
+            get
+            {
+                var folders = this.Folders; return folders == null ? 0 : folders.Sum(x => x.UnreadMessagesCount);
+            }
+        }
+    }
+}

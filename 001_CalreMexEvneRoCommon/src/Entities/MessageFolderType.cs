@@ -1,0 +1,7 @@
+namespace CalreMex.EvneRo.Common.Entities
+{
+    public enum MessageFolderType
+    {
+        Alerts
+    }
+}

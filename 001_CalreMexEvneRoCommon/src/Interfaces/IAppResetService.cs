@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace CalreMex.EvneRo.Common.Interfaces
+{
+    public interface IAppResetService
+    {
+        Task<bool> ResetAppAsync();
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalreMex.EvneRo.Common.Interfaces
+{
+    public interface IBrandingService
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace CalreMex.EvneRo.Common.Interfaces
+{
+    public interface IDateTimeService
+    {     
+        DateTime UtcNow { get; }
+    }
+}

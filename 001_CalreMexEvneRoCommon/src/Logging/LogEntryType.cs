@@ -1,0 +1,12 @@
+namespace CalreMex.EvneRo.Common.Logging
+{
+    /// <summary>
+    /// Severity levels for log entries.
+    /// </summary>
+    public enum LogEntryType
+    {
+        Information,
+        Warning,
+        Error
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common
+{
+    public enum NetworkResponseStatus
+    {
+        Success,
+        AuthenticationError,
+        CommunicationError,
+        WebServiceError
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common
+{
+    public enum PlatformType
+    {
+        Unknown,
+        Android,
+        Ios,
+        Uwp
+    }
+}

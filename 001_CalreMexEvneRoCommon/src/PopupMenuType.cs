@@ -1,0 +1,10 @@
+namespace CalreMex.EvneRo.Common
+{
+    public enum PopupMenuType
+    {
+        TextAction,
+        TelephoneAction,
+        WebAddressAction,
+        EmailAction
+    }
+}

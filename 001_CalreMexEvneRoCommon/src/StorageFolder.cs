@@ -1,0 +1,8 @@
+namespace CalreMex.EvneRo.Common
+{
+    public enum StorageFolder
+    {
+        Application,
+        Data
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CalreMex.EvneRo.Forms.DataTemplates
+{
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class MenuItemDataTemplate : DataTemplate
+    {
+        public MenuItemDataTemplate()
+        {
+            // Loads the ViewCell row layout defined in the paired XAML.
+            InitializeComponent();
+        }
+    }
+}

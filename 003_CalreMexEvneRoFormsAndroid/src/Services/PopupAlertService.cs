@@ -1,0 +1,141 @@
+using System;
+using System.Threading.Tasks;
+using Android.App;
+using CalreMex.EvneRo.Common.Interfaces;
+using CalreMex.EvneRo.Common.Logging;
+using CalreMex.EvneRo.Localization;
+using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
+using DialogInterface = Android.Content.IDialogInterface;
+using DialogInterfaceOnDismissListener = Android.Content.IDialogInterfaceOnDismissListener;
+
+namespace CalreMex.EvneRo.Forms.Android.Services
+{
+    /// <summary>
+    /// Provides a popup alert service.
+    /// </summary>
+    /// <seealso cref="IPopupAlertService" />
+    public class PopupAlertService : IPopupAlertService
+    {
+        private readonly IDispatcherService dispatcherService;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PopupAlertService"/> class.
+        /// </summary>
+        public PopupAlertService()
+        {
+            // Each popup service creates its own dispatcher instead of resolving the shared
+            // registration.
+            this.dispatcherService = new DispatcherService();
+        }
+
+        /// <summary>
+        /// Displays a popup alert containing a message and an &quot;Ok&quot; button.
+        /// </summary>
+        /// <param name="caption">The caption.</param>
+        /// <param name="message">The message.</param>
+        /// <returns>
+        /// A task that completes when the popup is dismissed.
+        /// </returns>
+        public Task DisplayOkPopupAlertAsync(string caption, string message)
+        {
+            var currentActivity = MainActivity.ActivityContext;
+
+            // Without a running activity there is nothing to attach a dialog to, so the returned
+            // task completes at once.
+            if (currentActivity == null || !MainActivity.IsRunning)
+            {
+                return Task.FromResult(result: (object)null);
+            }
+
+            var tcs = new TaskCompletionSource<object>();
+            var alert = new AlertDialog.Builder(currentActivity);
+
+            alert.SetTitle(caption);
+            alert.SetMessage(message);
+            alert.SetCancelable(true);
+
+            // Dismissal is the single completion path. Back, outside taps and the Ok button all
+            // finish the task, and TrySetResult tolerates any repeated call.
+            alert.SetOnDismissListener(new ActionDismissListener(() => tcs.TrySetResult(null)));
+            alert.SetPositiveButton(LocalizedResources.View_OkButton, (sender, args) =>
+            {
+                var dialog = sender as AlertDialog;
+
+                // Cancel also dismisses the dialog, which triggers the dismiss listener that
+                // completes the task.
+                dialog?.Cancel();
+            });
+
+            try
+            {
+                this.dispatcherService.InvokeOnMainThread(() =>
+                {
+                    var dialog = alert.Create();
+                    dialog.Show();
+                });
+            }
+            catch (Exception e)
+            {
+                Logger.Current.LogError($"PAS: Unable to create alert dialog. Error message: {e.Message}");
+            }
+
+            // If showing fails, the error is logged but the task is never completed, because no
+            // dismiss event will follow.
+            return tcs.Task;
+        }
+
+        /// <summary>
+        /// Displays a popup alert containing a message and a &quot;Ok&quot; and a &quot;Cancel&quot; button.
+        /// </summary>
+        /// <param name="caption">The caption.</param>
+        /// <param name="message">The message.</param>
+        /// <returns>
+        ///   <see langword="true" /> if the &quot;Ok&quot; button is selected; otherwise <see langword="false" />.
+        /// </returns>
+        public Task<bool> DisplayOkCancelPopupAlertAsync(string caption, string message)
+        {
+            var currentActivity = MainActivity.ActivityContext;
+
+            if (currentActivity == null || !MainActivity.IsRunning)
+            {
+                return Task.FromResult(false);
+            }
+
+            var tcs = new TaskCompletionSource<bool>();
+            var alert = new AlertDialog.Builder(currentActivity);
+
+            alert.SetTitle(caption);
+            alert.SetMessage(message);
+            alert.SetCancelable(true);
+
+            // Any dismissal not preceded by Ok resolves to false, including Cancel, the back
+            // button and outside taps.
+            alert.SetOnDismissListener(new ActionDismissListener(() => tcs.TrySetResult(false)));
+            alert.SetPositiveButton(LocalizedResources.View_OkButton, (sender, args) =>
+            {
+                var dialog = sender as AlertDialog;
+
+                // Cancel triggers the dismiss listener, which sets false before the next line
+                // runs. The dialog may dismiss asynchronously, so the order decides whether true
+                // wins. TrySetResult keeps whichever result comes first.
+                dialog?.Cancel();
+
+                tcs.TrySetResult(true);
+            });
+            alert.SetNegativeButton(LocalizedResources.View_CancelButton, (sender, args) =>
+            {
+                var dialog = sender as AlertDialog;
+
+                dialog?.Cancel();
+            });
+
+            this.dispatcherService.InvokeOnMainThread(() =>
+            {
+                var dialog = alert.Create();
+                dialog.Show();
+            });
+
+            return tcs.Task;
+        }
+    }
+}

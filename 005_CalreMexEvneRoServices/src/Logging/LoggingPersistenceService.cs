@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using CalreMex.EvneRo.Common;
+using CalreMex.EvneRo.Common.Extensions;
+using CalreMex.EvneRo.Common.Interfaces;
+using CalreMex.EvneRo.Common.Logging;
+
+namespace CalreMex.EvneRo.Services.Logging
+{
+    /// <summary>
+    /// Appends each log entry as one line to a local file. Writes are serialized by a semaphore,
+    /// and the file is opened lazily on the first entry.
+    /// </summary>
+    public class LoggingPersistenceService : ILoggingPersistenceService, IDisposable
+    {
+        private readonly IStorageNamingService storageNamingService;
+        private readonly IStorageService storageService;
+        private readonly ILoggingService loggingService;
+
+        private StreamWriter streamWriter;
+
+        private SemaphoreSlim dataLock = new SemaphoreSlim(1);
+
+        private bool isDisposed;
+
+        public LoggingPersistenceService(
+            IStorageNamingService storageNamingService,
+            IStorageService storageService,
+            ILoggingService loggingService)
+        {
+            this.storageNamingService = storageNamingService;
+            this.storageService = storageService;
+            this.loggingService = loggingService;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        private void OnLoggingServiceEntryLogged(object sender, LoggingServiceEntryLoggedEventArgs e)
+        {
+            WriteEntryAsync(e).Forget();
+        }
+
+        private async Task WriteEntryAsync(LoggingServiceEntryLoggedEventArgs e)
+        {
+            // After Dispose sets dataLock to null, later entries are dropped silently.
+            if (dataLock == null)
+            {
+                return;
+            }
+
+            try
+            {
+                // No ConfigureAwait here, unlike the other awaits. The continuation resumes on the
+                // captured context when there is one.
+                await dataLock.WaitAsync();
+
+                if (streamWriter == null)
+                {
+                    streamWriter = await GetStreamWriterAsync().ConfigureAwait(continueOnCapturedContext: false);
+
+                    // If the stream cannot be opened, this entry is dropped. The next entry
+                    // retries the open because streamWriter stays null.
+                    if (streamWriter == null)
+                    {
+                        return;
+                    }
+                }
+
+                // Only the time of day is written, so entries from different days are not told
+                // apart. Example: "14:03:07.125 Information MS: ...".
+                streamWriter.WriteLine($"{e.DateTime:HH:mm:ss.fff} {e.Type} {e.Message}");
+                // Flushing after each line keeps the file complete if the process ends abruptly.
+                streamWriter.Flush();
+            }
+            finally
+            {
+                // The null check covers the case where Dispose cleared the field while a write was
+                // pending.
+                dataLock?.Release();
+            }
+        }
+
+        private async Task<StreamWriter> GetStreamWriterAsync()
+        {
+            var logFilePath = storageNamingService.GetPath(StorageFolder.AppDataLocal, StorageFile.Log);
+            Stream logStream = await storageService.GetStreamForAppendingAsync(logFilePath).ConfigureAwait(continueOnCapturedContext: false);
+            return logStream == null ? null : new StreamWriter(logStream, Encoding.UTF8);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (isDisposed)
+            {
+                return;
+            }
+
+            if (disposing)
+            {
+                streamWriter?.Dispose();
+                streamWriter = null;
+
+                dataLock?.Dispose();
+                dataLock = null;
+            }
+
+            isDisposed = true;
+        }
+    }
+}
