@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace CalreMex.EvneRo.Common
 {
@@ -48,5 +49,15 @@ namespace CalreMex.EvneRo.Common
             RaisePropertyChanged(propertyName);
             return true;
         }
+
+        /// <summary>
+        /// Sets the value of the calling property if it has changed and raises the PropertyChanged event if needed.
+        /// </summary>
+        /// <typeparam name="T">Specifies the type of the property being set.</typeparam>
+        /// <param name="field">Specifies a reference to the property's field.</param>
+        /// <param name="newValue">Specifies the value of the property to be set.</param>
+        /// <param name="propertyName">Specifies the name of the property; the caller's name when omitted.</param>
+        /// <returns>True if the property was changed successfully; false if the input value has not changed from the field's existing value.</returns>
+        protected bool Set<T>(ref T field, T newValue, [CallerMemberName] string propertyName = null) => Set(propertyName, ref field, newValue);
     }
 }

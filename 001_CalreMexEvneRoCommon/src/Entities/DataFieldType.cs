@@ -14,6 +14,7 @@ namespace CalreMex.EvneRo.Common.Entities
         DatePeriod = 5,
         HtmlDocument = 6,
         Document = 7,
-        Unknown = -1
+        Unknown = -1,
+        Login = 8
     }
 }

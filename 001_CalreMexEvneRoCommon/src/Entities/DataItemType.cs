@@ -11,6 +11,8 @@ namespace CalreMex.EvneRo.Common.Entities
         Root = -1,
         List = 0,
         Form = 1,
-        Object = 2
+        Object = 2,
+        Document = 3,
+        Invalid = -2
     }
 }

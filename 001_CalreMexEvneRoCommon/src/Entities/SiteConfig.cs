@@ -32,5 +32,10 @@ namespace CalreMex.EvneRo.Common.Entities
 		/// Sets whether notifications go only to work devices.
 		/// </summary>
 		public bool SendToWorkDevicesOnly { get; set; }
+
+		/// <summary>
+		/// Sets whether the site is reached through the JSON API rather than the older XML one.
+		/// </summary>
+		public bool UseJsonApi { get; set; }
 	}
 }

@@ -1,12 +1,10 @@
 namespace CalreMex.EvneRo.Common.Interfaces
 {
     /// <summary>
-    /// A concrete class with only an empty constructor, so it holds no state or behaviour.
+    /// Checks for new data and messages when the connection comes back; it works from its own
+    /// subscriptions once resolved.
     /// </summary>
-    public class IDataCheckingService
+    public interface IDataCheckingService
     {
-        public IDataCheckingService()
-        {
-        }
     }
 }
