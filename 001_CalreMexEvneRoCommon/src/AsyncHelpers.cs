@@ -41,8 +41,14 @@ namespace CalreMex.EvneRo.Common
                     exclusiveContext.EndMessageLoop();
                 }
             }, null);
-            exclusiveContext.BeginMessageLoop();
-            SynchronizationContext.SetSynchronizationContext(oldContext);
+            try
+            {
+                exclusiveContext.BeginMessageLoop();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(oldContext);
+            }
         }
 
         /// <summary>
@@ -75,8 +81,14 @@ namespace CalreMex.EvneRo.Common
                     exclusiveContext.EndMessageLoop();
                 }
             }, null);
-            exclusiveContext.BeginMessageLoop();
-            SynchronizationContext.SetSynchronizationContext(oldContext);
+            try
+            {
+                exclusiveContext.BeginMessageLoop();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(oldContext);
+            }
             return retVal;
         }
     }

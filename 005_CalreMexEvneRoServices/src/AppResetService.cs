@@ -90,7 +90,7 @@ namespace CalreMex.EvneRo.Services
             // with partly cleared data.
             if (!isDataCleared)
             {
-                await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataClearingErrorAlert).ConfigureAwait(false);
+                await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataClearingError).ConfigureAwait(false);
                 await this.securityService.LockAppAsync().ConfigureAwait(false);
                 return false;
             }
@@ -99,7 +99,7 @@ namespace CalreMex.EvneRo.Services
             // navigate, so the current screen stays in place.
             if (!isAppSettingsReset)
             {
-                await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.ResetApplicationErrorAlert).ConfigureAwait(false);
+                await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.ErrorResettingApp).ConfigureAwait(false);
                 return false;
             }
 

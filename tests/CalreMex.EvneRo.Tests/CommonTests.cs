@@ -38,21 +38,14 @@ namespace CalreMex.EvneRo.Tests
         public void RunSynchronously_ThrowsFailureOfTheTask()
         {
             var oldContext = SynchronizationContext.Current;
-            try
+            var exception = Assert.Throws<AggregateException>(() => AsyncHelpers.RunSynchronously(async () =>
             {
-                var exception = Assert.Throws<AggregateException>(() => AsyncHelpers.RunSynchronously(async () =>
-                {
-                    await Task.Delay(20);
-                    throw new InvalidOperationException("failed");
-                }));
+                await Task.Delay(20);
+                throw new InvalidOperationException("failed");
+            }));
 
-                Assert.Equal("failed", Assert.IsType<InvalidOperationException>(exception.InnerException).Message);
-            }
-            finally
-            {
-                // AsyncHelpers puts the old context back only when the task succeeds.
-                SynchronizationContext.SetSynchronizationContext(oldContext);
-            }
+            Assert.Equal("failed", Assert.IsType<InvalidOperationException>(exception.InnerException).Message);
+            Assert.Same(oldContext, SynchronizationContext.Current);
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace CalreMex.EvneRo.Services.Data
         /// mismatch, null input or index beyond the path. The item must itself match the element at
         /// pathIndex by Id. Each recursion advances two path elements.
         /// </summary>
-        internal static DataItem GetDataItemForPath(this DataItem dataItem, DataItemPath dataItemPath, int pathIndex)
+        internal static DataItem GetDataItemForPath(this DataItem dataItem, DataItemPath dataItemPath, int pathIndex = 0)
         {
             if (dataItem is null || dataItemPath is null)
             {

@@ -21,7 +21,7 @@ namespace CalreMex.EvneRo.Services.Data
         /// This is the fixed root with Id -1. Each load replaces only its Items, so callers always
         /// get the same instance.
         /// </summary>
-        private readonly DataItem dataItem = new DataItem { Type = DataItemType.Composite, Id = -1, Name = LocalizedResources.HomeView_Title };
+        private readonly DataItem dataItem = new DataItem { Type = DataItemType.Root, Id = -1, Name = LocalizedResources.HomeView_Title };
         /// <summary>
         /// Only one holder is allowed at a time, which serializes loads and cache clearing.
         /// SemaphoreSlim is not reentrant, so nothing holding it may call GetDataAsync or
@@ -302,7 +302,7 @@ namespace CalreMex.EvneRo.Services.Data
                 async Task<IList<DataItemStorageRef>> DownloadDataItemRefsAsync()
                 {
                     var response = await communicationService.GetDataItemRefsAsync(authSessionKey).ConfigureAwait(false);
-                    // An unsuccessful response also leads to the DiscoveryGetFailed popup, not a
+                    // An unsuccessful response also leads to the DataLoadingError popup, not a
                     // silent log entry.
                     if (!response.IsSuccessful()) throw new DataLoadException();
 
@@ -324,7 +324,7 @@ namespace CalreMex.EvneRo.Services.Data
                                                       .ConfigureAwait(false);
 
                     // An empty response is treated like a failed one and leads to the
-                    // DiscoveryGetFailed popup.
+                    // DataLoadingError popup.
                     if (!response.HasContent()) throw new DataLoadException();
 
                     cancellationToken.ThrowIfCancellationRequested();
@@ -386,7 +386,7 @@ namespace CalreMex.EvneRo.Services.Data
 
                     cancellationToken.ThrowIfCancellationRequested();
                     var entities = tasks.Where(x => x?.Result?.Content != null && x.Status == TaskStatus.RanToCompletion && x.Result.IsSuccessful)
-                                        .Select(x => x.Result.Content).ToList();
+                                        .Select(x => x.Result.Content).ToList<Entity>();
 
                     if (entities.Count < newOrUpdatedDataItemRefs.Count)
                     {
@@ -503,7 +503,7 @@ namespace CalreMex.EvneRo.Services.Data
                 // A missing or unsuccessful ref list is shown to the user. Other failures are only
                 // logged.
                 loggingService.LogWarning("DS: Failed loading remote data. The server returned no items");
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DiscoveryGetFailed).ConfigureAwait(false);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
             catch (Exception exception)
             {

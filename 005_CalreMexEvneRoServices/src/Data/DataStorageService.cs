@@ -55,7 +55,7 @@ namespace CalreMex.EvneRo.Services.Data
             {
                 // The cancellation token is checked only after the save has finished, so a
                 // cancelled request can still leave the new files on disk while reporting false.
-                bool isSuccessful = await this.SaveDataInstanceAsync().ConfigureAwait(false);
+                bool isSuccessful = await SaveDataInstanceAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
 
                 if (isSuccessful)

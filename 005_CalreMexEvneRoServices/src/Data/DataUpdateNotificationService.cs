@@ -73,7 +73,7 @@ namespace CalreMex.EvneRo.Services.Data
 
             // The alert is awaited first so the user sees why the view changes before navigation
             // clears the stack.
-            await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.ReflectiveNavigation);
+            await this.userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataChanged);
 
             // Navigation is marshalled to the main thread because this handler may run on
             // whichever thread raised the event.

@@ -29,7 +29,7 @@ namespace CalreMex.EvneRo.Services.Data
                 ? null
                 : new DataItem
                 {
-                    Type = DataItemType.Group,
+                    Type = DataItemType.Object,
                     Id = idProvider.NextId,
                     Name = entitySection.Title.ToHtmlDecodedString().DefaultIfEmpty(),
                     IconType = entitySection.GetIconType(),
@@ -58,7 +58,7 @@ namespace CalreMex.EvneRo.Services.Data
 
                 // The header is added only once the group has at least one row, so empty groups
                 // leave no stray heading.
-                dataFields.Add(new DataField { Label = field.Label.DefaultIfEmpty(), Value = field.Value.DefaultIfEmpty(), FieldType = DataFieldType.FormGroupHeader });
+                dataFields.Add(new DataField { Label = field.Label.DefaultIfEmpty(), Value = field.Value.DefaultIfEmpty(), FieldType = DataFieldType.Heading });
                 dataFields.AddRange(viewDataFields);
             }
 
@@ -70,35 +70,35 @@ namespace CalreMex.EvneRo.Services.Data
             switch (entitySection.Identifier)
             {
                 case "PrimaryActivities":
-                    return IconType.PrimaryActivity;
+                    return IconType.CheckList;
                 case "ConferenceCalls":
                     return IconType.ConferenceCall;
                 case "CallOutContacts":
                 case "ExternalContacts":
                 case "InternalContacts":
-                    return IconType.Contact;
+                    return IconType.Contacts;
                 case "Introduction":
-                    return IconType.EntityIntroduction;
+                    return IconType.Information;
                 case "Documents":
                 case "PlanGlobalDocuments":
                     return IconType.Document;
                 case "InternetServices":
-                    return IconType.InternetServices;
+                    return IconType.InternetService;
                 case "Locations":
                     return IconType.Location;
                 case "PlanSites":
                 case "PlanStandardSites":
-                    return IconType.PlanSite;
+                    return IconType.Map;
                 case "CMTMembers":
                 case "Responsibilities":
-                    return IconType.Responsibilities;
+                    return IconType.Members;
                 case "Processes":
                 case "ProcessFrameworks":
                 case "Strategies":
-                    return IconType.Process;
+                    return IconType.Workflow;
                 default:
                     // Unknown section identifiers fall back to the introduction icon.
-                    return IconType.EntityIntroduction;
+                    return IconType.Information;
             }
         }
 
@@ -106,24 +106,24 @@ namespace CalreMex.EvneRo.Services.Data
         /// A list counts as grouped only when it is one-to-many and its GroupBy names, ignoring
         /// case, the first shown field.
         /// </summary>
-        internal static bool IsGrouped(this EntityView listView) => listView != null && listView.Type == EntityViewType.List && !string.IsNullOrWhiteSpace(listView.GroupBy) && 
-            listView.Relation == EntityRelationType.OneToMany && listView.Fields.ElementAtOrDefault(0) is string field && 
+        internal static bool IsGrouped(this EntityView listView) => listView != null && listView.Type == EntityViewType.ListView && !string.IsNullOrWhiteSpace(listView.GroupBy) && 
+            listView.Relation == EntityRelationType.ItemId && listView.Fields.ElementAtOrDefault(0) is string field && 
             !string.IsNullOrWhiteSpace(field) && listView.GroupBy.Equals(field, StringComparison.OrdinalIgnoreCase);
 
         internal static IList<DataItem> GetDataItems(this EntityView entityView, IList<EntityView> entityViews, IList<EntityItem> entityItems, IdProvider idProvider)
         {
-            if (entityView == null || entityView.Type != EntityViewType.List || entityViews == null || entityItems == null || !entityItems.Any()) return null;
+            if (entityView == null || entityView.Type != EntityViewType.ListView || entityViews == null || entityItems == null || !entityItems.Any()) return null;
 
             IList<IGrouping<string, EntityItem>> groups;
             switch (entityView.Relation)
             {
-                case EntityRelationType.OneToMany:
+                case EntityRelationType.ItemId:
                     // One-to-many groups rows by item id, so several rows of one record become one
                     // entry; one-to-one groups by the value of the view's first field, and rows
                     // lacking that field share a null key.
                     groups = entityItems.GroupBy(x => x.Id).ToList();
                     break;
-                case EntityRelationType.OneToOne:
+                case EntityRelationType.FieldValue:
                     var groupByField = entityView.Fields.FirstOrDefault();
                     groups = entityItems.GroupBy(x => x.GetFieldForId(groupByField)?.Value).ToList();
                     break;
@@ -141,7 +141,7 @@ namespace CalreMex.EvneRo.Services.Data
             // A one-to-one view whose items all share one blank grouping value adds no level of
             // its own, so it is skipped and the same items are laid out with the next view;
             // SkipOnEmpty opts into this.
-            if (entityView.Relation == EntityRelationType.OneToOne && entityView.SkipOnEmpty && groups.Count == 1 && string.IsNullOrWhiteSpace(groups.FirstOrDefault()?.Key))
+            if (entityView.Relation == EntityRelationType.FieldValue && entityView.SkipOnEmpty && groups.Count == 1 && string.IsNullOrWhiteSpace(groups.FirstOrDefault()?.Key))
                 return GetDataItems(nextEntityView, nextViews, entityItems, idProvider);
 
             return groups.Select(x =>
@@ -196,18 +196,18 @@ namespace CalreMex.EvneRo.Services.Data
             IList<DataItem> items = null;
             switch (currentEntityView.Type)
             {
-                case EntityViewType.List:
+                case EntityViewType.ListView:
                     type = DataItemType.List;
                     items = currentEntityView.GetDataItems(entityViews, entityItems, idProvider);
                     break;
-                case EntityViewType.Group:
-                    type = DataItemType.Group;
+                case EntityViewType.ObjectView:
+                    type = DataItemType.Object;
                     fields = entityItem.GetDataFields(currentEntityView, idProvider);
                     // A group page shows its flat fields and, as child lists, every field that
                     // carries its own views and items.
                     items = entityItem.GetDataItems(idProvider).DefaultIfEmpty();
                     break;
-                case EntityViewType.Form:
+                case EntityViewType.FormView:
                     type = DataItemType.Form;
                     fields = entityItem.GetDataFields(currentEntityView, idProvider);
                     break;
@@ -244,6 +244,16 @@ namespace CalreMex.EvneRo.Services.Data
         /// </summary>
         internal static bool ShouldHide(this EntityField entityField) => entityField == null || entityField.Exclude || entityField.HideWhenEmpty && string.IsNullOrWhiteSpace(entityField.Value) || entityField.Views?.Length > 0 || entityField.Items?.Length > 0;
 
+        /// <summary>
+        /// The flat fields of a group or form page: those the view names, in its order (all of the
+        /// item's when it names none), less the hidden ones and names the item lacks.
+        /// </summary>
+        internal static IList<DataField> GetDataFields(this EntityItem entityItem, EntityView entityView, IdProvider idProvider)
+        {
+            var fields = entityView?.Fields?.Select(x => entityItem.GetFieldForId(x)) ?? entityItem?.Fields;
+            return fields?.Where(x => !x.ShouldHide()).Select(x => x.GetDataField(idProvider)).ToList().DefaultIfEmpty();
+        }
+
         internal static DataField GetDataField(this EntityField entityField, IdProvider idProvider)
         {
             if (entityField == null) return null;
@@ -266,20 +276,20 @@ namespace CalreMex.EvneRo.Services.Data
             if (entityField == null)
                 return DataFieldType.Text;
             if (entityField.IsTelephone)
-                return DataFieldType.TelephoneValue;
+                return DataFieldType.Telephone;
             if (entityField.IsUrl)
-                return DataFieldType.UrlValue;
+                return DataFieldType.WebAddress;
             if (entityField.IsEmail)
-                return DataFieldType.EmailValue;
+                return DataFieldType.EmailAddress;
             if (string.IsNullOrWhiteSpace(entityField.Value) && !entityField.IsHtmlField)
                 return DataFieldType.Text;
             if (entityField.IsKeyPeriodField)
-                return DataFieldType.KeyPeriodValue;
+                return DataFieldType.DatePeriod;
             if (string.IsNullOrWhiteSpace(entityField.Type))
                 return DataFieldType.Text;
             if (entityField.IsHtmlField && entityField.Type.Equals("text/html", StringComparison.OrdinalIgnoreCase))
-                return DataFieldType.HtmlValue;
-            return Uri.IsWellFormedUriString(entityField.Value, UriKind.Absolute) ? DataFieldType.Image : DataFieldType.Text;
+                return DataFieldType.HtmlDocument;
+            return Uri.IsWellFormedUriString(entityField.Value, UriKind.Absolute) ? DataFieldType.Document : DataFieldType.Text;
         }
 
         internal static void InsertMissingViews(this IList<Entity> entities)
@@ -312,7 +322,7 @@ namespace CalreMex.EvneRo.Services.Data
                 var updatedViews = new EntityView[field.Views.Length + 1];
                 // Any missing Fields on the first item throws here, and the catch leaves the field
                 // with its single view unchanged.
-                updatedViews[0] = new EntityView { Index = 1, Columns = "1", Type = EntityViewType.List, Relation = EntityRelationType.OneToMany, Fields = new[] { field.Items[0].Fields[0].Id } };
+                updatedViews[0] = new EntityView { Index = 1, Columns = "1", Type = EntityViewType.ListView, Relation = EntityRelationType.ItemId, Fields = new[] { field.Items[0].Fields[0].Id } };
                 Array.Copy(field.Views, 0, updatedViews, 1, field.Views.Length);
                 // The shifted original view becomes second in order and gains sibling navigation;
                 // this mutates the view object that the field already held, since Array.Copy
@@ -328,14 +338,14 @@ namespace CalreMex.EvneRo.Services.Data
             return field;
         }
 
-        private static DataItem GetDataItem(IList<EntityView> views, IList<EntityItem> items, string title, IconType iconType, string sectionId, bool isNotificationSection, string notificationRecipientId, IdProvider idProvider)
+        private static DataItem GetDataItem(this IList<EntityView> views, IList<EntityItem> items, string title, IconType iconType, string sectionId, bool isNotificationSection, string notificationRecipientId, IdProvider idProvider)
         {
             // Views are ordered by Index so the first list view drives the section regardless of
             // the order they arrive in.
             var allViews = views?.OrderBy(x => x.Index).ToList();
             if (allViews == null || allViews.Count < 1) return null;
             var entityView = allViews.FirstOrDefault();
-            if (entityView == null || entityView.Type != EntityViewType.List) return null;
+            if (entityView == null || entityView.Type != EntityViewType.ListView) return null;
             return new DataItem
             {
                 Id = idProvider.NextId,

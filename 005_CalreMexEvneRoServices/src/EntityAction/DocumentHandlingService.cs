@@ -96,7 +96,7 @@ namespace CalreMex.EvneRo.Services.EntityAction
                     // If the document doesn't already exist in our offline storage, save it.
                     if (!await storageService.FileExistsAsync(filePath))
                     {
-                        await dataService.SaveOfflineDocumentAsync(offlineDocument);
+                        await dataService.SaveOfflineDocumentAsync(offlineDocument, default);
                     }
 
                     // Make sure the document saved or already existed.
@@ -125,7 +125,7 @@ namespace CalreMex.EvneRo.Services.EntityAction
             }
             catch (DocumentOpenException documentOpenException)
             {
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.OtherWarning, documentOpenException.Message)
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.OpenFileError, documentOpenException.Message)
                     .ConfigureAwait(false);
             }
         }

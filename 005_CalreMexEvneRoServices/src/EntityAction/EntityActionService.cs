@@ -121,18 +121,18 @@ namespace CalreMex.EvneRo.Services.EntityAction
             {
                 case DataFieldType.Unknown:
                 case DataFieldType.Text:
-                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.TextData);
+                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.TextAction);
                     break;
-                case DataFieldType.Phone:
-                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.PhoneData);
+                case DataFieldType.Telephone:
+                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.TelephoneAction);
                     break;
-                case DataFieldType.Email:
-                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.EmailData);
+                case DataFieldType.EmailAddress:
+                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.EmailAction);
                     break;
-                case DataFieldType.Url:
-                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.UrlData);
+                case DataFieldType.WebAddress:
+                    menuAction = await userInteractionService.DisplayPopupMenuAsync(PopupMenuType.WebAddressAction);
                     break;
-                case DataFieldType.Html:
+                case DataFieldType.HtmlDocument:
                 {
                     await documentHandlingService.ShowHtmlContentAsync(dataField.Label, dataField.Value);
                     return;
@@ -162,37 +162,37 @@ namespace CalreMex.EvneRo.Services.EntityAction
                     break;
                 }
 
-                case PopupMenuAction.Copy:
+                case PopupMenuAction.CopyToClipboard:
                 {
-                    errorAlertType = PopupAlertType.OtherError;
+                    errorAlertType = PopupAlertType.CopyToClipboardError;
                     isSuccessful = await platformTaskService.CopyToClipboardAsync(dataField.Value);
                     break;
                 }
 
                 case PopupMenuAction.DialNumber:
                 {
-                    errorAlertType = PopupAlertType.CallPhoneTaskErrorMessage;
+                    errorAlertType = PopupAlertType.DialNumberError;
                     isSuccessful = await platformTaskService.DialNumberAsync(dataField.Value, "Contact");
                     break;
                 }
 
                 case PopupMenuAction.ComposeSms:
                 {
-                    errorAlertType = PopupAlertType.ComposeSmsTaskErrorMessage;
+                    errorAlertType = PopupAlertType.ComposeSmsError;
                     isSuccessful = await platformTaskService.ComposeSmsAsync(dataField.Value);
                     break;
                 }
 
                 case PopupMenuAction.ComposeEmail:
                 {
-                    errorAlertType = PopupAlertType.ComposeEmailTaskErrorMessage;
+                    errorAlertType = PopupAlertType.ComposeEmailError;
                     isSuccessful = await platformTaskService.ComposeEmailAsync(dataField.Value);
                     break;
                 }
 
-                case PopupMenuAction.OpenUrl:
+                case PopupMenuAction.OpenWebAddress:
                 {
-                    errorAlertType = PopupAlertType.OpenUrlTaskErrorMessage;
+                    errorAlertType = PopupAlertType.OpenWebAddressError;
                     isSuccessful = await platformTaskService.OpenWebBrowserAsync(dataField.Value);
                     break;
                 }
@@ -297,7 +297,7 @@ namespace CalreMex.EvneRo.Services.EntityAction
             if (recipients == null || !recipients.Any()) 
             {
                 onFinish?.Invoke();
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NotificationNoRecipients).ConfigureAwait(false);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NoRecipientsSelected).ConfigureAwait(false);
                 return false;
             }
 
@@ -335,13 +335,13 @@ namespace CalreMex.EvneRo.Services.EntityAction
             if (!isSuccessful)
             {
                 onFinish?.Invoke();
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.OtherFailure);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NotificationFailure);
                 return false;
             }
 
             onFinish?.Invoke();
-            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NotificationSendSuccess);
-            analyticsService.LogEvent(new SendNotification());
+            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NotificationSuccess);
+            analyticsService.LogEvent(new Common.Analytics.SendNotification());
             return true;
 
         }
@@ -382,7 +382,7 @@ namespace CalreMex.EvneRo.Services.EntityAction
                 return true;
             }
 
-            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.WebServiceCommunicationUnsuccessfulMessage).ConfigureAwait(false);
+            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.NotConnected).ConfigureAwait(false);
             return false;
         }
 

@@ -34,6 +34,8 @@ namespace CalreMex.EvneRo.Services.Logging
             this.storageNamingService = storageNamingService;
             this.storageService = storageService;
             this.loggingService = loggingService;
+            // Removed in Dispose.
+            this.loggingService.EntryLogged += OnLoggingServiceEntryLogged;
         }
 
         public void Dispose()
@@ -88,7 +90,7 @@ namespace CalreMex.EvneRo.Services.Logging
 
         private async Task<StreamWriter> GetStreamWriterAsync()
         {
-            var logFilePath = storageNamingService.GetPath(StorageFolder.AppDataLocal, StorageFile.Log);
+            var logFilePath = storageNamingService.GetPath(StorageFolder.Application, StorageFile.Log);
             Stream logStream = await storageService.GetStreamForAppendingAsync(logFilePath).ConfigureAwait(continueOnCapturedContext: false);
             return logStream == null ? null : new StreamWriter(logStream, Encoding.UTF8);
         }
@@ -102,6 +104,7 @@ namespace CalreMex.EvneRo.Services.Logging
 
             if (disposing)
             {
+                loggingService.EntryLogged -= OnLoggingServiceEntryLogged;
                 streamWriter?.Dispose();
                 streamWriter = null;
 

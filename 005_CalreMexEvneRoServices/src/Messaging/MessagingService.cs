@@ -387,19 +387,19 @@ namespace CalreMex.EvneRo.Services.Messaging
             {
                 loggingService.LogWarning("MS: Failed submitting data to remote server.");
 
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.FailedMessageBoxRefresh).ConfigureAwait(false);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
             catch (DataLoadException)
             {
                 loggingService.LogWarning("MS: Failed loading remote data. The server returned no items");
 
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.FailedMessageBoxRefresh).ConfigureAwait(false);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
             catch (DataSaveException)
             {
                 loggingService.LogWarning("MS: Failed saving data to isolated storage");
 
-                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.FailedMessageBoxRefresh).ConfigureAwait(false);
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
             catch (Exception)
             {

@@ -49,7 +49,7 @@ namespace CalreMex.EvneRo.Services.Settings
             this.managedAppConfigService.ConfigChanged += this.OnManagedAppConfigServiceConfigChanged;
             this.appConfiguration = new AppConfiguration();
             this.managedAppConfig = new ObservableManagedAppConfig(this.managedAppConfigService.Configuration);
-            this.appSettingsFilePath = storageNamingService.GetPath(StorageFolder.Root, StorageFile.AppSettings);
+            this.appSettingsFilePath = storageNamingService.GetPath(StorageFolder.Application, StorageFile.AppSettings);
         }
 
         public event EventHandler<SettingsServiceAppSettingsResetEventArgs> AppSettingsReset;

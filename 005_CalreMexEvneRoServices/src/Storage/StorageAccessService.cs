@@ -300,12 +300,12 @@ namespace CalreMex.EvneRo.Services.Storage
                 await storageLock.WaitAsync().ConfigureAwait(false);
                 loggingService.LogInformation("SAS: Starting clearing the offline data");
 
-                // Settings maps to the root folder name, so clearing it clears files in the
+                // Application maps to the root folder name, so clearing it clears files in the
                 // storage root itself.
                 var storageFolders = new List<StorageFolder>
                 {
                     StorageFolder.Data,
-                    StorageFolder.Settings
+                    StorageFolder.Application
                 };
 
                 var result = await ClearStorageFoldersAsync(storageFolders).ConfigureAwait(false);

@@ -65,8 +65,8 @@ namespace CalreMex.EvneRo.Services.Storage
             switch (deviceInformationService.PlatformType)
             {
                 case PlatformType.Android:
-                case PlatformType.iOS:
-                case PlatformType.UWP:
+                case PlatformType.Ios:
+                case PlatformType.Uwp:
                     break;
                 default:
                     throw new InvalidOperationException(
@@ -81,7 +81,7 @@ namespace CalreMex.EvneRo.Services.Storage
         {
             switch (storageFolder)
             {
-                case StorageFolder.Settings:
+                case StorageFolder.Application:
                     // Settings files live directly in the storage root; Path.Combine with an empty
                     // segment gives back the root path unchanged.
                     return string.Empty;

@@ -31,7 +31,7 @@ namespace CalreMex.EvneRo.Services.Storage
 		{
 			this.loggingService = loggingService;
 
-			if (deviceInformationService.PlatformType == PlatformType.Windows)
+			if (deviceInformationService.PlatformType == PlatformType.Uwp)
 			{
 				directorySeparatorChar = '\\';
 				altDirectorySeparatorChar = '/';

@@ -74,14 +74,14 @@ namespace CalreMex.EvneRo.Services.UserInteraction
             IList<PopupMenuAction> popupMenuActions;
             switch (popupMenuType)
             {
-                case PopupMenuType.ViewAddress:
+                case PopupMenuType.TextAction:
                     popupMenuActions = new List<PopupMenuAction>
                     {
                         PopupMenuAction.View,
                         PopupMenuAction.CopyToClipboard
                     };
                     break;
-                case PopupMenuType.Phone:
+                case PopupMenuType.TelephoneAction:
                     {
                         var deviceCapabilities = this.deviceInformationService.GetDeviceCapabilities();
                         // The comparison with true treats a null capabilities value the same as a
@@ -91,8 +91,8 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                             popupMenuActions = new List<PopupMenuAction>
                             {
                                 PopupMenuAction.CopyToClipboard,
-                                PopupMenuAction.Dial,
-                                PopupMenuAction.Sms
+                                PopupMenuAction.DialNumber,
+                                PopupMenuAction.ComposeSms
                             };
                         }
                         else
@@ -105,17 +105,17 @@ namespace CalreMex.EvneRo.Services.UserInteraction
 
                         break;
                     }
-                case PopupMenuType.Email:
+                case PopupMenuType.EmailAction:
                     popupMenuActions = new List<PopupMenuAction>
                     {
                         PopupMenuAction.CopyToClipboard,
-                        PopupMenuAction.Email
+                        PopupMenuAction.ComposeEmail
                     };
                     break;
-                case PopupMenuType.Url:
+                case PopupMenuType.WebAddressAction:
                     popupMenuActions = new List<PopupMenuAction>
                     {
-                        PopupMenuAction.Open
+                        PopupMenuAction.OpenWebAddress
                     };
                     break;
                 default:
@@ -151,7 +151,7 @@ namespace CalreMex.EvneRo.Services.UserInteraction
             // PopupAlertType therefore needs a case here to get its texts.
             switch (popupAlertType)
             {
-                case PopupAlertType.UrlError:
+                case PopupAlertType.SiteUrlError:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_SiteUrlErrorCaption,
@@ -163,19 +163,19 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Caption = LocalizedResources.UserInteractionService_SignInErrorCaption,
                         Message = LocalizedResources.UserInteractionService_SignInErrorMessage
                     };
-                case PopupAlertType.SiteUrlChange:
+                case PopupAlertType.ChangeSiteUrl:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_ChangeSiteUrlCaption,
                         Message = LocalizedResources.UserInteractionService_ChangeSiteUrlMessage
                     };
-                case PopupAlertType.SiteUrlChangeReset:
+                case PopupAlertType.ChangeSiteUrlAndSignOut:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_ChangeSiteUrlAndSignOutCaption,
                         Message = LocalizedResources.UserInteractionService_ChangeSiteUrlAndSignOutMessage
                     };
-                case PopupAlertType.ResetApplicationErrorAlert:
+                case PopupAlertType.ErrorResettingApp:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_ErrorResettingAppCaption,
@@ -205,7 +205,7 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Caption = LocalizedResources.UserInteractionService_PasswordRecoveryErrorCaption,
                         Message = LocalizedResources.UserInteractionService_PasswordRecoveryErrorMessage
                     };
-                case PopupAlertType.PasswordSet:
+                case PopupAlertType.SetNewPassword:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_SetNewPasswordCaption,
@@ -235,19 +235,19 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Caption = LocalizedResources.UserInteractionService_PasswordSetErrorCaption,
                         Message = LocalizedResources.UserInteractionService_PasswordSetErrorMessage
                     };
-                case PopupAlertType.BrowserDataLoadingError:
+                case PopupAlertType.DataLoadingError:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_DataLoadingErrorCaption,
                         Message = LocalizedResources.UserInteractionService_DataLoadingErrorMessage
                     };
-                case PopupAlertType.ClearDataAlert:
+                case PopupAlertType.ClearData:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_ClearDataCaption,
                         Message = LocalizedResources.UserInteractionService_ClearDataMessage
                     };
-                case PopupAlertType.DataClearingErrorAlert:
+                case PopupAlertType.DataClearingError:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_DataClearingErrorCaption,
@@ -289,25 +289,25 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Caption = LocalizedResources.UserInteractionService_OpenFileErrorCaption,
                         Message = LocalizedResources.UserInteractionService_OpenFileErrorMessage
                     };
-                case PopupAlertType.UserNameAndDomainCheckInvalid:
+                case PopupAlertType.UserInvalid:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_UserInvalidCaption,
                         Message = LocalizedResources.UserInteractionService_UserInvalidMessage
                     };
-                case PopupAlertType.UserNameAndPasswordEmpty:
+                case PopupAlertType.UserCredentialsRequired:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_UserCredentialsRequiredCaption,
                         Message = LocalizedResources.UserInteractionService_UserCredentialsRequiredMessage
                     };
-                case PopupAlertType.RequiresConnectivityToChangePassword:
+                case PopupAlertType.OnlineSignInRequired:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_OnlineSignInRequiredCaption,
                         Message = LocalizedResources.UserInteractionService_OnlineSignInRequiredMessage
                     };
-                case PopupAlertType.SiteDataChangedWarning:
+                case PopupAlertType.DataChanged:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_DataChangedCaption,
@@ -319,31 +319,31 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Caption = LocalizedResources.UserInteractionService_DisablePushNotificationsCaption,
                         Message = LocalizedResources.UserInteractionService_DisablePushNotificationsMessage
                     };
-                case PopupAlertType.NoRecipients:
+                case PopupAlertType.NoRecipientsSelected:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_NoRecipientsSelectedCaption,
                         Message = LocalizedResources.UserInteractionService_NoRecipientsSelectedMessage
                     };
-                case PopupAlertType.NotificationsPostSuccess:
+                case PopupAlertType.NotificationSuccess:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_PushNotificationSuccessCaption,
                         Message = LocalizedResources.UserInteractionService_PushNotificationSuccessMessage
                     };
-                case PopupAlertType.NotificationsPostFailed:
+                case PopupAlertType.NotificationFailure:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_NotificationFailureCaption,
                         Message = LocalizedResources.UserInteractionService_NotificationFailureMessage
                     };
-                case PopupAlertType.NotificationsPostError:
+                case PopupAlertType.PushNotificationError:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_PushNotificationErrorCaption,
                         Message = LocalizedResources.UserInteractionService_PushNotificationErrorMessage
                     };
-                case PopupAlertType.NotificationsCheckRegistrationMdmRequired:
+                case PopupAlertType.MdmRequired:
                     return new AlertTexts
                     {
                         Caption = LocalizedResources.UserInteractionService_MdmRequiredCaption,
@@ -389,29 +389,29 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                         Label = LocalizedResources.UserInteractionService_CopyToClipboardMenuItemLabel,
                         Action = PopupMenuAction.CopyToClipboard
                     };
-                case PopupMenuAction.Dial:
+                case PopupMenuAction.DialNumber:
                     return new PopupMenuItem
                     {
                         Label = LocalizedResources.UserInteractionService_DialNumberMenuItemLabel,
-                        Action = PopupMenuAction.Dial
+                        Action = PopupMenuAction.DialNumber
                     };
-                case PopupMenuAction.Sms:
+                case PopupMenuAction.ComposeSms:
                     return new PopupMenuItem
                     {
                         Label = LocalizedResources.UserInteractionService_ComposeSmsMenuItemLabel,
-                        Action = PopupMenuAction.Sms
+                        Action = PopupMenuAction.ComposeSms
                     };
-                case PopupMenuAction.Email:
+                case PopupMenuAction.ComposeEmail:
                     return new PopupMenuItem
                     {
                         Label = LocalizedResources.UserInteractionService_ComposeEmailMenuItemLabel,
-                        Action = PopupMenuAction.Email
+                        Action = PopupMenuAction.ComposeEmail
                     };
-                case PopupMenuAction.Open:
+                case PopupMenuAction.OpenWebAddress:
                     return new PopupMenuItem
                     {
                         Label = LocalizedResources.UserInteractionService_OpenWebAddressMenuItemLabel,
-                        Action = PopupMenuAction.Open
+                        Action = PopupMenuAction.OpenWebAddress
                     };
                 default:
                     // Unlike GetTexts, an unmapped action throws, because a menu item with no
