@@ -8,6 +8,9 @@ using CalreMex.EvneRo.Forms.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
+// Every XAML file of this assembly is compiled by XamlC.
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+
 namespace CalreMex.EvneRo.Forms
 {
 	public partial class App : Application

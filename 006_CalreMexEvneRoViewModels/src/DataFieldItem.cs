@@ -10,13 +10,13 @@ namespace CalreMex.EvneRo.ViewModels
         }
 
         /// <summary>
-        /// A null dataField yields null label, value and MIME type, with type AlphaNumeric.
+        /// A null dataField yields null label, value and MIME type, with type Text.
         /// </summary>
         public DataFieldItem(DataField dataField)
         {
             Label = dataField?.Label;
             Value = dataField?.Value;
-            FieldType = dataField?.FieldType ?? DataFieldType.AlphaNumeric;
+            FieldType = dataField?.FieldType ?? DataFieldType.Text;
             MimeType = dataField?.MimeType;
         }
 

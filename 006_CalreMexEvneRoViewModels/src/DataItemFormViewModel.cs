@@ -217,8 +217,8 @@ namespace CalreMex.EvneRo.ViewModels
 
             Items = new List<object>(dataFields).Concat(childDataItems).ToArray();
 
-            // An empty result, including a null dataItem, reports NoData.
-            BusyViewModel.LoadingStatus = Items.Any() ? LoadingStatus.HasData : LoadingStatus.NoData;
+            // An empty result, including a null dataItem, reports DataNotAvailable.
+            BusyViewModel.LoadingStatus = Items.Any() ? LoadingStatus.DataAvailable : LoadingStatus.DataNotAvailable;
 
             // Update nav state
             UpdateState(dataItem);
@@ -242,7 +242,7 @@ namespace CalreMex.EvneRo.ViewModels
             // Requires at least two siblings as well as the item's own flag.
             SiblingNavigationViewModel.HasSiblingNavigation = dataItem.HasSiblingNavigation && parentDataItem.Items.Count > 1;
 
-            currentDataItemRef = new DataItemRef { Type = dataItem.Type, Id = dataItem.Id, Name = dataItem.Name };
+            currentDataItemRef = new DataItemRef { Type = dataItem.Type, EntityId = dataItem.EntityId, Id = dataItem.Id, Name = dataItem.Name };
 
             // Rebuilt so later opens and the login lookup use the item now shown.
             DataItemPath = new DataItemPath(DataItemPath.ParentPath, currentDataItemRef);

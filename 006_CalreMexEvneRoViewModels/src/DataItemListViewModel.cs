@@ -184,12 +184,12 @@ namespace CalreMex.EvneRo.ViewModels
 			if (dataItem?.Items != null && dataItem.Items.Any())
 			{
 				Items = dataItem.Items;
-				BusyViewModel.LoadingStatus = LoadingStatus.HasData;
+				BusyViewModel.LoadingStatus = LoadingStatus.DataAvailable;
 			}
 			else
 			{
 				Items = new List<DataItem>();
-				BusyViewModel.LoadingStatus = LoadingStatus.NoData;
+				BusyViewModel.LoadingStatus = LoadingStatus.DataNotAvailable;
 			}
 
 			// Runs for both branches so sibling and notify state always match the item just shown.

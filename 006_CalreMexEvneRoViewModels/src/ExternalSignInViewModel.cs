@@ -61,12 +61,15 @@ namespace CalreMex.EvneRo.ViewModels
 			BusyViewModel.IsLoading = true;
 			ProgressText = LocalizedResources.View_LoadingMessage;
 
+			OnWebViewNavigatingCommand = new Common.Command<string>(OnWebViewNavigating);
 			OnWebViewNavigatedCommand = new Common.Command<string>(async (url) => await OnWebViewNavigated(url));
 		}
 
 		public BusyViewModel BusyViewModel { get; }
 
 		public MenuViewModel MenuViewModel { get; }
+
+		public Common.Command<string> OnWebViewNavigatingCommand { get; }
 
 		public Common.Command<string> OnWebViewNavigatedCommand { get; }
 
@@ -87,6 +90,12 @@ namespace CalreMex.EvneRo.ViewModels
 		protected override void OnDisposing()
 		{
 			BusyViewModel?.Dispose();
+		}
+
+		private void OnWebViewNavigating(string url)
+		{
+			// Hide the browser while the next page loads; OnWebViewNavigated shows it again, except at the exit, where the sign-in follows
+			BusyViewModel.IsLoading = true;
 		}
 
 		private async Task OnWebViewNavigated(string url)

@@ -50,7 +50,7 @@ namespace CalreMex.EvneRo.ViewModels
             RefreshViewModel = refreshViewModel;
             // Pull-to-refresh always goes to the web for the whole message box rather than only
             // this folder.
-            RefreshViewModel.LoadDataDelegate = async () => await messagingService.GetMessageBoxAsync(loadFromWeb: true);
+            RefreshViewModel.LoadDataDelegate = async () => await messagingService.GetMessageBoxAsync(reload: true);
 
             Title = LocalizedResources.MessageFolderView_Title;
             ItemSelectedCommand = new Command<Message>(async (message) => await entityActionService.OpenMessageAsync(folderType, message));
@@ -95,14 +95,14 @@ namespace CalreMex.EvneRo.ViewModels
                 }
             
                 var messageFolder = await messagingService.GetMessageFolderAsync(folderType, reload);
-                // A missing folder or message list counts as an empty list, which shows the NoData
+                // A missing folder or message list counts as an empty list, which shows the DataNotAvailable
                 // state.
                 var items = messageFolder?.Messages?.ToList() ?? new List<Message>();
                 // Items is updated in place using Message.Comparer, so the bound list is not
                 // swapped out.
                 Items.Update(items, Message.Comparer);
 
-                BusyViewModel.LoadingStatus = items.Any() ? LoadingStatus.Succeeded : LoadingStatus.NoData;
+                BusyViewModel.LoadingStatus = items.Any() ? LoadingStatus.DataAvailable : LoadingStatus.DataNotAvailable;
             }
             finally
             {

@@ -96,7 +96,7 @@ namespace CalreMex.EvneRo.ViewModels
 
                 messageFolder = await messagingService.GetMessageFolderAsync(folderType, false);
                 // Finds the message by id in the cached folder; an id that is no longer there
-                // leaves Message null and shows NoData.
+                // leaves Message null and shows DataNotAvailable.
                 SetMessage(messageFolder?.Messages?.FirstOrDefault(x => x != null && x.Id == messageId));
             }
             finally
@@ -116,7 +116,7 @@ namespace CalreMex.EvneRo.ViewModels
         private void SetMessage(Message message)
         {
             Message = message;
-            BusyViewModel.LoadingStatus = Message == null ? LoadingStatus.NoData : LoadingStatus.Succeeded;
+            BusyViewModel.LoadingStatus = Message == null ? LoadingStatus.DataNotAvailable : LoadingStatus.DataAvailable;
 
             var count = messageFolder?.Messages?.Count ?? 0;
             // Sibling navigation appears whenever the folder has any messages, even when the

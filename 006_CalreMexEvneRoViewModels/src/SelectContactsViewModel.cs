@@ -382,7 +382,7 @@ namespace CalreMex.EvneRo.ViewModels
                 this.BusyViewModel.IsLoading = false;
             }
         // Navigate back two areas to the details view.
-        await this.navigationService.GoBackAsync(2);
+        await this.navigationService.GoBackAsync(2, true);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace CalreMex.EvneRo.ViewModels
             // Changing the site address runs the same clear-and-reset flow as clearing data; only
             // the confirmation popup text differs.
             ChangeSiteUrlCommand = new Command(
-                async () => await ClearDataAsync(PopupAlertType.DefaultConfirmation));
+                async () => await ClearDataAsync(PopupAlertType.ChangeSiteUrl));
 
             RefreshDataCommand = new Command(
                 async () => await RefreshDataAsync(),
@@ -89,7 +89,7 @@ namespace CalreMex.EvneRo.ViewModels
 
             ChangePasswordCommand = new Command(async () => await GoToPasswordChangeAsync());
 
-            ClearDataCommand = new Command(async () => await ClearDataAsync(PopupAlertType.ClearDataConfirmation));
+            ClearDataCommand = new Command(async () => await ClearDataAsync(PopupAlertType.ClearData));
 
             MobileSiteCommand = new Command(async () => await OpenMobileSiteAsync());
 
@@ -159,7 +159,7 @@ namespace CalreMex.EvneRo.ViewModels
 
         public bool IsChangePasswordVisible
         {
-            get => IsAuthenticated && settingsService.AppSettings.AuthType == AuthType.User;
+            get => IsAuthenticated && settingsService.AppSettings.AuthType == AuthType.Internal;
         }
 
         public IObservableManagedAppConfig ManagedAppConfig
@@ -220,9 +220,9 @@ namespace CalreMex.EvneRo.ViewModels
         {
             switch (status)
             {
-                case AttachmentConfigurationStatus.MdmManaged:
+                case AttachmentConfigurationStatus.DisabledViaMdm:
                     return LocalizedResources.View_SetByAdministratorViaMdmMessage;
-                case AttachmentConfigurationStatus.Managed:
+                case AttachmentConfigurationStatus.DisabledViaApi:
                     return LocalizedResources.View_SetByAdministratorViaApiMessage;
             }
 

@@ -148,8 +148,8 @@ namespace CalreMex.EvneRo.ViewModels
 
                 switch (BiometryType)
                 {
-                    case BiometryAuthenticationType.BiometricAndPasscode:
-                    case BiometryAuthenticationType.BiometricOnly:
+                    case BiometryAuthenticationType.TouchId:
+                    case BiometryAuthenticationType.FaceId:
                         return settingsService.AppSettings.HasSecurePassword &&
                                !string.IsNullOrWhiteSpace(settingsService.AppSettings.Username) &&
                                string.Equals(Username, settingsService.AppSettings.Username, StringComparison.OrdinalIgnoreCase);
@@ -235,10 +235,10 @@ namespace CalreMex.EvneRo.ViewModels
                     if (settingsService.AppSettings.IsGdprEnabled)
                     {
                         // Declining consent stops sign-in before any credentials are sent.
-                        bool isConfirmed = await userInteractionService.DisplayPopupConfirmationAsync(PopupAlertType.Gdpr);
+                        bool isConfirmed = await userInteractionService.DisplayPopupConfirmationAsync(PopupAlertType.PrivacyNoticeConfirmation);
                         if (!isConfirmed)
                         {
-                            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.GdprCancelReminder);
+                            await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.PrivacyNoticeNotAccepted);
                             return;
                         }
                     }
@@ -262,7 +262,7 @@ namespace CalreMex.EvneRo.ViewModels
                         return;
                     }
 
-                    await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.SignInPasswordResetReminder);
+                    await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.SetNewPassword);
 
                     // The typed Password is passed as the old password, before it is cleared
                     // below.

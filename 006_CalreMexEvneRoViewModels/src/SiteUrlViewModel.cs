@@ -144,7 +144,7 @@ namespace CalreMex.EvneRo.ViewModels
                     bool isConnected = await authenticationService.ConnectToSiteAsync(Url, false);
                     if (!isConnected)
                     {
-                        await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.InvalidUrl);
+                        await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.SiteUrlError);
                         return;
                     }
 

@@ -87,35 +87,35 @@ namespace CalreMex.EvneRo.ViewModels
         {
             new DataFieldItem
             {
-                FieldType = DataFieldType.Note,
+                FieldType = DataFieldType.Text,
                 Label = LocalizedResources.SupportView_MessageLabel,
                 Value = settingsService.AppSettings.SupportText,
                 Command = FieldSelectedCommand
             },
             new DataFieldItem
             {
-                FieldType = DataFieldType.TextBlock,
+                FieldType = DataFieldType.Text,
                 Label = LocalizedResources.SupportView_ContactLabel,
                 Value = settingsService.AppSettings.SupportContact,
                 Command = FieldSelectedCommand
             },
             new DataFieldItem
             {
-                FieldType = DataFieldType.Email,
+                FieldType = DataFieldType.EmailAddress,
                 Label = LocalizedResources.SupportView_EmailLabel,
                 Value = settingsService.AppSettings.SupportEmail,
                 Command = FieldSelectedCommand
             },
             new DataFieldItem
             {
-                FieldType = DataFieldType.Phone,
+                FieldType = DataFieldType.Telephone,
                 Label = LocalizedResources.SupportView_PhoneLabel,
                 Value = settingsService.AppSettings.SupportPhone,
                 Command = FieldSelectedCommand
             },
             new DataFieldItem
             {
-                FieldType = DataFieldType.Link,
+                FieldType = DataFieldType.WebAddress,
                 Label = LocalizedResources.SupportView_UrlLabel,
                 Value = settingsService.AppSettings.SupportUrl,
                 Command = FieldSelectedCommand

@@ -11,6 +11,9 @@ using CalreMex.EvneRo.Common.Extensions;
 using Newtonsoft.Json;
 using Xunit;
 
+// The services and the app share the process's storage folder (XDG_DATA_HOME): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalreMex.EvneRo.Tests
 {
     public class CommonTests

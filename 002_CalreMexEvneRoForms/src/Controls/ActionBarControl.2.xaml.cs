@@ -7,7 +7,6 @@ using CalreMex.EvneRo.Forms.Behaviors;
 
 namespace CalreMex.EvneRo.Forms.Controls
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActionBarControl : ContentView
     {
         private Grid LayoutRoot;

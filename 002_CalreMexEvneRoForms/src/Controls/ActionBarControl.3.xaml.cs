@@ -88,6 +88,15 @@ namespace CalreMex.EvneRo.Forms.Controls
             BindableProperty.Create("BadgeNumber", typeof(int), typeof(ActionBarControl), 0);
 
         /// <summary>
+        /// Builds the slide-in menu; ShowMenuAsync calls this on the first open.
+        /// </summary>
+        protected override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            LoadUnderlayAndMenu();
+        }
+
+        /// <summary>
         /// Works only when hosted directly in a Grid; otherwise no underlay or menu is created and
         /// the method returns silently.
         /// </summary>

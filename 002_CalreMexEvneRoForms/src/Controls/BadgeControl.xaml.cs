@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace CalreMex.EvneRo.Forms.Controls
 {
-	[XamlCompilation(XamlCompilationOptions.SkipDefaultCompilation)]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class BadgeControl : Frame
 	{
 		public static readonly BindableProperty TextColorProperty =

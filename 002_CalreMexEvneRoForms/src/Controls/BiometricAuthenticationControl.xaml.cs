@@ -14,7 +14,7 @@ namespace CalreMex.EvneRo.Forms.Controls
         /// </summary>
         public static readonly BindableProperty BiometryTypeProperty =
             BindableProperty.Create(nameof(BiometryType), typeof(BiometryAuthenticationType),
-                typeof(BiometricAuthenticationControl), BiometryAuthenticationType.NotSupported, BindingMode.OneWay,
+                typeof(BiometricAuthenticationControl), BiometryAuthenticationType.None, BindingMode.OneWay,
                 propertyChanged: OnBiometryTypeTypePropertyChanged);
 
         public static readonly BindableProperty CommandProperty =

@@ -146,8 +146,8 @@ namespace CalreMex.EvneRo.Forms.Controls
                 // Set before the view becomes Content in the finally block.
                 view.BindingContext = Item;
 
-                // Very Special Case: If we are dealing with a Table datafield, make it taller than normal
-                if (Item is DataField df && df.FieldType == DataFieldType.Table)
+                // Very Special Case: If we are dealing with an HTML (table) datafield, make it taller than normal
+                if (Item is DataField df && df.FieldType == DataFieldType.HtmlDocument)
                 {
                     vertical = LayoutOptions.FillAndExpand;
                 }

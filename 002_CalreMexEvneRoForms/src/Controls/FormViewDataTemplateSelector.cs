@@ -19,7 +19,8 @@ namespace CalreMex.EvneRo.Forms.Controls
             {
                 return DataItemTemplate;
             }
-            else if (!(item is DataField dataField))
+
+            if (!(item is DataField dataField))
             {
                 return TextTemplate;
             }
@@ -29,19 +30,19 @@ namespace CalreMex.EvneRo.Forms.Controls
             switch (dataField.FieldType)
             {
                 case DataFieldType.Text:
-                case DataFieldType.HyperLink:
-                case DataFieldType.View:
-                case DataFieldType.Creation:
-                case DataFieldType.Username:
+                case DataFieldType.WebAddress:
+                case DataFieldType.Telephone:
+                case DataFieldType.DatePeriod:
+                case DataFieldType.Login:
 
                     return TextTemplate;
-                case DataFieldType.Header:
+                case DataFieldType.Heading:
 
                     return HeadingTemplate;
-                case DataFieldType.Html:
+                case DataFieldType.HtmlDocument:
 
                     return HtmlDocumentTemplate;
-                case DataFieldType.Pdf:
+                case DataFieldType.Document:
 
                     return DocumentTemplate;
                 default:

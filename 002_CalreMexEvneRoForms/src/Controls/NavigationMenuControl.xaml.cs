@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalreMex.EvneRo.Forms.Extensions;
 using CalreMex.EvneRo.ViewModels;
+using MenuItem = CalreMex.EvneRo.ViewModels.MenuItem;
 
 // ReSharper disable AssignNullToNotNullAttribute
 // ReSharper disable PossibleNullReferenceException

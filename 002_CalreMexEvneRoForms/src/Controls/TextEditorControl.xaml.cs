@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace CalreMex.EvneRo.Forms.Controls {
-	[XamlFilePath("Controls/TextEditorControl.xaml")]
 	public partial class TextEditorControl : ContentView {
 		public static readonly BindableProperty HeaderProperty = BindableProperty.Create("Header", typeof(string), typeof(TextEditorControl), null, BindingMode.TwoWay);
 		public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(TextEditorControl), null, BindingMode.TwoWay);

@@ -101,7 +101,7 @@ namespace CalreMex.EvneRo.Forms.Controls
                 if (platform == Device.iOS || platform == Device.Android)
                 {
                     DataFieldType type = this.FieldType;
-                    return (type == DataFieldType.Phone || type == DataFieldType.Url || type == DataFieldType.Email);
+                    return (type == DataFieldType.Telephone || type == DataFieldType.WebAddress || type == DataFieldType.EmailAddress);
                 }
                 return false;
             }
@@ -121,9 +121,9 @@ namespace CalreMex.EvneRo.Forms.Controls
                     DataFieldType type = this.FieldType;
                     switch (type)
                     {
-                        case DataFieldType.Phone: { return "Images/IconPhone.png"; }
-                        case DataFieldType.Url: { return "Images/IconGlobe.png"; }
-                        case DataFieldType.Email: { return "Images/IconMail.png"; }
+                        case DataFieldType.Telephone: { return "Images/IconPhone.png"; }
+                        case DataFieldType.WebAddress: { return "Images/IconGlobe.png"; }
+                        case DataFieldType.EmailAddress: { return "Images/IconMail.png"; }
                         default: { return null; }
                     }
                 }
@@ -132,9 +132,9 @@ namespace CalreMex.EvneRo.Forms.Controls
                     DataFieldType type = this.FieldType;
                     switch (type)
                     {
-                        case DataFieldType.Phone: { return "IconPhone.png"; }
-                        case DataFieldType.Url: { return "IconGlobe.png"; }
-                        case DataFieldType.Email: { return "IconMail.png"; }
+                        case DataFieldType.Telephone: { return "IconPhone.png"; }
+                        case DataFieldType.WebAddress: { return "IconGlobe.png"; }
+                        case DataFieldType.EmailAddress: { return "IconMail.png"; }
                         default: { return null; }
                     }
                 }

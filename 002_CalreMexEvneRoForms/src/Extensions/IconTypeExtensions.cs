@@ -11,7 +11,7 @@ namespace CalreMex.EvneRo.Forms.Extensions
         /// </summary>
         internal static string GetIconUrl(this IconType iconType)
         {
-            if (iconType == IconType.Undefined)
+            if (iconType == IconType.None)
             {
                 return null;
             }

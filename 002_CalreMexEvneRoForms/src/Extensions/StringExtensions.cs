@@ -16,11 +16,11 @@ namespace CalreMex.EvneRo.Forms.Extensions
                 case Device.Android:
                     return PlatformType.Android;
                 case Device.iOS:
-                    return PlatformType.iOS;
+                    return PlatformType.Ios;
                 case Device.UWP:
-                    return PlatformType.UWP;
+                    return PlatformType.Uwp;
                 default:
-                    return PlatformType.Undefined;
+                    return PlatformType.Unknown;
             }
         }
     }

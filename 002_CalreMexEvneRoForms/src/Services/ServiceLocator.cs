@@ -104,7 +104,7 @@ namespace CalreMex.EvneRo.Forms.Services
 
             var storageService = this.container.Resolve<IStorageService>();
             var storageNamingService = this.container.Resolve<IStorageNamingService>();
-            string dataFolder = storageNamingService.GetPath(StorageFolder.DataFiles);
+            string dataFolder = storageNamingService.GetPath(StorageFolder.Data);
             // The data folder has to exist before any service that writes under it is resolved,
             // starting with log persistence.
             if (!await storageService.FolderExistsAsync(dataFolder))
@@ -124,7 +124,7 @@ namespace CalreMex.EvneRo.Forms.Services
             LocalizedResources.Culture = deviceInformationService.CurrentCultureInfo;
 
             this.container.Resolve<IAppCenterInitService>();
-            this.container.Resolve<IAppStateService>();
+            await this.container.Resolve<IAppStateService>().InitializeAsync(true);
 
             // Initialize App Settings and provide a unique device identifier if one has not already been provided.
             var settingsService = this.container.Resolve<ISettingsService>();

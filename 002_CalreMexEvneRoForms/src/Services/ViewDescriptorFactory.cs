@@ -8,8 +8,8 @@ using System;
 namespace CalreMex.EvneRo.Forms.Services
 {
     /// <summary>
-    /// Maps each screen to a descriptor naming its view type, optional arguments and whether it
-    /// opens modally; descriptors without arguments use the constructor's defaults.
+    /// Maps each screen to a descriptor naming its view type, optional arguments and whether its
+    /// push is animated; descriptors without arguments use the constructor's defaults.
     /// </summary>
     public class ViewDescriptorFactory : IViewDescriptorFactory
     {
@@ -45,15 +45,16 @@ namespace CalreMex.EvneRo.Forms.Services
 
         public IViewDescriptor GetDataItemFormViewDescriptor(DataItemViewArgs viewArgs)
         {
-            // Only UWP opens data item forms modally; other platforms push them onto the stack.
-            var useModalNavigation = deviceInformationService.PlatformType == PlatformType.UWP;
-            return new ViewDescriptor(typeof(DataItemFormView), viewArgs, useModalNavigation);
+            // The third argument is the push animation: UWP opens data item forms as if modal, without
+            // it; other platforms animate the push.
+            var useModalNavigation = deviceInformationService.PlatformType == PlatformType.Uwp;
+            return new ViewDescriptor(typeof(DataItemFormView), viewArgs, !useModalNavigation);
         }
 
         public IViewDescriptor GetDataItemListViewDescriptor(DataItemViewArgs viewArgs)
         {
-            var useModalNavigation = deviceInformationService.PlatformType == PlatformType.UWP;
-            return new ViewDescriptor(typeof(DataItemListView), viewArgs, useModalNavigation);
+            var useModalNavigation = deviceInformationService.PlatformType == PlatformType.Uwp;
+            return new ViewDescriptor(typeof(DataItemListView), viewArgs, !useModalNavigation);
         }
 
         public IViewDescriptor GetDataItemViewDescriptor(IDataItem dataItem, DataItemPath dataItemPath)
@@ -65,9 +66,9 @@ namespace CalreMex.EvneRo.Forms.Services
             {
                 case DataItemType.Root:
                     return GetHomeViewDescriptor();
-                case DataItemType.CompositeField:
+                case DataItemType.List:
                     return GetDataItemListViewDescriptor(viewArgs);
-                case DataItemType.CompositeItem:
+                case DataItemType.Form:
                     return GetDataItemFormViewDescriptor(viewArgs);
                 default:
                     return null;

@@ -3,7 +3,9 @@ using CalreMex.EvneRo.Common;
 using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Forms.Services;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace CalreMex.EvneRo.Forms.Views
 {

@@ -28,7 +28,8 @@ namespace CalreMex.EvneRo.Forms.Android.Extensions
             {
                 var child = viewGroup.GetChildAt(i);
 
-                var children = new List<View> { view };
+                // A child that is not a group is its own whole list; a group is put before its descendants.
+                var children = child is ViewGroup ? new List<View> { child } : new List<View>();
                 children.AddRange(child.GetAllChildren());
 
                 allChildren.AddRange(children);

@@ -3,6 +3,8 @@ using CalreMex.EvneRo.Forms.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalreMex.EvneRo.Forms.Controls.BottomAlignedListView), typeof(CalreMex.EvneRo.Forms.Android.Renderers.BottomAlignedListViewRenderer))]
+
 namespace CalreMex.EvneRo.Forms.Android.Renderers
 {
     /// <summary>

@@ -5,6 +5,8 @@ using Android.Widget;
 using CalreMex.EvneRo.Forms.Controls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalreMex.EvneRo.Forms.Controls.ColoredIcon), typeof(CalreMex.EvneRo.Forms.Android.Renderers.ColoredIconRenderer))]
+
 namespace CalreMex.EvneRo.Forms.Android.Renderers
 {
     /// <summary>

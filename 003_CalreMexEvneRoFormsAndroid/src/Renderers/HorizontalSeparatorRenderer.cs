@@ -4,6 +4,8 @@ using Android.Views;
 using CalreMex.EvneRo.Forms.Controls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalreMex.EvneRo.Forms.Controls.HorizontalSeparator), typeof(CalreMex.EvneRo.Forms.Android.Renderers.HorizontalSeparatorRenderer))]
+
 namespace CalreMex.EvneRo.Forms.Android.Renderers
 {
     /// <summary>

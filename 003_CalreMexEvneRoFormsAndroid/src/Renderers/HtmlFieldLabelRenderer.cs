@@ -12,6 +12,8 @@ using CalreMex.EvneRo.Forms.Android.Extensions;
 using CalreMex.EvneRo.Forms.Controls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalreMex.EvneRo.Forms.Controls.HtmlFieldLabel), typeof(CalreMex.EvneRo.Forms.Android.Renderers.HtmlFieldLabelRenderer))]
+
 namespace CalreMex.EvneRo.Forms.Android.Renderers
 {
     /// <summary>
@@ -57,7 +59,7 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
             this.voidTouchListener.CommandParameter = this.Element.CommandParameter;
             webView.SetOnTouchListener(this.voidTouchListener);
 
-            var validHtml = this.Element.Text.ToValidHtml(PlatformType.Mobile);
+            var validHtml = this.Element.Text.ToValidHtml(PlatformType.Android);
             webView.LoadDataWithBaseURL(BaseUrl, validHtml, TextHtmlMimeType, Utf8Encoding, null);
             this.SetNativeControl(webView);
         }
@@ -77,7 +79,7 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
             switch (e.PropertyName)
             {
                 case nameof(HtmlFieldLabel.Text):
-                    var validHtml = this.Element.Text.ToValidHtml(PlatformType.Mobile);
+                    var validHtml = this.Element.Text.ToValidHtml(PlatformType.Android);
                     this.Control.LoadDataWithBaseURL(BaseUrl, validHtml, TextHtmlMimeType, Utf8Encoding, null);
                     break;
                 case nameof(HtmlFieldLabel.Command):

@@ -2,6 +2,8 @@ using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CalreMex.EvneRo.Forms.Controls.ListDescriptionFieldLabel), typeof(CalreMex.EvneRo.Forms.Android.Renderers.ListDescriptionFieldLabelRenderer))]
+
 namespace CalreMex.EvneRo.Forms.Android.Renderers
 {
     /// <inheritdoc />

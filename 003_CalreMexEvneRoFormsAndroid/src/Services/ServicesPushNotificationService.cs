@@ -216,6 +216,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             var notificationIntent = new Intent(this.context, typeof(NotificationActionActivity));
 
             notificationIntent.AddFlags(ActivityFlags.ClearTop);
+            notificationIntent.PutExtra(MainActivity.IsLaunchedFromNotificationKey, true);
 
             // Request code 0 and notification id 0 are fixed, so a new notification replaces the
             // previous one and reuses its pending intent slot.
