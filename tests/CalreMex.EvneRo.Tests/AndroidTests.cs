@@ -12,6 +12,7 @@ using CalreMex.EvneRo.Forms.Android.Services;
 using CalreMex.EvneRo.Forms.Services;
 using CalreMex.EvneRo.Forms.Views;
 using CalreMex.EvneRo.Services.Settings;
+using CalreMex.EvneRo.Stubs.Server;
 using CalreMex.EvneRo.ViewModels;
 using Firebase.Messaging;
 using Xunit;
@@ -36,6 +37,7 @@ namespace CalreMex.EvneRo.Tests
             restrictions.PutBoolean(ManagedAppConfig.EnableMdmServerUrlEditingKey, true);
             RestrictionsManager.SetApplicationRestrictions(restrictions);
 
+            Server = SiteServer.StartAsync().GetAwaiter().GetResult();
             Activity = new MainActivity { Intent = new Intent(Intent.ActionMain) };
             Activity.PerformCreate(null);
             Activity.PerformStart();
@@ -48,10 +50,14 @@ namespace CalreMex.EvneRo.Tests
 
         public Xamarin.Forms.Page ShownPage { get; }
 
+        /// <summary>The site server, on 127.0.0.1 with a port of its own.</summary>
+        public SiteServer Server { get; }
+
         public void Dispose()
         {
             Activity.PerformStop();
             RestrictionsManager.SetApplicationRestrictions(new Bundle());
+            Server.DisposeAsync().AsTask().Wait();
         }
     }
 
