@@ -3,6 +3,7 @@ namespace CalreMex.EvneRo.Common
     public enum AuthType
     {
         Internal,
-        External
+        External,
+        Certificate
     }
 }

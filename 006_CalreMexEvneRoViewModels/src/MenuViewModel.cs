@@ -120,6 +120,12 @@ namespace CalreMex.EvneRo.ViewModels
         /// </summary>
         internal async Task OpenNotificationsAsync()
         {
+            // Nothing to open where the menu lists no notifications (a site without a history).
+            if (notificationsMenuItem == null)
+            {
+                return;
+            }
+
             var viewArgs = new MessageFolderViewArgs { FolderType = MessageFolderType.Alerts };
             await navigationService.NavigateAsync(viewDescriptorFactory.GetMessageFolderViewDescriptor(viewArgs));
         }

@@ -165,7 +165,7 @@ namespace Xamarin.Forms.Platform.Android
                 }
             }
 
-            page?.SendAppearing();
+            MainThreadSynchronizationContext.Run(() => page?.SendAppearing());
         }
 
         private void OnApplicationPropertyChanging(object sender, Xamarin.Forms.PropertyChangingEventArgs e)
@@ -439,6 +439,33 @@ namespace Xamarin.Forms.Platform.Android
             new Style(typeof(Label)) { Setters = { new Setter { Property = Label.FontSizeProperty, Value = AndroidPlatformServices.NamedSize(size) } } };
     }
 
+    /// <summary>
+    /// The main thread's SynchronizationContext: what runs "on the main thread" runs with it current, and work
+    /// posted to it (await continuations) runs on a pool thread with it current again, as on the UI thread.
+    /// </summary>
+    internal sealed class MainThreadSynchronizationContext : SynchronizationContext
+    {
+        private static readonly MainThreadSynchronizationContext Instance = new MainThreadSynchronizationContext();
+
+        public static void Run(Action action)
+        {
+            var callerContext = Current;
+            SetSynchronizationContext(Instance);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SetSynchronizationContext(callerContext);
+            }
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => ThreadPool.QueueUserWorkItem(_ => Run(() => d(state)));
+
+        public override SynchronizationContext CreateCopy() => this;
+    }
+
     /// <summary>Xamarin.Forms' platform services, headless: the main thread is whichever thread calls.</summary>
     internal sealed class AndroidPlatformServices : IPlatformServices
     {
@@ -472,7 +499,8 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        /// <summary>Runs the action at once, under the main thread's SynchronizationContext (not the caller's), as on Android.</summary>
+        public void BeginInvokeOnMainThread(Action action) => MainThreadSynchronizationContext.Run(action);
 
         public Ticker CreateTicker() => new AndroidTicker();
 

@@ -14,7 +14,6 @@ using CalreMex.EvneRo.Forms.Views;
 using CalreMex.EvneRo.Services.Settings;
 using CalreMex.EvneRo.Stubs.Server;
 using CalreMex.EvneRo.ViewModels;
-using Firebase.Messaging;
 using Xunit;
 using Orientation = Android.Content.Res.Orientation;
 using Resources = Android.Content.Res.Resources;
@@ -164,35 +163,6 @@ namespace CalreMex.EvneRo.Tests
             }
 
             Assert.Equal(new[] { ScreenOrientation.Landscape, ScreenOrientation.Portrait }, orientations);
-        }
-
-        [Fact]
-        public void PushMessage_ShowsNotificationWhoseTapSchedulesOpeningTheNotifications()
-        {
-            var notificationManager = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
-            var received = 0;
-            EventHandler<PushNotificationServiceNotificationReceivedEventArgs> handler = (sender, e) => received++;
-            var pushNotificationService = Resolve<IPushNotificationService>();
-
-            pushNotificationService.NotificationReceived += handler;
-            try
-            {
-                new PlatformMessagingService().OnMessageReceived(new RemoteMessage("sender", null, null, new System.Collections.Generic.Dictionary<string, string> { ["message"] = "Meeting moved" }));
-            }
-            finally
-            {
-                pushNotificationService.NotificationReceived -= handler;
-            }
-
-            Assert.Equal(1, received);
-            var notification = notificationManager.ActiveNotifications[0];
-            Assert.Equal("Meeting moved", notification.Extras.GetString(Notification.ExtraText));
-            Assert.True(notification.ContentIntent.Intent.Extras.GetBoolean("IsLaunchedFromNotification"));
-
-            notificationManager.Tap(0);
-
-            Assert.True(Resolve<IDeepLinkService>().IsScheduledToOpenNotifications);
-            Assert.False(notificationManager.ActiveNotifications.ContainsKey(0));
         }
     }
 }

@@ -37,12 +37,47 @@ namespace CalreMex.EvneRo.Tests
             }
         }
 
-        public static bool WaitFor(Func<bool> condition) => SpinWait.SpinUntil(condition, Timeout);
+        /// <summary>Looks again until <paramref name="condition"/> holds; a look that fails while the screen is changing counts as not yet.</summary>
+        public static bool WaitFor(Func<bool> condition) => SpinWait.SpinUntil(() =>
+        {
+            try
+            {
+                return condition();
+            }
+            catch (Exception e) when (e is NullReferenceException || e is InvalidOperationException)
+            {
+                return false;
+            }
+        }, Timeout);
+
+        /// <summary>Pages whose appearing has run (their view model set up), as a person never outpaces it.</summary>
+        private static readonly HashSet<Page> Appeared = TrackAppearing();
+
+        /// <summary>Makes the tracking start at the driver's first use, not only at its first look at a page.</summary>
+        static AppDriver()
+        {
+        }
+
+        private static HashSet<Page> TrackAppearing()
+        {
+            var pages = new HashSet<Page> { CurrentPage };
+            Xamarin.Forms.Application.Current.PageAppearing += (sender, page) => { lock (pages) pages.Add(page); };
+            Xamarin.Forms.Application.Current.PageDisappearing += (sender, page) => { lock (pages) pages.Remove(page); };
+            return pages;
+        }
+
+        private static bool HasAppeared(Page page)
+        {
+            lock (Appeared)
+            {
+                return Appeared.Contains(page);
+            }
+        }
 
         /// <summary>Waits until a page of type <typeparamref name="T"/> is on screen and returns it.</summary>
         public static T WaitForPage<T>() where T : Page
         {
-            if (!WaitFor(() => CurrentPage is T))
+            if (!WaitFor(() => CurrentPage is T page && HasAppeared(page)))
             {
                 throw new TimeoutException($"{typeof(T).Name} not shown; on screen: {CurrentPage?.GetType().Name}, dialog: {(Dialog.Current as AlertDialog)?.Title} {(Dialog.Current as AlertDialog)?.Message}");
             }
@@ -96,6 +131,7 @@ namespace CalreMex.EvneRo.Tests
         {
             var button = Find<Button>().FirstOrDefault(b => b.Text == text)
                 ?? throw new InvalidOperationException($"No button '{text}' on {CurrentPage?.GetType().Name}: {string.Join(", ", Find<Button>().Select(b => b.Text))}");
+            WaitFor(() => button.IsEnabled); // a person waits while the page is busy
             ((IButtonController)button).SendClicked();
         }
 
@@ -105,6 +141,41 @@ namespace CalreMex.EvneRo.Tests
             list = list ?? Find<ListView>().First();
             var index = list.ItemsSource.Cast<object>().ToList().IndexOf(item);
             list.NotifyRowTapped(index, null);
+        }
+
+        /// <summary>Taps the visible icon button (e.g. of the action bar) showing the app resource <paramref name="iconKey"/>.</summary>
+        public static void TapIcon(string iconKey)
+        {
+            var source = Xamarin.Forms.Application.Current.Resources[iconKey];
+            Func<ImageButton> find = () => Find<ImageButton>().FirstOrDefault(b => b.Source == source && b.IsEnabled);
+            var button = WaitFor(() => find() != null) ? find()
+                : throw new InvalidOperationException($"No icon '{iconKey}' on {CurrentPage?.GetType().Name}");
+            ((IButtonController)button).SendClicked();
+        }
+
+        /// <summary>Taps the side menu's entry named <paramref name="name"/>, opening the menu with the action bar's menu button unless it is shown beside the page.</summary>
+        public static void TapMenuItem(string name)
+        {
+            Func<ListView> list = () => Find<ListView>().FirstOrDefault(l => l.ItemsSource?.OfType<ViewModels.MenuItem>().Any(i => i.Name == name) == true);
+            if (list() == null)
+            {
+                TapIcon("IconMenu");
+            }
+
+            if (!WaitFor(() => list() != null))
+            {
+                throw new InvalidOperationException($"No menu entry '{name}' on {CurrentPage?.GetType().Name}");
+            }
+
+            TapItem(list().ItemsSource.OfType<ViewModels.MenuItem>().First(i => i.Name == name), list());
+        }
+
+        /// <summary>Flips the switch under the header <paramref name="header"/>.</summary>
+        public static void Toggle(string header)
+        {
+            var field = Find<Element>().First(e => (e.GetType().GetProperty("Header")?.GetValue(e) as string) == header);
+            var toggle = Descendants(field).OfType<Switch>().First();
+            toggle.IsToggled = !toggle.IsToggled;
         }
 
         /// <summary>
@@ -119,7 +190,13 @@ namespace CalreMex.EvneRo.Tests
                 Dialog.Current.OnBackPressed();
             }
 
-            ServiceLocator.Instance.Resolve<IAppResetService>().ResetAppAsync().Wait();
+            // A load the reset cuts short may ask the person to acknowledge its failure first.
+            var reset = ServiceLocator.Instance.Resolve<IAppResetService>().ResetAppAsync();
+            while (!reset.Wait(50))
+            {
+                Dialog.Current?.OnBackPressed();
+            }
+
             return WaitForPage<SiteUrlView>();
         }
 
@@ -145,6 +222,14 @@ namespace CalreMex.EvneRo.Tests
         /// <summary>Waits for the popup on screen.</summary>
         public static AlertDialog WaitForDialog()
             => Dialog.WaitForCurrent(Timeout) as AlertDialog ?? throw new TimeoutException("No popup shown on " + CurrentPage?.GetType().Name);
+
+        /// <summary>Picks the entry <paramref name="label"/> of the popup menu on screen.</summary>
+        public static void Choose(string label)
+        {
+            var dialog = WaitForDialog();
+            var index = dialog.Items.IndexOf(label);
+            dialog.ClickItem(index >= 0 ? index : throw new InvalidOperationException($"No entry '{label}' in popup '{dialog.Title}': {string.Join(", ", dialog.Items)}"));
+        }
 
         /// <summary>Presses the popup's positive (OK, Yes) or negative (Cancel, No) button and returns the popup.</summary>
         public static AlertDialog Answer(bool positive)

@@ -155,6 +155,8 @@ namespace CalreMex.EvneRo.Tests
         [Fact]
         public async Task Home_ListsTheServersPlans_OpensATappedOneAndScheduledNotifications_ReloadsOnRefresh()
         {
+            // Only a JSON site keeps the notification history that a scheduled tap opens.
+            server.Site.Settings.UseJsonApi = true;
             await SignInAsync();
             container.Resolve<IDeepLinkService>().IsScheduledToOpenNotifications = true;
             var viewModel = container.Resolve<HomeViewModel>();

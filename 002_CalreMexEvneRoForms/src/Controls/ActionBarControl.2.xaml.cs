@@ -211,7 +211,9 @@ namespace CalreMex.EvneRo.Forms.Controls
                 InputTransparent = true,
                 Margin = ForPlatform(new Thickness(0, 5, 5, 0), new Thickness(0, 7, 5, 0))
             };
-            badge.SetBinding(BadgeControl.NumberProperty, "BadgeNumber");
+            // One-way: the badge's two-way default would write the count back onto BadgeNumber,
+            // which drops the bar's own one-way binding to the view model.
+            badge.SetBinding(BadgeControl.NumberProperty, "BadgeNumber", BindingMode.OneWay);
             menuGrid.Children.Add(badge);
 
             return menuGrid;

@@ -23,15 +23,14 @@ namespace CalreMex.EvneRo.Services.Application
         }
 
         /// <summary>
-        /// The screen's shorter side in device-independent units decides, so the answer is the same
-        /// in either orientation.
+        /// The screen's shorter side in device-independent units (the units ScreenWidth and
+        /// ScreenHeight are in) decides, so the answer is the same in either orientation.
         /// </summary>
         public bool CanSupportSideMenu
         {
             get
             {
-                var scaleFactor = deviceInformationService.ScreenScaleFactor > 0 ? deviceInformationService.ScreenScaleFactor : 1;
-                var shortSide = Math.Min(deviceInformationService.ScreenWidth, deviceInformationService.ScreenHeight) / scaleFactor;
+                var shortSide = Math.Min(deviceInformationService.ScreenWidth, deviceInformationService.ScreenHeight);
                 return shortSide >= MinimumSideMenuScreenWidth;
             }
         }

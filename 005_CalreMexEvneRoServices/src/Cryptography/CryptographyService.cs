@@ -35,10 +35,10 @@ namespace CalreMex.EvneRo.Services.Cryptography
         #region Private Properties
 
         /// <summary>
-        /// External (certificate) logins use the stored password as key material; every other auth
-        /// type uses the username, so changing the auth type makes earlier ciphertext unreadable.
+        /// Certificate logins use the stored password as key material; every other auth type uses
+        /// the username, so changing the auth type makes earlier ciphertext unreadable.
         /// </summary>
-        private string Password => settingsService.AppSettings.AuthType == AuthType.External ? settingsService.AppSettings.Password : settingsService.AppSettings.Username;
+        private string Password => settingsService.AppSettings.AuthType == AuthType.Certificate ? settingsService.AppSettings.Password : settingsService.AppSettings.Username;
 
         private string Salt => settingsService.AppSettings.AppInstanceId;
 

@@ -107,7 +107,7 @@ namespace CalreMex.EvneRo.Services.EntityAction
 
         /// <summary>
         /// Empty or whitespace values are ignored. HTML fields skip the menu and open straight into
-        /// the HTML view.
+        /// the HTML view; document fields (attachments) open through the document handling.
         /// </summary>
         public async Task ActionDataFieldAsync(DataField dataField)
         {
@@ -135,6 +135,11 @@ namespace CalreMex.EvneRo.Services.EntityAction
                 case DataFieldType.HtmlDocument:
                 {
                     await documentHandlingService.ShowHtmlContentAsync(dataField.Label, dataField.Value);
+                    return;
+                }
+                case DataFieldType.Document:
+                {
+                    await documentHandlingService.OpenDocumentAsync(dataField.Label, dataField.Value, dataField.MimeType);
                     return;
                 }
                 default:

@@ -12,7 +12,7 @@ namespace CalreMex.EvneRo.Services.PushNotifications
     /// Keeps the site told of the device's push token and opens the messages when the user taps a
     /// notification. A token that changes is stored and reported once the user is signed in online
     /// (through the JSON API, or the XML devicetoken call); a tap while signed out is remembered in
-    /// IDeepLinkService for after the sign-in.
+    /// IDeepLinkService for the home screen to act on once its data is loaded after the sign-in.
     /// </summary>
     public class PushNotificationHandlingService : IPushNotificationHandlingService, IDisposable
     {
@@ -61,7 +61,6 @@ namespace CalreMex.EvneRo.Services.PushNotifications
             this.pushNotificationService.DeviceTokenUpdated += OnPushNotificationServiceDeviceTokenUpdated;
             this.pushNotificationService.NotificationActioned += OnPushNotificationServiceNotificationActioned;
             this.authenticationService.StatusChanged += OnAuthenticationServiceStatusChanged;
-            this.navigationService.Navigated += OnNavigationServiceNavigated;
         }
 
         public void Dispose()
@@ -74,7 +73,6 @@ namespace CalreMex.EvneRo.Services.PushNotifications
             pushNotificationService.DeviceTokenUpdated -= OnPushNotificationServiceDeviceTokenUpdated;
             pushNotificationService.NotificationActioned -= OnPushNotificationServiceNotificationActioned;
             authenticationService.StatusChanged -= OnAuthenticationServiceStatusChanged;
-            navigationService.Navigated -= OnNavigationServiceNavigated;
             isDisposed = true;
         }
 
@@ -119,11 +117,6 @@ namespace CalreMex.EvneRo.Services.PushNotifications
             deepLinkService.IsScheduledToOpenNotifications = true;
             OpenScheduledNotifications();
         }
-
-        /// <summary>
-        /// A tap remembered while signed out is acted on at the first screen shown after sign-in.
-        /// </summary>
-        private void OnNavigationServiceNavigated(object sender, NavigationServiceNavigatedEventArgs e) => OpenScheduledNotifications();
 
         private void OpenScheduledNotifications()
         {

@@ -74,14 +74,15 @@ namespace CalreMex.EvneRo.Services.Settings
         }
 
         /// <summary>
-        /// Only the server URL, username and two attachment flags are refreshed here. IsMdmEnabled
-        /// and both editing flags keep the values read in the constructor. A null configuration
-        /// clears the URL and username and sets both attachment flags to false.
+        /// A null configuration clears the URL and username and sets all flags to false.
         /// </summary>
         public void Update(IManagedAppConfig configuration)
         {
+            this.IsMdmEnabled = configuration?.IsMdmEnabled ?? false;
             this.ServerUrl = configuration?.ServerUrl;
+            this.EnableMdmServerUrlEditing = configuration?.EnableMdmServerUrlEditing ?? false;
             this.Username = configuration?.Username;
+            this.EnableMdmUsernameEditing = configuration?.EnableMdmUsernameEditing ?? false;
             this.DisableDownloadingAttachments = configuration?.DisableDownloadingAttachments ?? false;
             this.DisableStoringAttachments = configuration?.DisableStoringAttachments ?? false;
         }
