@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Threading;
 using System.Threading.Tasks;
 using CalreMex.EvneRo.Common;
-using CalreMex.EvneRo.Common.Entities;
 using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Common.Logging;
+using CalreMex.EvneRo.Forms.Services;
 using CalreMex.EvneRo.Localization;
 using CalreMex.EvneRo.Services.Analytics;
 using CalreMex.EvneRo.Services.Application;
@@ -23,15 +21,11 @@ using CalreMex.EvneRo.Services.DeepLink;
 using CalreMex.EvneRo.Services.DeviceInformation;
 using CalreMex.EvneRo.Services.EntityAction;
 using CalreMex.EvneRo.Services.Messaging;
-using CalreMex.EvneRo.Services.PushNotifications;
-using CalreMex.EvneRo.Services.Security;
 using CalreMex.EvneRo.Services.Serializers;
 using CalreMex.EvneRo.Services.Settings;
 using CalreMex.EvneRo.Services.Storage;
-using CalreMex.EvneRo.Services.UserActivity;
 using CalreMex.EvneRo.Services.UserInteraction;
 using CalreMex.EvneRo.Stubs.Server;
-using Newtonsoft.Json.Linq;
 using Unity;
 using Unity.Lifetime;
 using Xunit;
@@ -47,212 +41,48 @@ namespace CalreMex.EvneRo.Tests
     }
 
     /// <summary>
-    /// The shared services with their real dependencies, registered as ServiceLocator registers them
-    /// (platform and Forms services are recording fakes), against stubs/Server on 127.0.0.1.
+    /// The shared services with their real dependencies and the real view descriptor factory, registered as
+    /// ServiceLocator registers them (platform services are recording fakes), against stubs/Server on 127.0.0.1.
     /// </summary>
-    [Collection(nameof(SharedServicesTests))]
-    public class SharedServicesTests : IAsyncLifetime
+    public abstract class SharedServicesSetup : IAsyncLifetime
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "shared-" + Guid.NewGuid().ToString("N"));
-        private readonly Fake popups = new Fake();
-        private readonly Fake navigation = new Fake();
-        private SiteServer server;
-        private IUnityContainer container;
+        protected readonly Fake popups = new Fake();
+        protected SiteServer server;
+        protected IUnityContainer container;
 
-        private IAuthenticationService Auth => container.Resolve<IAuthenticationService>();
+        protected IAuthenticationService Auth => container.Resolve<IAuthenticationService>();
 
-        private IAppSettings Settings => container.Resolve<ISettingsService>().AppSettings;
+        protected IAppSettings Settings => container.Resolve<ISettingsService>().AppSettings;
 
-        public Task InitializeAsync() => Task.CompletedTask;
+        public async Task InitializeAsync() => server = await SiteServer.StartAsync();
 
         public async Task DisposeAsync()
         {
             container?.Dispose();
             if (server != null) await server.DisposeAsync();
-            Directory.Delete(root, true);
+            if (Directory.Exists(root)) Directory.Delete(root, true);
         }
 
-        [Fact]
-        public async Task JsonSite_ConnectSignInReadPlansNotifyAndSignOut()
+        protected async Task StartAsync(INavigationService navigation = null, ManagedAppConfig managedAppConfig = null)
         {
-            await StartAsync(true);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl.TrimEnd('/'), false));
-            Assert.Equal(server.BaseUrl, Settings.BaseUrl);
-            Assert.True(Settings.UseJsonApi);
-
-            Assert.False(await Auth.AuthenticateInternallyAsync("jdoe", "wrong"));
-            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.AuthenticationService_InvalidCredentialsMessage));
-            bool? status = null;
-            Auth.StatusChanged += (s, e) => status = e.IsAuthenticated;
-            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
-            Assert.True(Auth.IsAuthenticated && status == true);
-            Assert.True(Settings.HasOwnPassword && Settings.CanSendSmsNotifications);
-
-            var attachment = await ReadPlansAsync("Finance", "IT Disaster Recovery");
-            Assert.StartsWith("%PDF", attachment);
-
-            Assert.True(await container.Resolve<IEntityActionService>().NotifyUsersAsync(new[] { "E00084" }, "Call-out test", true, false, false, false, false, null));
-            var box = await container.Resolve<IMessagingService>().GetMessageBoxAsync(true);
-            Assert.Contains(box.Folders.Single().Messages, x => x.Text == "Call-out test" && !x.IsRead);
-
-            await Auth.SignOutAsync();
-            Assert.False(Auth.IsAuthenticated);
-            Assert.Null(Settings.AuthSessionKey);
-            Assert.Empty(server.Site.Sessions);
-        }
-
-        [Fact]
-        public async Task XmlSite_ConnectSignInReadPlansAndSignOut()
-        {
-            await StartAsync(false);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
-            Assert.False(Settings.UseJsonApi);
-
-            Assert.False(await Auth.AuthenticateInternallyAsync("jdoe", "wrong"));
-            Assert.Contains(popups.Calls, x => x.Contains("The user name or password is incorrect."));
-            Assert.False(await Auth.AuthenticateInternallyAsync("jdoe", " "));
-            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.UserInteractionService_UserCredentialsRequiredCaption));
-
-            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
-            Assert.StartsWith("%PDF", await ReadPlansAsync("Finance", "IT Disaster Recovery"));
-
-            await Auth.SignOutAsync();
-            Assert.Empty(server.Site.Sessions);
-        }
-
-        [Fact]
-        public async Task ConnectToSite_FailsForUnreachableOrMalformedUrl()
-        {
-            await StartAsync(true);
-            Assert.False(await Auth.ConnectToSiteAsync("http://127.0.0.1:1/", false));
-            Assert.False(await Auth.ConnectToSiteAsync("http://", false));
-            Assert.Null(Settings.BaseUrl);
-        }
-
-        [Fact]
-        public async Task ExternalSignIn_NeedsTheTokenTheSsoPageCompleted()
-        {
-            await StartAsync(true);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
-            var token = Guid.NewGuid().ToString("N");
-            Assert.False(await Auth.AuthenticateExternallyAsync(token));
-            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.ExternalSignInView_SignInErrorMessage));
-
-            using (var browser = new HttpClient())
-            {
-                (await browser.GetAsync(server.BaseUrl + "mobile/app.ashx?SsoXamarinToken=" + token)).EnsureSuccessStatusCode();
-            }
-
-            Assert.True(await Auth.AuthenticateExternallyAsync(token));
-            Assert.Equal("sso.user", Settings.Username);
-        }
-
-        [Fact]
-        public async Task Password_SetResetAndChange()
-        {
-            await StartAsync(true);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
-            Assert.True(await Auth.AuthenticateInternallyAsync("asmith", "Welcome1"));
-            Assert.False(Settings.HasOwnPassword);
-
-            Assert.False(await Auth.ChangePasswordAsync("Welcome1", "NewPass9", "NewPass8", true));
-            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.AuthenticationService_PasswordsDontMatchMessage));
-            Assert.True(await Auth.ChangePasswordAsync("Welcome1", "NewPass9", "NewPass9", true));
-            Assert.True(Settings.HasOwnPassword);
-            Assert.Equal("NewPass9", server.Site.FindUser("asmith").Password);
-
-            await Auth.SignOutAsync();
-            Assert.True(await Auth.ResetPasswordAsync("asmith"));
-            var mailed = server.Site.Mail.Last().Split(' ').Last();
-            Assert.True(await Auth.AuthenticateInternallyAsync("asmith", mailed));
-            Assert.False(Settings.HasOwnPassword);
-
-            Assert.False(await Auth.ChangePasswordAsync("not it", "Another9", "Another9", false));
-            Assert.Contains(popups.Calls, x => x.Contains("The current password is incorrect."));
-            Assert.False(await Auth.ResetPasswordAsync("nobody"));
-        }
-
-        [Fact]
-        public async Task SignIn_OfflineAgainstStoredCredentials_WhenSiteUnreachable()
-        {
-            await StartAsync(false);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
-            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
-            await Auth.LockSessionAsync();
-            Assert.False(Auth.IsAuthenticated);
-
-            await server.DisposeAsync();
-            server = null;
-            Assert.False(await Auth.AuthenticateInternallyAsync("jdoe", "wrong"));
-            Assert.False(await Auth.AuthenticateInternallyAsync("asmith", "Welcome1"));
-            Assert.True(await Auth.AuthenticateInternallyAsync("JDOE", "Passw0rd!"));
-
-            Assert.False(await Auth.ChangePasswordAsync("Passw0rd!", "NewPass9", "NewPass9", false));
-            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.UserInteractionService_OnlineSignInRequiredCaption));
-        }
-
-        [Fact]
-        public async Task Session_LocksAfterInactivity()
-        {
-            await StartAsync(true);
-            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
-            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
-
-            Settings.UserInactivityTimeout = 0.01;
-            container.Resolve<IUserActivityService>().RegisterActivity();
-            Assert.True(Auth.IsAuthenticated);
-            bool IsShowingSignIn() { lock (navigation.Calls) return navigation.Calls.Any(x => x.StartsWith("NavigateAndClearAsync")); }
-            for (var i = 0; i < 50 && !IsShowingSignIn(); i++) await Task.Delay(100);
-
-            Assert.True(IsShowingSignIn());
-            Assert.False(Auth.IsAuthenticated);
-            Assert.NotNull(Settings.AuthSessionKey);
-        }
-
-        /// <summary>
-        /// Reads the plans through DataService, then stores the first attachment found in them and
-        /// returns its text.
-        /// </summary>
-        private async Task<string> ReadPlansAsync(params string[] planNames)
-        {
-            var dataService = container.Resolve<IDataService>();
-            var rootItem = await dataService.GetDataItemForPathAsync(new DataItemPath(null, new DataItemRef { Id = -1, Type = DataItemType.Root }));
-            Assert.Equal(planNames, rootItem.Items.Select(x => x.Name).OrderBy(x => x));
-
-            IEnumerable<DataItem> Flatten(DataItem x) => new[] { x }.Concat((x.Items ?? new List<DataItem>()).SelectMany(Flatten));
-            var url = rootItem.Items.SelectMany(Flatten).SelectMany(x => x.Fields ?? new List<DataField>()).First(x => x.Value?.Contains("Id=42") == true).Value;
-            var document = new OfflineDocument { MimeType = "application/pdf", Url = url };
-            Assert.True(await dataService.SaveOfflineDocumentAsync(document, CancellationToken.None));
-            return File.ReadAllText(container.Resolve<IStorageNamingService>().GetOfflineDocumentPath(document));
-        }
-
-        private async Task StartAsync(bool useJsonApi)
-        {
-            Directory.CreateDirectory(root);
-            var data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
-            data["Site"]["UseJsonApi"] = useJsonApi;
-            var dataFile = Path.Combine(root, "data.json");
-            File.WriteAllText(dataFile, data.ToString());
-            server = await SiteServer.StartAsync("http://127.0.0.1:0", dataFile);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
-
-            var c = new UnityContainer();
-            container = c;
+            var c = container = new UnityContainer();
             c.RegisterInstance<ILoggingService>(Logger.Current);
             c.RegisterInstance(Fake.Of<IPlatformInformationService>(new Fake(), ("get_CurrentCultureInfo", new CultureInfo("en-GB")),
                 ("get_ExecutingAssembly", typeof(CommunicationService).Assembly), ("get_OperatingSystemVersion", "14"), ("get_PlatformType", PlatformType.Android)));
-            c.RegisterInstance(Fake.Of<IManagedAppConfigService>(new Fake(), ("get_Configuration", new ManagedAppConfig())));
+            c.RegisterInstance(Fake.Of<IManagedAppConfigService>(new Fake(), ("get_Configuration", managedAppConfig ?? new ManagedAppConfig())));
             c.RegisterInstance(Fake.Of<INetworkInformationService>(new Fake(), ("get_IsOnline", true)));
             c.RegisterInstance(Fake.Of<IPopupAlertService>(popups));
-            c.RegisterInstance(Fake.Of<INavigationService>(navigation));
+            c.RegisterInstance(navigation ?? Fake.Of<INavigationService>(new Fake()));
             c.RegisterInstance(Fake.Of<IDispatcherService>(new Fake()));
-            c.RegisterInstance(Fake.Of<IViewDescriptorFactory>(new Fake()));
             c.RegisterInstance(Fake.Of<IPopupMenuService>(new Fake()));
             c.RegisterInstance(Fake.Of<IPlatformTaskService>(new Fake()));
             c.RegisterInstance(Fake.Of<IBiometricAuthenticationService>(new Fake()));
             c.RegisterInstance(Fake.Of<IPushNotificationService>(new Fake()));
 
             void Single<TFrom, TTo>() where TTo : TFrom => c.RegisterType<TFrom, TTo>(new ContainerControlledLifetimeManager());
+            Single<IViewDescriptorFactory, ViewDescriptorFactory>();
             Single<IDateTimeService, DateTimeService>();
             Single<IAppLifetimeService, AppLifetimeService>();
             Single<IDeviceInformationService, DeviceInformationService>();
@@ -264,17 +94,13 @@ namespace CalreMex.EvneRo.Tests
             Single<IXmlSerializer, XmlSerializer>();
             Single<ICryptographyService, CryptographyService>();
             Single<IUserInteractionService, UserInteractionService>();
-            Single<IUserActivityService, UserActivityService>();
             Single<ISettingsService, SettingsService>();
             Single<IXmlHttpClient, XmlHttpClient>();
             Single<ICommunicationService, CommunicationService>();
             Single<IDataStorageService, DataStorageService>();
-            Single<IPushNotificationHandlingService, PushNotificationHandlingService>();
             Single<IDataTransformationService, DataTransformationService>();
             Single<IDataService, DataService>();
             Single<IAuthenticationService, AuthenticationService>();
-            Single<ISessionTimeoutService, SessionTimeoutService>();
-            Single<ISecurityService, SecurityService>();
             Single<IEntityActionService, EntityActionService>();
             Single<IDocumentHandlingService, DocumentHandlingService>();
             Single<IAnalyticsService, AnalyticsService>();
@@ -282,12 +108,9 @@ namespace CalreMex.EvneRo.Tests
             Single<IDeepLinkService, DeepLinkService>();
 
             // The start-up steps of ServiceLocator.InitializeAsync that these services need.
-            var naming = c.Resolve<IStorageNamingService>();
-            await c.Resolve<IStorageService>().CreateFolderAsync(naming.GetPath(StorageFolder.Data));
+            await c.Resolve<IStorageService>().CreateFolderAsync(c.Resolve<IStorageNamingService>().GetPath(StorageFolder.Data));
             await c.Resolve<IAppStateService>().InitializeAsync(true);
             await c.Resolve<ISettingsService>().InitializeAsync();
-            c.Resolve<ISessionTimeoutService>();
-            c.Resolve<IPushNotificationHandlingService>();
         }
 
         /// <summary>
@@ -327,6 +150,51 @@ namespace CalreMex.EvneRo.Tests
 
                 return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
             }
+        }
+    }
+
+    /// <summary>The authentication rules and error paths that the job tests do not reach.</summary>
+    [Collection(nameof(SharedServicesTests))]
+    public class SharedServicesTests : SharedServicesSetup
+    {
+        [Fact]
+        public async Task ConnectToSite_EndsTheUrlWithASlash_AndRefusesAMalformedOne()
+        {
+            await StartAsync();
+            Assert.False(await Auth.ConnectToSiteAsync("http://", false));
+            Assert.Null(Settings.BaseUrl);
+            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl.TrimEnd('/'), false));
+            Assert.Equal(server.BaseUrl, Settings.BaseUrl);
+        }
+
+        [Fact]
+        public async Task SignIn_BlankPasswordUnfinishedSsoTokenAndRecoveryForAnUnknownUser_Fail()
+        {
+            server.Site.Settings.UseJsonApi = true;
+            await StartAsync();
+            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
+            Assert.False(await Auth.AuthenticateInternallyAsync("jdoe", " "));
+            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.UserInteractionService_UserCredentialsRequiredCaption));
+            Assert.False(await Auth.AuthenticateExternallyAsync(Guid.NewGuid().ToString("N")));
+            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.ExternalSignInView_SignInErrorMessage));
+            Assert.False(await Auth.ResetPasswordAsync("nobody"));
+            Assert.False(Auth.IsAuthenticated);
+        }
+
+        [Fact]
+        public async Task SignInOffline_OnlyTheStoredUserInAnyCase_AndItCannotChangeThePassword()
+        {
+            await StartAsync();
+            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
+            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
+            await Auth.LockSessionAsync();
+
+            await server.DisposeAsync();
+            server = null;
+            Assert.False(await Auth.AuthenticateInternallyAsync("asmith", "Welcome1"));
+            Assert.True(await Auth.AuthenticateInternallyAsync("JDOE", "Passw0rd!"));
+            Assert.False(await Auth.ChangePasswordAsync("Passw0rd!", "NewPass9", "NewPass9", false));
+            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.UserInteractionService_OnlineSignInRequiredCaption));
         }
     }
 }
