@@ -11,22 +11,10 @@ using Newtonsoft.Json.Linq;
 
 namespace CalreMex.EvneRo.Stubs.Server
 {
-    public class SiteSettings
+    /// <summary>The site's config (what site/config and siteconfig report) and the server's own rules.</summary>
+    public class SiteSettings : SiteConfig
     {
-        public bool UseJsonApi { get; set; }
-        public string CodeBaseVersion { get; set; }
-        public string BrandingColor { get; set; }
-        public int UserValidationInterval { get; set; }
-        public int UserInactivityTimeout { get; set; }
         public int RefreshFrequency { get; set; }
-        public bool IsGdprEnabled { get; set; }
-        public bool IsSsoEnabled { get; set; }
-        public bool IsMdmRequired { get; set; }
-        public bool DisableDownloadingAttachments { get; set; }
-        public bool DisableStoringAttachments { get; set; }
-        public bool DisableAnalytics { get; set; }
-        public bool SupportsNotificationHistory { get; set; }
-        public bool SendToWorkDevicesOnly { get; set; }
         public int SessionMinutes { get; set; } = 60;
         public int MinPasswordLength { get; set; } = 6;
         /// <summary>Single sign-on user the identity page signs in at once (as a signed-in browser would); null shows its form.</summary>
