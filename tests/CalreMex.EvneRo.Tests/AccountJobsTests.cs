@@ -72,7 +72,7 @@ namespace CalreMex.EvneRo.Tests
         [InlineData(false)]
         public void ChangePassword_FromSettingsChangesItOnTheSite(bool json)
         {
-            SignInToLoadedHome(json);
+            AppDriver.SignIn(fixture, json);
             AppDriver.TapMenuItem(LocalizedResources.View_SettingsMenuLabel);
             AppDriver.WaitForPage<SettingsView>();
             AppDriver.Tap(LocalizedResources.SettingsView_ChangePasswordButtonLabel);
@@ -102,7 +102,7 @@ namespace CalreMex.EvneRo.Tests
         public void SignOut_EndsTheSiteSessionAndShowsSignIn(bool json)
         {
             var before = fixture.Server.Site.Sessions.Keys.ToList();
-            SignInToLoadedHome(json);
+            AppDriver.SignIn(fixture, json);
             var session = fixture.Server.Site.Sessions.Keys.Except(before).Single();
             AppDriver.TapMenuItem(LocalizedResources.View_SignOutMenuLabel);
             AppDriver.Answer(true);
@@ -118,7 +118,7 @@ namespace CalreMex.EvneRo.Tests
         [Fact]
         public void BiometricSignIn_IsNotOfferedOnAndroid()
         {
-            SignInToLoadedHome(true);
+            AppDriver.SignIn(fixture, true);
             AppDriver.TapMenuItem(LocalizedResources.View_SignOutMenuLabel);
             AppDriver.Answer(true);
             var signIn = (SignInViewModel)AppDriver.WaitForPage<SignInView>().BindingContext;
@@ -133,7 +133,7 @@ namespace CalreMex.EvneRo.Tests
         public void SessionTimeout_LocksTheSessionAfterTheInactivityTimeout()
         {
             var before = fixture.Server.Site.Sessions.Keys.ToList();
-            SignInToLoadedHome(true);
+            AppDriver.SignIn(fixture, true);
             var session = fixture.Server.Site.Sessions.Keys.Except(before).Single();
             var authenticationService = ServiceLocator.Instance.Resolve<IAuthenticationService>();
             Assert.Equal(TimeSpan.FromMinutes(fixture.Server.Site.Settings.UserInactivityTimeout), authenticationService.UserInactivityTimeout);
@@ -151,7 +151,7 @@ namespace CalreMex.EvneRo.Tests
         [Fact]
         public void AppLockout_ClearDataUnlocksTheApp()
         {
-            SignInToLoadedHome(false);
+            AppDriver.SignIn(fixture, false);
             ServiceLocator.Instance.Resolve<ISecurityService>().LockAppAsync().Wait();
             AppDriver.WaitForPage<AppLockoutView>();
             Assert.True(ServiceLocator.Instance.Resolve<ISettingsService>().AppSettings.IsLockedOut);
@@ -160,9 +160,6 @@ namespace CalreMex.EvneRo.Tests
             AppDriver.WaitForPage<SiteUrlView>();
             Assert.False(ServiceLocator.Instance.Resolve<ISettingsService>().AppSettings.IsLockedOut);
         }
-
-        /// <summary>Signs in as jdoe and waits, as a person does, for the home page's plans.</summary>
-        private void SignInToLoadedHome(bool json) => WaitForPlans(AppDriver.SignIn(fixture, json));
 
         private static void WaitForPlans(HomeView home) => Assert.True(AppDriver.WaitFor(() => ((HomeViewModel)home.BindingContext).Items?.Count > 0));
 

@@ -8,6 +8,7 @@ using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Forms.Services;
 using CalreMex.EvneRo.Forms.Views;
 using CalreMex.EvneRo.Localization;
+using CalreMex.EvneRo.ViewModels;
 using Xamarin.Forms;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 
@@ -209,14 +210,20 @@ namespace CalreMex.EvneRo.Tests
             return WaitForPage<SignInView>();
         }
 
-        /// <summary>Connects and signs in with the user's password; returns the home page.</summary>
+        /// <summary>Connects and signs in with the user's password; returns the home page once it lists the plans.</summary>
         public static HomeView SignIn(MainActivityFixture fixture, bool useJsonApi, string username = "jdoe", string password = "Passw0rd!")
         {
             Connect(fixture, useJsonApi);
             Type(LocalizedResources.SignInView_UsernameLabel, username);
             Type(LocalizedResources.SignInView_PasswordLabel, password);
             Tap(LocalizedResources.SignInView_SignInButtonLabel);
-            return WaitForPage<HomeView>();
+            var home = WaitForPage<HomeView>();
+            if (!WaitFor(() => ((HomeViewModel)home.BindingContext).Items?.Count > 0))
+            {
+                throw new TimeoutException("Home lists no plans");
+            }
+
+            return home;
         }
 
         /// <summary>Waits for the popup on screen.</summary>

@@ -83,7 +83,6 @@ namespace CalreMex.EvneRo.Tests
         public void BackButton_GoesBackAPage_AndOnTheFirstPageIsLeftToAndroid()
         {
             var home = AppDriver.SignIn(fixture, true);
-            Assert.True(AppDriver.WaitFor(() => ((ViewModels.HomeViewModel)home.BindingContext).Items?.Count > 0));
             AppDriver.TapItem(((ViewModels.HomeViewModel)home.BindingContext).Items[0]);
             Assert.True(AppDriver.WaitFor(() => AppDriver.CurrentPage != home));
 

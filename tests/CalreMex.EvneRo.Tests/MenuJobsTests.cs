@@ -32,9 +32,7 @@ namespace CalreMex.EvneRo.Tests
         /// <summary>Signs in and waits, as a person does, until the home page lists the plans.</summary>
         private HomeViewModel SignIn(bool json)
         {
-            var home = (HomeViewModel)AppDriver.SignIn(fixture, json).BindingContext;
-            Assert.True(AppDriver.WaitFor(() => home.Items?.Count > 0));
-            return home;
+            return (HomeViewModel)AppDriver.SignIn(fixture, json).BindingContext;
         }
 
         private SettingsView OpenSettings()
