@@ -87,8 +87,9 @@ namespace CalreMex.EvneRo.ViewModels
         {
             try
             {
-                // Passes whether a message is already shown; a false result skips the load.
-                var hasMessage = await BusyViewModel.StartLoadingAsync(Message != null);
+                // The busy indicator is only requested while no message is shown; a false result
+                // skips the load.
+                var hasMessage = await BusyViewModel.StartLoadingAsync(Message == null);
                 if (!hasMessage)
                 {
                     return;

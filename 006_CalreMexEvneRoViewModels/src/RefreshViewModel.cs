@@ -50,16 +50,15 @@ namespace CalreMex.EvneRo.ViewModels
         /// <summary>
         /// Starts loading the data and logs the refresh.
         /// </summary>
-        private void Refresh()
+        private async void Refresh()
         {
-            // IsRefreshing is reset in finally, so an exception from the analytics call cannot
-            // leave the indicator stuck on.
+            // IsRefreshing is reset in finally, so an exception from the load or the analytics
+            // call cannot leave the indicator stuck on.
             try
             {
                 this.IsRefreshing = true;
-                // The returned task is not awaited, so IsRefreshing drops back to false as soon as
-                // the load starts, not when it ends. A null delegate only logs the event.
-                this.LoadDataDelegate?.Invoke();
+                // IsRefreshing stays true until the load ends. A null delegate only logs the event.
+                await (this.LoadDataDelegate?.Invoke() ?? Task.CompletedTask);
                 this.analyticsService.LogEvent(new RefreshData("Pull To Refresh"));
             }
             finally

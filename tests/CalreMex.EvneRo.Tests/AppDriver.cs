@@ -136,10 +136,10 @@ namespace CalreMex.EvneRo.Tests
             ((IButtonController)button).SendClicked();
         }
 
-        /// <summary>Taps the row of <paramref name="item"/> in the first visible list (or the given one).</summary>
+        /// <summary>Taps the row of <paramref name="item"/> in the visible list that shows it (or the given one).</summary>
         public static void TapItem(object item, ListView list = null)
         {
-            list = list ?? Find<ListView>().First();
+            WaitFor(() => (list = list ?? Find<ListView>().FirstOrDefault(l => l.ItemsSource?.Cast<object>().Contains(item) == true)) != null);
             var index = list.ItemsSource.Cast<object>().ToList().IndexOf(item);
             list.NotifyRowTapped(index, null);
         }

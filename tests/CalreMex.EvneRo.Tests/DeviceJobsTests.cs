@@ -122,15 +122,17 @@ namespace CalreMex.EvneRo.Tests
         }
 
         [Fact]
-        public void LoggedError_IsAppendedToTheLogFileInTheAppDataFolder()
+        public void LoggedErrorAndInformation_AreAppendedWithTheirDateToTheLogFileInTheAppDataFolder()
         {
             var path = Resolve<IStorageNamingService>().GetPath(StorageFolder.Application, StorageFile.Log);
             var line = "Error DJT: " + Guid.NewGuid();
 
             Logger.Current.LogError(line.Substring("Error ".Length));
+            Logger.Current.LogInformation("DJT: " + line);
 
             Assert.StartsWith(Resolve<IDeviceInformationService>().StorageRootPath, path);
             Assert.True(AppDriver.WaitFor(() => ReadShared(path).Contains(line)));
+            Assert.True(AppDriver.WaitFor(() => ReadShared(path).Contains($"{DateTime.Now:yyyy-MM-dd} ") && ReadShared(path).Contains("Information DJT: " + line)));
         }
 
         /// <summary>Reads the file as another program would, past the app's lock on it.</summary>

@@ -89,6 +89,9 @@ namespace CalreMex.EvneRo.Tests
             // The breadcrumb: Home > Finance > Responsibilities > Doe, Jane (current); tapping the plan goes back to it.
             Assert.Equal(new[] { "Finance", "Responsibilities", "Doe, Jane" }, form.MenuViewModel.DynamicMenuItems.Skip(1).Select(x => x.Name));
             BackTo("Finance");
+
+            // On the XML API, a section marked as a form view opens as one page of grouped fields.
+            if (!json) Assert.True(Shows(OpenForm("Recovery Objectives"), "Recovery Time Objective", "4 hours"));
         }
 
         private static HomeViewModel Home => (HomeViewModel)AppDriver.WaitForPage<HomeView>().BindingContext;
@@ -171,6 +174,7 @@ namespace CalreMex.EvneRo.Tests
             while (Context.StartedActivities.TryDequeue(out _)) { }
 
             TapField("Name");
+            Assert.Equal(LocalizedResources.UserInteractionService_DataFieldActionCaption, AppDriver.WaitForDialog().Title);
             AppDriver.Choose(LocalizedResources.UserInteractionService_ViewMenuItemLabel);
             Assert.Equal("Doe, Jane", ((DataFieldViewModel)AppDriver.WaitForPage<DataFieldView>().BindingContext).Value);
             fixture.Activity.OnBackPressed();

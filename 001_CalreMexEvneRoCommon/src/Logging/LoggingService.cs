@@ -10,24 +10,11 @@ namespace CalreMex.EvneRo.Common.Logging
     {
         #region ILoggingService Implementation
 
-        /// <summary>
-        /// Information messages are discarded and raise no event.
-        /// </summary>
-        public void LogInformation(string message)
-        {
-        }
+        public void LogInformation(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Information, message));
 
-        /// <summary>
-        /// Warning messages are discarded and raise no event.
-        /// </summary>
-        public void LogWarning(string message)
-        {
-        }
+        public void LogWarning(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Warning, message));
 
-        /// <summary>
-        /// Only errors raise EntryLogged, stamped in UTC rather than local time.
-        /// </summary>
-        public void LogError(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.UtcNow, LogEntryType.Error, message));
+        public void LogError(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Error, message));
 
         public event EventHandler<LoggingServiceEntryLoggedEventArgs> EntryLogged;
         #endregion

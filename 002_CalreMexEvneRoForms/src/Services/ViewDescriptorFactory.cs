@@ -60,8 +60,9 @@ namespace CalreMex.EvneRo.Forms.Services
         public IViewDescriptor GetDataItemViewDescriptor(IDataItem dataItem, DataItemPath dataItemPath)
         {
             var viewArgs = new DataItemViewArgs { DataItemPath = dataItemPath };
-            // Roots go to the home screen rather than a data view. Any other item type yields
-            // null, so callers must handle a missing descriptor.
+            // Roots go to the home screen rather than a data view; objects (fields plus child
+            // lists) are shown by the form view. Any other item type yields null, so callers must
+            // handle a missing descriptor.
             switch (dataItem.Type)
             {
                 case DataItemType.Root:
@@ -69,6 +70,7 @@ namespace CalreMex.EvneRo.Forms.Services
                 case DataItemType.List:
                     return GetDataItemListViewDescriptor(viewArgs);
                 case DataItemType.Form:
+                case DataItemType.Object:
                     return GetDataItemFormViewDescriptor(viewArgs);
                 default:
                     return null;

@@ -74,9 +74,8 @@ namespace CalreMex.EvneRo.Services.Logging
                     }
                 }
 
-                // Only the time of day is written, so entries from different days are not told
-                // apart. Example: "14:03:07.125 Information MS: ...".
-                streamWriter.WriteLine($"{e.DateTime:HH:mm:ss.fff} {e.Type} {e.Message}");
+                // Example: "2024-05-02 14:03:07.125 Information MS: ...".
+                streamWriter.WriteLine($"{e.DateTime:yyyy-MM-dd HH:mm:ss.fff} {e.Type} {e.Message}");
                 // Flushing after each line keeps the file complete if the process ends abruptly.
                 streamWriter.Flush();
             }

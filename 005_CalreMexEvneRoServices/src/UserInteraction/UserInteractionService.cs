@@ -133,7 +133,7 @@ namespace CalreMex.EvneRo.Services.UserInteraction
                 popupMenuItems.Add(this.GetPopupMenuItem(popupMenuAction));
             }
 
-            return await this.popupMenuService.DisplayPopupMenuAsync(string.Empty, popupMenuItems);
+            return await this.popupMenuService.DisplayPopupMenuAsync(LocalizedResources.UserInteractionService_DataFieldActionCaption, popupMenuItems);
         }
         #endregion
 
