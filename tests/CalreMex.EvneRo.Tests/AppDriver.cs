@@ -139,7 +139,7 @@ namespace CalreMex.EvneRo.Tests
         /// <summary>Taps the row of <paramref name="item"/> in the visible list that shows it (or the given one).</summary>
         public static void TapItem(object item, ListView list = null)
         {
-            WaitFor(() => (list = list ?? Find<ListView>().FirstOrDefault(l => l.ItemsSource?.Cast<object>().Contains(item) == true)) != null);
+            if (list == null) WaitFor(() => (list = Find<ListView>().FirstOrDefault(l => l.ItemsSource?.Cast<object>().Contains(item) == true)) != null);
             var index = list.ItemsSource.Cast<object>().ToList().IndexOf(item);
             list.NotifyRowTapped(index, null);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Android.App;
 using Android.Content;
 using CalreMex.EvneRo.Common;
@@ -125,14 +126,14 @@ namespace CalreMex.EvneRo.Tests
         public void LoggedErrorAndInformation_AreAppendedWithTheirDateToTheLogFileInTheAppDataFolder()
         {
             var path = Resolve<IStorageNamingService>().GetPath(StorageFolder.Application, StorageFile.Log);
-            var line = "Error DJT: " + Guid.NewGuid();
+            var id = Guid.NewGuid();
 
-            Logger.Current.LogError(line.Substring("Error ".Length));
-            Logger.Current.LogInformation("DJT: " + line);
+            Logger.Current.LogError("DJT: " + id);
+            Logger.Current.LogInformation("DJT: " + id);
 
             Assert.StartsWith(Resolve<IDeviceInformationService>().StorageRootPath, path);
-            Assert.True(AppDriver.WaitFor(() => ReadShared(path).Contains(line)));
-            Assert.True(AppDriver.WaitFor(() => ReadShared(path).Contains($"{DateTime.Now:yyyy-MM-dd} ") && ReadShared(path).Contains("Information DJT: " + line)));
+            Assert.True(AppDriver.WaitFor(() => ReadShared(path).Contains("Error DJT: " + id)));
+            Assert.True(AppDriver.WaitFor(() => Regex.IsMatch(ReadShared(path), $@"\d{{4}}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{{3}} Information DJT: {id}")));
         }
 
         /// <summary>Reads the file as another program would, past the app's lock on it.</summary>

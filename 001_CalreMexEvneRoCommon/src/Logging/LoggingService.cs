@@ -10,22 +10,22 @@ namespace CalreMex.EvneRo.Common.Logging
     {
         #region ILoggingService Implementation
 
-        public void LogInformation(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Information, message));
+        public void LogInformation(string message) => OnEntryLogged(LogEntryType.Information, message);
 
-        public void LogWarning(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Warning, message));
+        public void LogWarning(string message) => OnEntryLogged(LogEntryType.Warning, message);
 
-        public void LogError(string message) => OnEntryLogged(new LoggingServiceEntryLoggedEventArgs(DateTime.Now, LogEntryType.Error, message));
+        public void LogError(string message) => OnEntryLogged(LogEntryType.Error, message);
 
         public event EventHandler<LoggingServiceEntryLoggedEventArgs> EntryLogged;
         #endregion
 
         #region Private Methods
 
-        private void OnEntryLogged(LoggingServiceEntryLoggedEventArgs args)
+        private void OnEntryLogged(LogEntryType type, string message)
         {
             // The null-conditional call means logging with no subscribers does nothing and never
             // throws.
-            EntryLogged?.Invoke(this, args);
+            EntryLogged?.Invoke(this, new LoggingServiceEntryLoggedEventArgs(DateTime.Now, type, message));
         }
         #endregion
     }
