@@ -129,8 +129,9 @@ namespace CalreMex.EvneRo.ViewModels
 
 			var viewState = await GetViewStateAsync();
 			// A saved view state wins over the passed path, so after a restore the user lands on
-			// the sibling they last moved to, not the one first opened.
-			CurrentDataItemRef = viewState == null ? ViewArgs.DataItemPath.TopItem : viewState.CurrentDataItemRef;
+			// the sibling they last moved to, not the one first opened; a state saved without an
+			// item falls back to the passed path.
+			CurrentDataItemRef = viewState?.CurrentDataItemRef ?? ViewArgs.DataItemPath.TopItem;
 			// The parent path is kept from the args; only the last entry is replaced by the
 			// current item.
 			DataItemPath = new DataItemPath(ViewArgs.DataItemPath.ParentPath, CurrentDataItemRef);

@@ -38,8 +38,7 @@ namespace CalreMex.EvneRo.ViewModels
             : base(appLifetimeService, appStateService)
         {
             this.messagingService = messagingService;
-            // DataChanged may be null, leaving the subscription null; OnDisposing then calls
-            // Dispose on it without a null check.
+            // DataChanged may be null, leaving the subscription null; OnDisposing checks for that.
             onMessagingServiceDataChangedSubscription = this.messagingService.DataChanged
                 ?.ObserveOn(SynchronizationContext.Current)
                 .SelectMany(OnMessagingServiceDataChanged)
@@ -78,7 +77,7 @@ namespace CalreMex.EvneRo.ViewModels
 
         protected override void OnDisposing()
         {
-            onMessagingServiceDataChangedSubscription.Dispose();
+            onMessagingServiceDataChangedSubscription?.Dispose();
             BusyViewModel?.Dispose();
         }
 

@@ -79,7 +79,7 @@ namespace CalreMex.EvneRo.ViewModels
 
         protected override void OnDisposing()
         {
-            onMessagingServiceDataChangedSubscription.Dispose();
+            onMessagingServiceDataChangedSubscription?.Dispose();
             BusyViewModel?.Dispose();
         }
 

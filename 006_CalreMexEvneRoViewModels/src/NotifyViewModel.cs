@@ -252,8 +252,8 @@ namespace CalreMex.EvneRo.ViewModels
         {
             try
             {
-                // Always asks to start loading; a false result means another load is running, so
-                // navigation is skipped.
+                // Always asks to start loading, waiting for a load already running; a false result
+                // means the view model was disposed, so navigation is skipped.
                 var hasContacts = await BusyViewModel.StartLoadingAsync(true);
                 if (!hasContacts)
                 {

@@ -264,9 +264,9 @@ namespace CalreMex.EvneRo.ViewModels
 
                     await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.SetNewPassword);
 
-                    // The typed Password is passed as the old password, before it is cleared
-                    // below.
-                    await navigationService.NavigateAsync(viewDescriptorFactory.GetPasswordSetViewDescriptor(new PasswordSetViewArgs { OldPassword = Password }));
+                    // The password that signed in (typed or kept by the biometric service) is
+                    // passed as the old password, before the typed one is cleared below.
+                    await navigationService.NavigateAsync(viewDescriptorFactory.GetPasswordSetViewDescriptor(new PasswordSetViewArgs { OldPassword = password }));
 
                     Password = null;
                 }

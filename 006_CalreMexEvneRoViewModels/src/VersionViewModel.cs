@@ -87,9 +87,9 @@ namespace CalreMex.EvneRo.ViewModels
 
         private void OnAppSettingsPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only a BrandingColor change triggers a refresh of Version; other properties are
+            // Only the settings that Version reads trigger a refresh of it; other properties are
             // ignored.
-            if (e.PropertyName != nameof(settingsService.AppSettings.BrandingColor))
+            if (e.PropertyName != nameof(settingsService.AppSettings.BaseUrl) && e.PropertyName != nameof(settingsService.AppSettings.UseJsonApi))
             {
                 return;
             }

@@ -55,6 +55,21 @@ namespace CalreMex.EvneRo.Tests
             Assert.Equal(typeof(SignInView), navigation.Shown.Single().ViewType);
         }
 
+        [Fact]
+        public async Task BiometricSignIn_UserWithoutOwnPassword_PassesTheStoredPasswordToPasswordSet()
+        {
+            await StartAsync(navigation);
+            container.RegisterInstance(Fake.Of<IBiometricAuthenticationService>(new Fake(), ("GetPassword", "Welcome1")));
+            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
+            var signIn = container.Resolve<SignInViewModel>();
+            signIn.Username = "asmith";
+
+            signIn.BiometricSignInCommand.Execute(null);
+            for (var i = 0; i < 100 && !navigation.Shown.Any(); i++) await Task.Delay(100);
+            Assert.Equal(typeof(PasswordSetView), navigation.Shown.Single().ViewType);
+            Assert.Equal("Welcome1", ((PasswordSetViewArgs)navigation.Shown.Single().ViewArgs).OldPassword);
+        }
+
         /// <summary>
         /// Records the views asked for; going back is not needed by these view models' paths.
         /// </summary>
