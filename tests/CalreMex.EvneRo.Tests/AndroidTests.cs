@@ -5,9 +5,11 @@ using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Views;
 using CalreMex.EvneRo.Common;
 using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Forms.Android;
+using CalreMex.EvneRo.Forms.Android.Extensions;
 using CalreMex.EvneRo.Forms.Android.Services;
 using CalreMex.EvneRo.Forms.Services;
 using CalreMex.EvneRo.Forms.Views;
@@ -136,6 +138,20 @@ namespace CalreMex.EvneRo.Tests
             }
 
             Assert.Equal(1, registered);
+        }
+
+        [Fact]
+        public void GetAllChildren_ListsEachDescendantOnce_GroupsBeforeTheirChildren()
+        {
+            var root = new ViewGroup(Application.Context);
+            var leaf = new View(Application.Context);
+            var group = new ViewGroup(Application.Context);
+            var inner = new View(Application.Context);
+            root.AddView(leaf);
+            root.AddView(group);
+            group.AddView(inner);
+
+            Assert.Equal(new View[] { leaf, group, inner }, root.GetAllChildren());
         }
 
         [Fact]

@@ -66,7 +66,10 @@ namespace CalreMex.EvneRo.Tests
         public void PushNotification_TappedWhileSignedOut_OpensTheMessagesAfterSignIn()
         {
             AppDriver.Connect(fixture, true);
-            Assert.True(Push("Site down").ContentIntent.Intent.Extras.GetBoolean("IsLaunchedFromNotification"));
+            var contentIntent = Push("Site down").ContentIntent;
+            Assert.True(contentIntent.Intent.Extras.GetBoolean("IsLaunchedFromNotification"));
+            // From Android 12 a pending intent without the immutable or mutable flag is refused.
+            Assert.True(contentIntent.Flags.HasFlag(PendingIntentFlags.Immutable));
             Notifications.Tap(0);
             Assert.True(Resolve<IDeepLinkService>().IsScheduledToOpenNotifications);
             Assert.False(Notifications.ActiveNotifications.ContainsKey(0));

@@ -18,6 +18,8 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
 
         private string source;
 
+        private Xamarin.Forms.Color foreground;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ColoredIconRenderer" /> class.
         /// </summary>
@@ -78,17 +80,19 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
                 return;
             }
 
-            // Every property change goes through UpdateBitmap. It redraws only when Source
-            // changes, so a change to Foreground alone does not retint the icon.
+            // Every property change goes through UpdateBitmap. It redraws only when Source or
+            // Foreground changes.
             this.UpdateBitmap();
         }
 
         private void UpdateBitmap()
         {
-            if (this.isDisposed || string.Equals(this.source, this.Element.Source))
+            if (this.isDisposed || (string.Equals(this.source, this.Element.Source) && this.foreground == this.Element.Foreground))
             {
                 return;
             }
+
+            this.foreground = this.Element.Foreground;
 
             // The source is recorded before the null check, so clearing Source is remembered but
             // leaves the previous image in place.

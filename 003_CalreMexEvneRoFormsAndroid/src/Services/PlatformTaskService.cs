@@ -36,9 +36,9 @@ namespace CalreMex.EvneRo.Forms.Android.Services
         /// </summary>
         public PlatformTaskService()
         {
-            // The activity context is captured once at construction. Because the service is a
-            // container singleton, it keeps that context for as long as the container lives.
-            this.context = MainActivity.ActivityContext;
+            // The service is a container singleton, so it keeps the application context for the
+            // system services, not an activity that may be finished or recreated.
+            this.context = Application.Context;
         }
 
         /// <summary>

@@ -66,21 +66,22 @@ namespace CalreMex.EvneRo.Forms.Android.Services
                 dialog?.Cancel();
             });
 
-            try
+            this.dispatcherService.InvokeOnMainThread(() =>
             {
-                this.dispatcherService.InvokeOnMainThread(() =>
+                try
                 {
                     var dialog = alert.Create();
                     dialog.Show();
-                });
-            }
-            catch (Exception e)
-            {
-                Logger.Current.LogError($"PAS: Unable to create alert dialog. Error message: {e.Message}");
-            }
+                }
+                catch (Exception e)
+                {
+                    Logger.Current.LogError($"PAS: Unable to create alert dialog. Error message: {e.Message}");
 
-            // If showing fails, the error is logged but the task is never completed, because no
-            // dismiss event will follow.
+                    // No dismiss event follows a dialog that was never shown, so the task completes here.
+                    tcs.TrySetResult(null);
+                }
+            });
+
             return tcs.Task;
         }
 
@@ -115,12 +116,11 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             {
                 var dialog = sender as AlertDialog;
 
-                // Cancel triggers the dismiss listener, which sets false before the next line
-                // runs. The dialog may dismiss asynchronously, so the order decides whether true
-                // wins. TrySetResult keeps whichever result comes first.
-                dialog?.Cancel();
-
+                // True is set before Cancel, whose dismiss listener would otherwise set false
+                // first. TrySetResult keeps whichever result comes first.
                 tcs.TrySetResult(true);
+
+                dialog?.Cancel();
             });
             alert.SetNegativeButton(LocalizedResources.View_CancelButton, (sender, args) =>
             {

@@ -220,7 +220,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
 
             // Request code 0 and notification id 0 are fixed, so a new notification replaces the
             // previous one and reuses its pending intent slot.
-            var notificationPendingIntent = PendingIntent.GetActivity(this.context, 0, notificationIntent, PendingIntentFlags.OneShot);
+            var notificationPendingIntent = PendingIntent.GetActivity(this.context, 0, notificationIntent, PendingIntentFlags.OneShot | PendingIntentFlags.Immutable);
             var soundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
 
             var builder = new NotificationCompat.Builder(this.context, DefaultNotificationChannelId);
