@@ -76,6 +76,22 @@ namespace CalreMex.EvneRo.Tests
         }
 
         [Fact]
+        public async Task Settings_ReadDuringASlowLoad_WaitsOrThrows_InsteadOfGivingNull()
+        {
+            var exists = new TaskCompletionSource<bool>();
+            var slowStorage = SharedServicesSetup.Fake.Of<IStorageService>(new SharedServicesSetup.Fake(), ("FileExistsAsync", exists.Task));
+            var settings = new SettingsService(slowStorage, json, logging, naming, new ManagedAppConfigs());
+            var first = settings.InitializeAsync();
+            var second = settings.InitializeAsync();
+
+            Assert.False(second.IsCompleted);
+            Assert.Throws<InvalidOperationException>(() => settings.AppSettings);
+            exists.SetResult(false);
+            await Task.WhenAll(first, second);
+            Assert.NotNull(settings.AppSettings.AppInstanceId);
+        }
+
+        [Fact]
         public async Task Cryptography_RoundTrips_AndOtherKeyFails()
         {
             var settings = await NewSettingsAsync();
@@ -216,6 +232,28 @@ namespace CalreMex.EvneRo.Tests
                     Assert.Equal("7", response.Content.Entities.Single().Id);
                 }
             }
+        }
+
+        [Fact]
+        public async Task XmlClient_SendsFileCredentialsOnlyToTheSitesOwnPort()
+        {
+            var settings = await NewSettingsAsync();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            // The site is configured without its trailing slash, and another service listens on a
+            // port whose number begins with the site's.
+            settings.AppSettings.BaseUrl = $"http://127.0.0.1:{port / 10}";
+            using (var client = new XmlHttpClient(logging, settings, device, new XmlSerializer(logging)))
+            using (var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(2)))
+            {
+                var file = await client.GetFileStreamAsync($"http://127.0.0.1:{port}/handlers/attachment.ashx?Id=42", "jdoe", "token", timeout.Token);
+
+                Assert.Null(file);
+                Assert.False(listener.Pending());
+            }
+
+            listener.Stop();
         }
 
         private static async Task<string> ServeOnceAsync(TcpListener listener, string status, string body)

@@ -156,15 +156,15 @@ namespace CalreMex.EvneRo.Services.Communication
         }
         
         /// <summary>
-        /// Ids come from the counter after the increment, but requestId is read again afterwards,
-        /// so concurrent calls may log or return an id taken by another request.
+        /// Each request takes the id its own increment returned, so concurrent calls never share
+        /// one.
         /// </summary>
         private long RegisterActivity(Uri requestUri)
         {
-            Interlocked.Increment(ref requestId);
+            var activityId = Interlocked.Increment(ref requestId);
            
-            loggingService.LogInformation($"CS: Network request {requestId} to {requestUri.OriginalString}");
-            return requestId;
+            loggingService.LogInformation($"CS: Network request {activityId} to {requestUri.OriginalString}");
+            return activityId;
         }
 
         private void UnregisterActivity(long activityId, string statusCode) => loggingService.LogInformation($"CS: Network request {activityId} completed with status code {statusCode}");

@@ -42,9 +42,11 @@ namespace CalreMex.EvneRo.Services.Communication
         {
             if (!Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri)) { return false; }
 
-            var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout));
-            var response = await GetSiteStatusAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token).ConfigureAwait(false);
-            return response.HasContent(x => x.IsOnline);
+            using (var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout)))
+            {
+                var response = await GetSiteStatusAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token).ConfigureAwait(false);
+                return response.HasContent(x => x.IsOnline);
+            }
         }
 
         /// <summary>

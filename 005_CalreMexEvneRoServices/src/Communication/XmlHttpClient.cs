@@ -45,11 +45,13 @@ namespace CalreMex.EvneRo.Services.Communication
 			var timeOut = TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout);
 			// The check is cancelled after NetworkCheckTimeout seconds, e.g. a value of 5 gives up
 			// after 5 seconds.
-			var cancellationTokenSource = new CancellationTokenSource(timeOut);
-			var response = await CheckBaseUrlAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token);
-			// IsSuccessful is called on the response as returned, which can be null when the url
-			// is null.
-			return response.IsSuccessful();
+			using (var cancellationTokenSource = new CancellationTokenSource(timeOut))
+			{
+				var response = await CheckBaseUrlAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token);
+				// IsSuccessful is called on the response as returned, which can be null when the url
+				// is null.
+				return response.IsSuccessful();
+			}
 		}
 
 		public async Task<NetworkResponse> CheckBaseUrlAsync(string url, CancellationToken cancellationToken = default(CancellationToken))
@@ -229,10 +231,11 @@ namespace CalreMex.EvneRo.Services.Communication
 			var urlIsWellFormed = Uri.IsWellFormedUriString(url, UriKind.Absolute);
 			if (!urlIsWellFormed) { return null; }
 
-			// Files are fetched only from the configured BaseUrl, compared case-insensitively; any
-			// other host gives null.
-			var urlStartsWithBaseUrl = url.StartsWith(settingsService.AppSettings.BaseUrl, StringComparison.OrdinalIgnoreCase);
-			if (!urlStartsWithBaseUrl) { return null; }
+			// Files are fetched only from the configured BaseUrl's scheme, host and port; any other
+			// site, or a BaseUrl that is not an absolute URI, gives null.
+			var urlIsOnBaseUrlSite = Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri)
+				&& Uri.Compare(new Uri(url), baseUri, UriComponents.SchemeAndServer, UriFormat.SafeUnescaped, StringComparison.OrdinalIgnoreCase) == 0;
+			if (!urlIsOnBaseUrlSite) { return null; }
 
 			var requestUri = new Uri(url);
 			// GET with no body; the username and token travel in the query string.

@@ -58,9 +58,9 @@ namespace CalreMex.EvneRo.Services.Logging
 
             try
             {
-                // No ConfigureAwait here, unlike the other awaits. The continuation resumes on the
-                // captured context when there is one.
-                await dataLock.WaitAsync();
+                // Not resumed on the captured context, so Dispose waiting for the lock on that
+                // context cannot block the write that holds it.
+                await dataLock.WaitAsync().ConfigureAwait(continueOnCapturedContext: false);
 
                 if (streamWriter == null)
                 {
@@ -81,8 +81,8 @@ namespace CalreMex.EvneRo.Services.Logging
             }
             finally
             {
-                // The null check covers the case where Dispose cleared the field while a write was
-                // pending.
+                // The null check covers a write that reached the lock only after Dispose had
+                // cleared the field.
                 dataLock?.Release();
             }
         }
@@ -104,6 +104,9 @@ namespace CalreMex.EvneRo.Services.Logging
             if (disposing)
             {
                 loggingService.EntryLogged -= OnLoggingServiceEntryLogged;
+                // The lock is taken and kept, so a write in progress ends before the writer is
+                // released, and no write starts after.
+                dataLock?.Wait();
                 streamWriter?.Dispose();
                 streamWriter = null;
 

@@ -158,11 +158,10 @@ namespace CalreMex.EvneRo.Services.Messaging
             }
             finally
             {
-                dataLock.Release();
-                // IsBusy is cleared after the lock is released. A waiting caller may already have
-                // set it to true, and this line then turns it false while that caller is still
-                // working.
+                // IsBusy is cleared before the lock is released, so a waiting caller that sets it
+                // to true next is not turned false while still working.
                 IsBusy = false;
+                dataLock.Release();
             }
         }
 
@@ -249,8 +248,8 @@ namespace CalreMex.EvneRo.Services.Messaging
             }
             finally
             {
-                dataLock.Release();
                 IsBusy = false;
+                dataLock.Release();
             }
         }
 
@@ -401,8 +400,11 @@ namespace CalreMex.EvneRo.Services.Messaging
 
                 await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                loggingService.LogError($"MS: Failed loading message box. Error message: {e.Message}");
+
+                await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }
 
             return CachedMessageBox;

@@ -31,6 +31,7 @@ namespace CalreMex.EvneRo.Services.Settings
         private SemaphoreSlim storageLock = new SemaphoreSlim(1);
 
         private bool isInitialized;
+        private Task initializeTask;
         private IAppSettings appSettings;
         private bool isDisposed;
 
@@ -110,18 +111,20 @@ namespace CalreMex.EvneRo.Services.Settings
 
         public async Task InitializeAsync()
         {
+            Task load;
             lock (this.initializeLock)
             {
-                // A second call returns at once and does not load the file again.
-                if (this.isInitialized)
+                // A second call waits for the load already started and does not load the file
+                // again; a call after a failed load loads it again.
+                if (this.initializeTask == null || this.initializeTask.IsFaulted)
                 {
-                    return;
+                    this.initializeTask = this.LoadAppSettingsAsync();
                 }
 
-                this.isInitialized = true;
+                load = this.initializeTask;
             }
 
-            await this.LoadAppSettingsAsync().ConfigureAwait(false);
+            await load.ConfigureAwait(false);
         }
 
         /// <summary>
@@ -218,6 +221,12 @@ namespace CalreMex.EvneRo.Services.Settings
                 {
                     this.appSettings.IsFirstTimeRun = false;
                     saveAppSettings = true;
+                }
+
+                // The properties can be read from here on, once the settings exist.
+                lock (this.initializeLock)
+                {
+                    this.isInitialized = true;
                 }
             }
             finally
