@@ -43,7 +43,7 @@ namespace CalreMex.EvneRo.Stubs.Server
             var app = builder.Build();
             var site = Site.Load(dataFile ?? app.Configuration["DataFile"] ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
 
-            // The XML dates are written with the current culture: the server answers in the invariant one.
+            // The server answers in the invariant culture.
             app.Use((ctx, next) => { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; return next(ctx); });
             XmlApi.Map(app, site);
             JsonApi.Map(app, site);

@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Serialization;
 using CalreMex.EvneRo.Common;
 using CalreMex.EvneRo.Common.Entities;
 using CalreMex.EvneRo.Common.Extensions;
@@ -75,6 +78,29 @@ namespace CalreMex.EvneRo.Tests
             var json = JsonConvert.SerializeObject(path);
             Assert.StartsWith("[", json);
             Assert.Equal(json, JsonConvert.SerializeObject(JsonConvert.DeserializeObject<DataItemPath>(json)));
+        }
+
+        [Theory]
+        [InlineData("de-DE")]
+        [InlineData("th-TH")]
+        public void EntityRef_DateWrittenOnAnyCultureIsTheServersFormatAndReadsBack(string cultureName)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            var serializer = new XmlSerializer(typeof(EntityRef));
+            var text = new StringWriter();
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo(cultureName);
+                serializer.Serialize(text, new EntityRef { Id = "759", UpdatedDate = new DateTime(2018, 11, 5, 9, 32, 43) });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Contains(@"updatedDate=""05/11/2018 09:32:43""", text.ToString());
+            var read = (EntityRef)serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(new DateTime(2018, 11, 5, 9, 32, 43), read.UpdatedDate);
         }
 
         [Fact]

@@ -33,9 +33,8 @@ namespace CalreMex.EvneRo.Common.Dtos
         [XmlAttribute(AttributeName = "expiryDate")]
         public string ExpiryDateString
         {
-            // Formats with the current culture. The pattern is fixed, but the culture's date
-            // separator and calendar still apply.
-            get { return this.ExpiryDate.ToString(DateFormat); }
+            // Formats with the invariant culture, so the text is the one the setter parses.
+            get { return this.ExpiryDate.ToString(DateFormat, CultureInfo.InvariantCulture); }
             set
             {
                 DateTime dateResult;

@@ -34,8 +34,7 @@ namespace CalreMex.EvneRo.Common.Entities
     {
         public bool Equals(DataItemStorageRef x, DataItemStorageRef y)
         {
-            // Ids match without regard to case, yet each side's hash comes from the case-sensitive
-            // string hash, so Ids that differ only in case can land in different buckets.
+            // Ids match without regard to case, and so does their hash.
             return String.Equals(x?.Id, y?.Id, StringComparison.OrdinalIgnoreCase)
                 && Object.Equals(x?.UpdatedDate, y?.UpdatedDate);
         }
@@ -43,7 +42,7 @@ namespace CalreMex.EvneRo.Common.Entities
         public int GetHashCode(DataItemStorageRef obj)
         {
             int hash = 17;
-            hash = hash * 23 + ((obj == null || obj.Id == null) ? 0 : obj.Id.GetHashCode());
+            hash = hash * 23 + ((obj == null || obj.Id == null) ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Id));
             hash = hash * 23 + ((obj == null) ? 0 : obj.UpdatedDate.GetHashCode());
             return hash;
         }

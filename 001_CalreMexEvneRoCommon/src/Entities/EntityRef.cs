@@ -25,9 +25,8 @@ namespace CalreMex.EvneRo.Common.Entities
         [XmlAttribute(AttributeName = "updatedDate")]
         public string UpdatedDateString
         {
-            // Formats with the current culture. The pattern is fixed, but the culture's date
-            // separator and calendar still apply.
-            get { return UpdatedDate.ToString(DateFormat); }
+            // Formats with the invariant culture, so the text is the one the setter parses.
+            get { return UpdatedDate.ToString(DateFormat, CultureInfo.InvariantCulture); }
             set
             {
                 DateTime dateResult;

@@ -251,6 +251,10 @@ namespace CalreMex.EvneRo.Forms.Controls
 			}
 			if (this.isMenuOpen)
 			{
+				// Mark the panel as closed although it is still animating out, so an open request
+				// during the slide-out slides it back in.
+				this.isMenuOpen = false;
+
 				// Hide the underlay
 				this.menuUnderlay.IsVisible = false;
 				this.menuUnderlay.BackgroundColor = Color.FromRgba(0, 0, 0, 0);
@@ -270,10 +274,6 @@ namespace CalreMex.EvneRo.Forms.Controls
 					// Moving left by its own width puts the panel fully off-screen.
 					await this.menuControl.TranslateTo(-this.menuControl.Width, 0, 250, Easing.CubicOut);
 				}
-
-				// Cleared only after the slide-out finishes, so an open request during it is
-				// ignored as already open.
-				this.isMenuOpen = false;
 			}
 			else
 			{

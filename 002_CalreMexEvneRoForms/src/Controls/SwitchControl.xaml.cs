@@ -59,8 +59,9 @@ namespace CalreMex.EvneRo.Forms.Controls
         private static void OnIsToggledPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = bindable as SwitchControl;
-            // StatusText is computed, so its change must be raised by hand.
+            // StatusText and IsCommandEnabled are computed, so their changes must be raised by hand.
             control?.OnPropertyChanged("StatusText");
+            control?.OnPropertyChanged("IsCommandEnabled");
 
             // If the command cannot run, the new value stays set and nothing executes.
             if (control?.Command != null && control.Command.CanExecute(control.IsToggled))
