@@ -196,6 +196,53 @@ namespace CalreMex.EvneRo.Tests
         }
 
         [Fact]
+        public async Task Storage_OverwritesCreatesReadsAndDeletesOnlyWhatIsAsked()
+        {
+            var folder = naming.GetPath(StorageFolder.Data);
+            Assert.True(await storage.CreateFolderAsync(folder));
+            var path = Path.Combine(folder, "notes.txt");
+            Assert.True(await storage.SaveFileAsync(path, "a longer first text"));
+            Assert.True(await storage.SaveStreamAsync(path, new MemoryStream(Encoding.UTF8.GetBytes("short"))));
+            Assert.Equal("short", await storage.ReadFileAsync(path));
+
+            var missing = Path.Combine(folder, "missing.txt");
+            Assert.Null(await storage.ReadFileAsync(missing));
+            Assert.False(File.Exists(missing));
+
+            File.WriteAllText(Path.Combine(folder, "catalog.txt"), "kept");
+            File.WriteAllText(Path.Combine(folder, "log.txt"), "deleted");
+            Assert.True(await storage.DeleteFilesAsync(folder, new[] { "log.txt" }));
+            Assert.Equal(new[] { "catalog.txt", "notes.txt" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void DataItemPath_BelowAnItemWithoutChildren_FindsNothing()
+        {
+            var find = typeof(DataItemExtensions).GetMethod("GetDataItemForPath", BindingFlags.NonPublic | BindingFlags.Static);
+            var form = new DataItem { Id = 2 };
+            var root = new DataItem { Id = -1, Items = new List<DataItem> { form } };
+            var path = new DataItemPath { new DataItemRef { Id = -1 }, new DataItemRef { Id = 2 } };
+            Assert.Same(form, find.Invoke(null, new object[] { root, path, 0 }));
+
+            path.Add(new DataItemRef { Id = 3 });
+            Assert.Null(find.Invoke(null, new object[] { root, path, 0 }));
+        }
+
+        [Fact]
+        public void DataChecking_AFailedCheckOnReconnect_IsLogged()
+        {
+            var log = new SharedServicesSetup.Fake();
+            var checking = new DataCheckingService(SharedServicesSetup.Fake.Of<INetworkInformationService>(new SharedServicesSetup.Fake()),
+                SharedServicesSetup.Fake.Of<IAuthenticationService>(new SharedServicesSetup.Fake(), ("get_IsAuthenticated", true)),
+                SharedServicesSetup.Fake.Of<IDataService>(new SharedServicesSetup.Fake(), ("CheckNewDataAsync", Task.FromException(new IOException("offline again")))),
+                SharedServicesSetup.Fake.Of<IMessagingService>(new SharedServicesSetup.Fake()), SharedServicesSetup.Fake.Of<ILoggingService>(log));
+
+            typeof(DataCheckingService).GetMethod("OnNetworkInformationServiceConnectionChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(checking, new object[] { null, new NetworkInformationServiceConnectionChangedEventArgs(true) });
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (log.Calls) return log.Calls.Any(x => x.StartsWith("LogError") && x.Contains("offline again")); }, TimeSpan.FromSeconds(15)));
+        }
+
+        [Fact]
         public async Task XmlClient_MapsHttpStatus()
         {
             var settings = await NewSettingsAsync();

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using CalreMex.EvneRo.Common;
+using CalreMex.EvneRo.Common.Entities;
 using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Common.Logging;
 using CalreMex.EvneRo.Forms.Services;
@@ -179,6 +180,30 @@ namespace CalreMex.EvneRo.Tests
             Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.ExternalSignInView_SignInErrorMessage));
             Assert.False(await Auth.ResetPasswordAsync("nobody"));
             Assert.False(Auth.IsAuthenticated);
+        }
+
+        [Fact]
+        public async Task LoadData_AChangedPlanThatFailsToDownload_IsFetchedOnTheNextRefresh()
+        {
+            server.Site.Settings.UseJsonApi = true;
+            await StartAsync();
+            Assert.True(await Auth.ConnectToSiteAsync(server.BaseUrl, false));
+            Assert.True(await Auth.AuthenticateInternallyAsync("jdoe", "Passw0rd!"));
+            var data = container.Resolve<IDataService>();
+            await data.CheckNewDataAsync();
+
+            var plan = server.Site.FindPlan("804");
+            var item = plan.DataItem;
+            plan.Name += " 2";
+            server.Site.Touch(plan);
+            plan.DataItem = null;
+            await data.CheckNewDataAsync();
+            Assert.Contains(popups.Calls, x => x.Contains(LocalizedResources.UserInteractionService_DataLoadingErrorCaption));
+
+            plan.DataItem = item;
+            await data.CheckNewDataAsync();
+            var home = await data.GetDataItemForPathAsync(new DataItemPath { new DataItemRef { Id = -1 } });
+            Assert.Contains(home.Items, x => x.Name == plan.Name);
         }
 
         [Fact]

@@ -27,6 +27,7 @@ namespace CalreMex.EvneRo.Services.Data
         private readonly IAuthenticationService authenticationService;
         private readonly IDataService dataService;
         private readonly IMessagingService messagingService;
+        private readonly ILoggingService loggingService;
         private bool isDisposed;
 
         #endregion
@@ -37,13 +38,15 @@ namespace CalreMex.EvneRo.Services.Data
         public DataCheckingService(INetworkInformationService networkInformationService,
                                     IAuthenticationService authenticationService,
                                    IDataService dataService,
-                                   IMessagingService messagingService)
+                                   IMessagingService messagingService,
+                                   ILoggingService loggingService)
         {
             this.networkInformationService = networkInformationService;
             this.networkInformationService.ConnectionChanged += OnNetworkInformationServiceConnectionChanged;
             this.authenticationService = authenticationService;
             this.dataService = dataService;
             this.messagingService = messagingService;
+            this.loggingService = loggingService;
         }
 
         #endregion
@@ -55,7 +58,7 @@ namespace CalreMex.EvneRo.Services.Data
 
         /// <summary>
         /// async void because it is an event handler; an exception thrown by either call is not
-        /// observed by the caller and escapes on the thread pool.
+        /// observed by the caller, so it is caught and logged here.
         /// </summary>
         private async void OnNetworkInformationServiceConnectionChanged(object sender, NetworkInformationServiceConnectionChangedEventArgs e)
         {
@@ -73,14 +76,21 @@ namespace CalreMex.EvneRo.Services.Data
             }
 
             await Task.Delay(TimeSpan.FromSeconds(ConnectionChangedSyncDelay)).ConfigureAwait(false);
-            // Both calls start immediately and run concurrently; WhenAll waits for both and
-            // rethrows the first failure.
-            Task[] tasks = {
-                dataService.CheckNewDataAsync(),
-                messagingService.GetMessageBoxAsync(true)
-            };
+            try
+            {
+                // Both calls start immediately and run concurrently; WhenAll waits for both and
+                // rethrows the first failure.
+                Task[] tasks = {
+                    dataService.CheckNewDataAsync(),
+                    messagingService.GetMessageBoxAsync(true)
+                };
 
-            await Task.WhenAll(tasks).ConfigureAwait(false);
+                await Task.WhenAll(tasks).ConfigureAwait(false);
+            }
+            catch (Exception exception)
+            {
+                loggingService.LogError($"DCS: Failed checking new data and messages. Error: {exception}");
+            }
         }
 
         private void Dispose(bool disposing)

@@ -43,7 +43,7 @@ namespace CalreMex.EvneRo.Services.Data
 
             // Children with an entity id are matched case-insensitively on it; children without
             // one fall back to matching by Id.
-            DataItem child = dataItem.Items.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.EntityId) ? x.Id == nextPathElement.Id : x.EntityId.Equals(nextPathElement.EntityId, System.StringComparison.OrdinalIgnoreCase));
+            DataItem child = dataItem.Items?.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.EntityId) ? x.Id == nextPathElement.Id : x.EntityId.Equals(nextPathElement.EntityId, System.StringComparison.OrdinalIgnoreCase));
             if (child is null)
             {
                 return null;

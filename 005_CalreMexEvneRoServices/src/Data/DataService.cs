@@ -136,10 +136,13 @@ namespace CalreMex.EvneRo.Services.Data
             try
             {
                 await dataLock.WaitAsync().ConfigureAwait(false);
-                // Each load replaces the token source. After that, cancelling from
-                // ClearCachedDataAsync affects only the current load.
-                cancellationTokenSource?.Dispose();
-                cancellationTokenSource = new CancellationTokenSource();
+                // The token source is replaced only once cancelled, so cancelling from
+                // ClearCachedDataAsync also stops the background work of earlier loads.
+                if (cancellationTokenSource?.IsCancellationRequested ?? true)
+                {
+                    cancellationTokenSource?.Dispose();
+                    cancellationTokenSource = new CancellationTokenSource();
+                }
 
                 await LoadDataAsync(true, true, cancellationTokenSource.Token).ConfigureAwait(false);
                 dataItem.Items = cachedData?.DataItems;
@@ -223,8 +226,11 @@ namespace CalreMex.EvneRo.Services.Data
             try
             {
                 await dataLock.WaitAsync().ConfigureAwait(false);
-                cancellationTokenSource?.Dispose();
-                cancellationTokenSource = new CancellationTokenSource();
+                if (cancellationTokenSource?.IsCancellationRequested ?? true)
+                {
+                    cancellationTokenSource?.Dispose();
+                    cancellationTokenSource = new CancellationTokenSource();
+                }
 
                 await LoadDataAsync(reload, allowBackgroundTasks, cancellationTokenSource.Token).ConfigureAwait(false);
                 dataItem.Items = cachedData?.DataItems;
@@ -260,15 +266,22 @@ namespace CalreMex.EvneRo.Services.Data
                 {
                     async Task CheckNewDataOnLoad()
                     {
-                        var isConnected = settingsService.AppSettings.UseJsonApi
-                                              ? await communicationService.IsWebServiceAvailableAsync().ConfigureAwait(false)
-                                              : await xmlHttpClient.IsWebServiceAvailableAsync().ConfigureAwait(false);
+                        // In background mode the check waits for the lock this load holds, so it
+                        // cannot replace cachedData while another load or a clear runs.
+                        if (allowBackgroundTasks) await dataLock.WaitAsync().ConfigureAwait(false);
+                        try
+                        {
+                            var isConnected = settingsService.AppSettings.UseJsonApi
+                                                  ? await communicationService.IsWebServiceAvailableAsync().ConfigureAwait(false)
+                                                  : await xmlHttpClient.IsWebServiceAvailableAsync().ConfigureAwait(false);
 
-                        if (isConnected) await LoadRemoteDataAsync(true, allowBackgroundTasks, cancellationToken).ConfigureAwait(false);
+                            if (isConnected) await LoadRemoteDataAsync(true, allowBackgroundTasks, cancellationToken).ConfigureAwait(false);
+                        }
+                        finally { if (allowBackgroundTasks) dataLock.Release(); }
                     }
 
                     // In background mode, this call returns while the check still runs. The check
-                    // reuses the same token, so a later load or clear can cancel it.
+                    // reuses the same token, so a later clear can cancel it.
                     if (allowBackgroundTasks)
                     {
                         // We don't care about the result here, so just let it run on its own
@@ -358,8 +371,8 @@ namespace CalreMex.EvneRo.Services.Data
                                          .Select(x => x.Result.Content).ToList();
 
                     // If even one item fails or is filtered out, the whole batch is dropped and
-                    // null is returned. The caller then resolves every ref from cachedData items
-                    // only, so a partial download never mixes with cached items.
+                    // null is returned. The caller then fails the load, so no ref is stored
+                    // without its item.
                     if (dataItems.Count < newOrUpdatedDataItemRefs.Count)
                     {
                         loggingService.LogWarning("DS: Failed loading remote data. The number of received data items is less than expected");
@@ -432,6 +445,8 @@ namespace CalreMex.EvneRo.Services.Data
                                                 : await DownloadXmlDataItemsAsync(cachedData, newDataItemRefs).ConfigureAwait(false);
 
                 cancellationToken.ThrowIfCancellationRequested();
+                if (newOrUpdatedDataItems == null) throw new DataLoadException();
+
                 // The result follows the order of the server's refs. A freshly downloaded item
                 // takes precedence over a cached one with the same id.
                 var allDataItems = newDataItemRefs.Select(x => GetNewOrExistingDataItem(x.Id, newOrUpdatedDataItems, cachedData?.DataItems)).ToList();
@@ -500,8 +515,8 @@ namespace CalreMex.EvneRo.Services.Data
             }
             catch (DataLoadException)
             {
-                // A missing or unsuccessful ref list is shown to the user. Other failures are only
-                // logged.
+                // A missing or unsuccessful ref list or item download is shown to the user. Other
+                // failures are only logged.
                 loggingService.LogWarning("DS: Failed loading remote data. The server returned no items");
                 await userInteractionService.DisplayPopupAlertAsync(PopupAlertType.DataLoadingError).ConfigureAwait(false);
             }

@@ -143,8 +143,9 @@ namespace CalreMex.EvneRo.Services.Storage
                         loggingService.LogInformation($"SAS: Successfully loaded file: {filePath}");
                         return result;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        loggingService.LogError($"SAS: Error loading file: {filePath}. Error message: {ex.Message}");
                         return default;
                     }
                 }

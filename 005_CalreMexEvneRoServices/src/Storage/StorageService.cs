@@ -200,9 +200,10 @@ namespace CalreMex.EvneRo.Services.Storage
 					try
 					{
 						// The copy starts at the source's current position and is not rewound
-						// first. Writing begins at offset 0 of the target without truncating it,
-						// so a shorter payload leaves the old tail bytes in place.
+						// first. Writing begins at offset 0 of the target, which is then cut at the
+						// end of the copy, so a shorter payload leaves no old tail bytes behind.
 						stream.CopyTo(fileStream);
+						fileStream.SetLength(fileStream.Position);
 
 						return true;
 					}
@@ -222,9 +223,11 @@ namespace CalreMex.EvneRo.Services.Storage
 
 		public async Task<bool> SaveFileAsync(string path, string content)
 		{
-			// This looks up an existing file only. Saving to a path that does not exist returns
-			// false rather than creating it.
-			var file = await GetFileAsync(path, false).ConfigureAwait(false);
+			// A file that does not exist yet is created in its existing parent folder.
+			var fileName = GetFolderOrFileName(path);
+			var parentFolderPath = GetParentFolderPath(path, fileName);
+			var parentFolder = parentFolderPath == null ? null : await GetFolderAsync(parentFolderPath, true).ConfigureAwait(false);
+			var file = await CreateFileAsync(parentFolder, fileName, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
 			if (file == null)
 			{
 				return false;
@@ -244,9 +247,8 @@ namespace CalreMex.EvneRo.Services.Storage
 
 		public async Task<string> ReadFileAsync(string path)
 		{
-			// ReadFileAsync goes through GetStreamAsync, so reading an absent path creates an
-			// empty file and returns "".
-			var fileStream = await GetStreamAsync(path).ConfigureAwait(false);
+			// Only an existing file is opened, for reading; an absent path returns null.
+			var fileStream = await OpenStreamAsync(await GetFileAsync(path, true).ConfigureAwait(false), FileAccess.Read).ConfigureAwait(false);
 			if (fileStream == null)
 			{
 				return null;
@@ -560,18 +562,21 @@ namespace CalreMex.EvneRo.Services.Storage
 			try
 			{
 				var files = folder.GetFiles();
-				// A file is selected when its name contains any listed entry as a substring, so
-				// "log" matches "log1.txt" and "catalog.db". A null list selects all files, while
-				// an empty list selects none.
-				var deleteList = filesToDelete != null ? files.Where(p => filesToDelete.Any(p2 => p.Name.Contains(p2))).ToList() : files;
+				// A file is selected when its name equals a listed entry, so "log" matches neither
+				// "log1.txt" nor "catalog.db". A null list selects all files, while an empty list
+				// selects none.
+				var deleteList = filesToDelete != null ? files.Where(p => filesToDelete.Contains(p.Name)).ToList() : files;
 
 				foreach (var file in deleteList)
 				{
 					try
 					{
-						// The result of each deletion is ignored. A failed deletion is logged but
-						// does not stop the loop or change the true result.
-						await DeleteFileAsync(file).ConfigureAwait(false);
+						// The loop stops at the first failed deletion, which is logged. Files
+						// already removed stay removed, and the result is false.
+						if (!await DeleteFileAsync(file).ConfigureAwait(false))
+						{
+							return false;
+						}
 					}
 					catch (Exception)
 					{
