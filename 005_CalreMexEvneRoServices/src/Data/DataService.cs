@@ -266,17 +266,15 @@ namespace CalreMex.EvneRo.Services.Data
                 {
                     async Task CheckNewDataOnLoad()
                     {
-                        // In background mode the check waits for the lock this load holds, so it
-                        // cannot replace cachedData while another load or a clear runs.
-                        if (allowBackgroundTasks) await dataLock.WaitAsync().ConfigureAwait(false);
-                        try
-                        {
-                            var isConnected = settingsService.AppSettings.UseJsonApi
-                                                  ? await communicationService.IsWebServiceAvailableAsync().ConfigureAwait(false)
-                                                  : await xmlHttpClient.IsWebServiceAvailableAsync().ConfigureAwait(false);
+                        var isConnected = settingsService.AppSettings.UseJsonApi
+                                              ? await communicationService.IsWebServiceAvailableAsync().ConfigureAwait(false)
+                                              : await xmlHttpClient.IsWebServiceAvailableAsync().ConfigureAwait(false);
+                        if (!isConnected) return;
 
-                            if (isConnected) await LoadRemoteDataAsync(true, allowBackgroundTasks, cancellationToken).ConfigureAwait(false);
-                        }
+                        // In background mode the load waits for the lock, so it cannot replace
+                        // cachedData while another load or a clear runs.
+                        if (allowBackgroundTasks) await dataLock.WaitAsync().ConfigureAwait(false);
+                        try { await LoadRemoteDataAsync(true, allowBackgroundTasks, cancellationToken).ConfigureAwait(false); }
                         finally { if (allowBackgroundTasks) dataLock.Release(); }
                     }
 

@@ -248,7 +248,7 @@ namespace CalreMex.EvneRo.Services.Storage
 		public async Task<string> ReadFileAsync(string path)
 		{
 			// Only an existing file is opened, for reading; an absent path returns null.
-			var fileStream = await OpenStreamAsync(await GetFileAsync(path, true).ConfigureAwait(false), FileAccess.Read).ConfigureAwait(false);
+			var fileStream = await OpenStreamAsync(await GetFileAsync(path, false).ConfigureAwait(false), FileAccess.Read).ConfigureAwait(false);
 			if (fileStream == null)
 			{
 				return null;
