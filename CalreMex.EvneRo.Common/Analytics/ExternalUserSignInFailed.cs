@@ -5,7 +5,7 @@ namespace CalreMex.EvneRo.Common.Analytics
     /// </summary>
     public class ExternalUserSignInFailed : SecurityAnalyticEvent
     {
-        public ExternalUserSignInFailed(string message) : base(ExternalUserSignInFailedEventName)
+        public ExternalUserSignInFailed(string message) : base(UserSignInFailedEventName)
         {
             AddProperty(AuthTypePropertyName, ExternalAuthenticationMode);
             AddProperty(ErrorPropertyName, message);

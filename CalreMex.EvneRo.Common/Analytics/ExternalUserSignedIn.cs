@@ -2,7 +2,7 @@ namespace CalreMex.EvneRo.Common.Analytics
 {
     public class ExternalUserSignedIn : SecurityAnalyticEvent
     {
-        public ExternalUserSignedIn() : base(ExternalUserSignedInEventName)
+        public ExternalUserSignedIn() : base(UserSignedInEventName)
         {
             AddProperty(AuthTypePropertyName, ExternalAuthenticationMode);
         }

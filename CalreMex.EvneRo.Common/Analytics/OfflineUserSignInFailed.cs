@@ -5,7 +5,7 @@ namespace CalreMex.EvneRo.Common.Analytics
     /// </summary>
     public class OfflineUserSignInFailed : SecurityAnalyticEvent
     {
-        public OfflineUserSignInFailed(string message) : base(ExternalUserSignInFailedEventName)
+        public OfflineUserSignInFailed(string message) : base(UserSignInFailedEventName)
         {
             AddProperty(AuthTypePropertyName, OfflineAuthenticationMode);
             AddProperty(ErrorPropertyName, message);

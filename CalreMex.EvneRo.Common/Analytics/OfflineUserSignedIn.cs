@@ -2,7 +2,7 @@ namespace CalreMex.EvneRo.Common.Analytics
 {
     public class OfflineUserSignedIn : SecurityAnalyticEvent
     {
-        public OfflineUserSignedIn() : base(ExternalUserSignedInEventName)
+        public OfflineUserSignedIn() : base(UserSignedInEventName)
         {
             AddProperty(AuthTypePropertyName, OfflineAuthenticationMode);
         }

@@ -5,7 +5,7 @@ namespace CalreMex.EvneRo.Common.Analytics
     /// </summary>
     public class OnlineUserSignInFailed : SecurityAnalyticEvent
     {
-        public OnlineUserSignInFailed(string message) : base(ExternalUserSignInFailedEventName)
+        public OnlineUserSignInFailed(string message) : base(UserSignInFailedEventName)
         {
             AddProperty(AuthTypePropertyName, OnlineAuthenticationMode);
             AddProperty(ErrorPropertyName, message);

@@ -2,7 +2,7 @@ namespace CalreMex.EvneRo.Common.Analytics
 {
     public class OnlineUserSignedIn : SecurityAnalyticEvent
     {
-        public OnlineUserSignedIn() : base(ExternalUserSignedInEventName)
+        public OnlineUserSignedIn() : base(UserSignedInEventName)
         {
             AddProperty(AuthTypePropertyName, OnlineAuthenticationMode);
         }

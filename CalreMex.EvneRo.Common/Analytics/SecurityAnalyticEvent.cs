@@ -8,8 +8,8 @@ namespace CalreMex.EvneRo.Common.Analytics
     /// </summary>
     public abstract class SecurityAnalyticEvent : AnalyticEvent
     {
-        protected const string ExternalUserSignedInEventName = "User Signed In";
-        protected const string ExternalUserSignInFailedEventName = "User Sign In Failed";
+        protected const string UserSignedInEventName = "User Signed In";
+        protected const string UserSignInFailedEventName = "User Sign In Failed";
         protected const string UserSignedOutEventName = "User Signed Out";
         protected const string UserSessionTimedOutEventName = "User Session Timed Out";
         protected const string PasswordResetEventName = "Password Reset";
