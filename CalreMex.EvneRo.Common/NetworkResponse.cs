@@ -145,7 +145,7 @@ namespace CalreMex.EvneRo.Common
                     // Content and Error are cleared only when Content is disposable; otherwise
                     // both stay readable after Dispose. Error itself is never disposed, and a null
                     // Content fails the type test.
-                    if ((Content as System.IDisposable) is System.IDisposable disposableContent)
+                    if (Content is System.IDisposable disposableContent)
                     {
                         disposableContent.Dispose();
                         Content = null;
@@ -244,7 +244,7 @@ namespace CalreMex.EvneRo.Common
                 {
                     // Content is cleared only when it was disposable; a non-disposable Content
                     // stays readable after Dispose.
-                    if ((Content as System.IDisposable) is System.IDisposable disposableContent)
+                    if (Content is System.IDisposable disposableContent)
                     {
                         disposableContent.Dispose();
                         Content = null;
