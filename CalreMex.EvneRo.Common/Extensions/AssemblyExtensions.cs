@@ -58,9 +58,8 @@ namespace CalreMex.EvneRo.Common.Extensions
             // gives null.
             var informationalVersion = assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion;
             // Takes the text before the first semicolon, so "1.2.3;Date: 2024" yields "1.2.3";
-            // with no semicolon the whole string is returned, and Select(l => l) leaves each part
-            // unchanged.
-            return informationalVersion?.Split(';').Select(l => l).FirstOrDefault();
+            // with no semicolon the whole string is returned.
+            return informationalVersion?.Split(';').FirstOrDefault();
         }
 
         /// <summary>
