@@ -16,7 +16,7 @@ namespace CalreMex.EvneRo.Common.Entities
         {
             get
             {
-                var folders = this.Folders; return folders == null ? 0 : folders.Sum(x => x.UnreadMessagesCount);
+                return Folders?.Sum(x => x.UnreadMessagesCount) ?? 0;
             }
         }
     }
