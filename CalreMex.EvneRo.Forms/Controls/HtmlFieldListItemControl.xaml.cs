@@ -1,8 +1,14 @@
+using System.Windows.Input;
+using CalreMex.EvneRo.Common.Extensions;
+using CalreMex.EvneRo.Localization;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace CalreMex.EvneRo.Forms.Controls {
     
     
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class HtmlFieldListItemControl : global::Xamarin.Forms.ContentView {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HtmlFieldListItemControl : ContentView {
         
         public HtmlFieldListItemControl() {
             this.InitializeComponent();
@@ -10,7 +16,7 @@ namespace CalreMex.EvneRo.Forms.Controls {
         }
         
         /// <summary>The backing store for the Header property.</summary>
-        public static readonly global::Xamarin.Forms.BindableProperty HeaderProperty = global::Xamarin.Forms.BindableProperty.Create("Header", typeof(string), typeof(global::CalreMex.EvneRo.Forms.Controls.HtmlFieldListItemControl), default(string));
+        public static readonly BindableProperty HeaderProperty = BindableProperty.Create("Header", typeof(string), typeof(HtmlFieldListItemControl), default(string));
         
         public string Header {
             get {
@@ -22,7 +28,7 @@ namespace CalreMex.EvneRo.Forms.Controls {
         }
         
         /// <summary>The backing store for the Text property.</summary>
-        public static readonly global::Xamarin.Forms.BindableProperty TextProperty = global::Xamarin.Forms.BindableProperty.Create("Text", typeof(string), typeof(global::CalreMex.EvneRo.Forms.Controls.HtmlFieldListItemControl), default(string), propertyChanged: HtmlFieldListItemControl.OnTextPropertyChanged);
+        public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(HtmlFieldListItemControl), default(string), propertyChanged: HtmlFieldListItemControl.OnTextPropertyChanged);
         
         public string Text {
             get {
@@ -34,11 +40,11 @@ namespace CalreMex.EvneRo.Forms.Controls {
         }
         
         /// <summary>The backing store for the Command property.</summary>
-        public static readonly global::Xamarin.Forms.BindableProperty CommandProperty = global::Xamarin.Forms.BindableProperty.Create("Command", typeof(global::System.Windows.Input.ICommand), typeof(global::CalreMex.EvneRo.Forms.Controls.HtmlFieldListItemControl), default(global::System.Windows.Input.ICommand));
+        public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(HtmlFieldListItemControl), default(ICommand));
         
-        public global::System.Windows.Input.ICommand Command {
+        public ICommand Command {
             get {
-                return ((global::System.Windows.Input.ICommand)(base.GetValue(CommandProperty)));
+                return ((ICommand)(base.GetValue(CommandProperty)));
             }
             set {
                 base.SetValue(CommandProperty, value);
@@ -46,19 +52,19 @@ namespace CalreMex.EvneRo.Forms.Controls {
         }
         
         /// <summary>The backing store for the CommandParameter property.</summary>
-        public static readonly global::Xamarin.Forms.BindableProperty CommandParameterProperty = global::Xamarin.Forms.BindableProperty.Create("CommandParameter", typeof(object), typeof(global::CalreMex.EvneRo.Forms.Controls.HtmlFieldListItemControl), default(object));
+        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(HtmlFieldListItemControl), default(object));
         
         public object CommandParameter {
             get {
-                return ((object)(base.GetValue(CommandParameterProperty)));
+                return base.GetValue(CommandParameterProperty);
             }
             set {
                 base.SetValue(CommandParameterProperty, value);
             }
         }
         
-        private static void OnTextPropertyChanged(global::Xamarin.Forms.BindableObject bindable, object oldValue, object newValue) {
-            HtmlFieldListItemControl castBindable = bindable as global::CalreMex.EvneRo.Forms.Controls.HtmlFieldListItemControl;
+        private static void OnTextPropertyChanged(BindableObject bindable, object oldValue, object newValue) {
+            HtmlFieldListItemControl castBindable = bindable as HtmlFieldListItemControl;
             if (castBindable == null) {
                 return;
             }
@@ -67,7 +73,7 @@ namespace CalreMex.EvneRo.Forms.Controls {
         
         public string NonEmptyText {
             get {
-                return CalreMex.EvneRo.Common.Extensions.StringExtensions.ToNonEmpty(this.Text, CalreMex.EvneRo.Localization.LocalizedResources.View_NoneLabel);
+                return this.Text.ToNonEmpty(LocalizedResources.View_NoneLabel);
             }
         }
     }
