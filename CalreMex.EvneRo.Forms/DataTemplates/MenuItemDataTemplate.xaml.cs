@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace CalreMex.EvneRo.Forms.DataTemplates
 {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuItemDataTemplate : DataTemplate
     {
         public MenuItemDataTemplate()

@@ -1,5 +1,7 @@
+using Xamarin.Forms.Xaml;
+
 namespace CalreMex.EvneRo.Forms.Views {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PasswordRecoveryView : BaseView<CalreMex.EvneRo.ViewModels.PasswordRecoveryViewModel, CalreMex.EvneRo.Common.ViewArgs> {
         public PasswordRecoveryView() {
             // Creates the controls declared in the XAML; none exist before this call.
