@@ -15,7 +15,7 @@ namespace CalreMex.EvneRo.Forms.Controls
         public static readonly BindableProperty BiometryTypeProperty =
             BindableProperty.Create(nameof(BiometryType), typeof(BiometryAuthenticationType),
                 typeof(BiometricAuthenticationControl), BiometryAuthenticationType.None, BindingMode.OneWay,
-                propertyChanged: OnBiometryTypeTypePropertyChanged);
+                propertyChanged: OnBiometryTypePropertyChanged);
 
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(BiometricAuthenticationControl),
@@ -50,7 +50,7 @@ namespace CalreMex.EvneRo.Forms.Controls
         /// IsTouchIdBiometryType and IsFaceIdBiometryType are computed, so nothing notifies for
         /// them on its own. Without these notifications the buttons' IsVisible would never update.
         /// </summary>
-        private static void OnBiometryTypeTypePropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnBiometryTypePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is BiometricAuthenticationControl biometricAuthenticationControl))
             {
