@@ -9,7 +9,7 @@ namespace CalreMex.EvneRo.Forms.Controls
     public partial class BiometricAuthenticationControl : ContentView
     {
         /// <summary>
-        /// Defaults to NotSupported, so neither sign-in button is visible until a supported type is
+        /// Defaults to None, so neither sign-in button is visible until a supported type is
         /// set.
         /// </summary>
         public static readonly BindableProperty BiometryTypeProperty =
