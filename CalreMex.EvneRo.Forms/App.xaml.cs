@@ -39,7 +39,7 @@ namespace CalreMex.EvneRo.Forms
 			switch (Device.RuntimePlatform)
 			{
 				// iOS never gets suspend notifications here.
-				case "iOS":
+				case Device.iOS:
 					{
 						break;
 					}
@@ -58,7 +58,7 @@ namespace CalreMex.EvneRo.Forms
 		{
 			switch (Device.RuntimePlatform)
 			{
-				case "iOS":
+				case Device.iOS:
 					{
 						break;
 					}
