@@ -45,9 +45,7 @@ namespace CalreMex.EvneRo.Forms
 					}
 				default:
 					{
-						IAppLifetimeService appLifetimeService = Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>();
-
-						appLifetimeService?.RegisterApplicationSuspending();
+						Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>()?.RegisterApplicationSuspending();
 
 						break;
 					}
@@ -64,9 +62,7 @@ namespace CalreMex.EvneRo.Forms
 					}
 				default:
 					{
-						IAppLifetimeService appLifetimeService = Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>();
-
-						appLifetimeService?.RegisterApplicationResuming();
+						Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>()?.RegisterApplicationResuming();
 
 						break;
 					}

@@ -181,37 +181,27 @@ namespace CalreMex.EvneRo.Forms.Controls
 
 		private static void OnGoBackCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as ActionBarControl;
-
-			control?.UpdateTitleContentView();
+			(bindable as ActionBarControl)?.UpdateTitleContentView();
 		}
 
 		private static void OnIsBusyPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as ActionBarControl;
-
-			control?.UpdateTitleContentView();
+			(bindable as ActionBarControl)?.UpdateTitleContentView();
 		}
 
 		private static void OnHasNotifyButtonPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as ActionBarControl;
-
-			control?.UpdateTitleContentView();
+			(bindable as ActionBarControl)?.UpdateTitleContentView();
 		}
 
 		private static void OnNotifyCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as ActionBarControl;
-
-			control?.UpdateTitleContentView();
+			(bindable as ActionBarControl)?.UpdateTitleContentView();
 		}
 
 		private static void OnItemCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as ActionBarControl;
-
-			control?.UpdateTitleContentView();
+			(bindable as ActionBarControl)?.UpdateTitleContentView();
 		}
 
 		private static async void OnIsMenuPresentedPropertyChanged(BindableObject bindable, object oldValue, object newValue)

@@ -40,8 +40,7 @@ namespace CalreMex.EvneRo.Forms.Controls
 
 		static void OnNumberPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var control = bindable as BadgeControl;
-			control?.UpdateControls();
+			(bindable as BadgeControl)?.UpdateControls();
 		}
 
 		static void OnTextColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)

@@ -120,8 +120,7 @@ namespace CalreMex.EvneRo.Forms.Controls
                 return selected?.CreateContent() as View;
             }
 
-            var template = ItemTemplate;
-            return template?.CreateContent() as View;
+            return ItemTemplate?.CreateContent() as View;
         }
 
         private void UpdateControls()

@@ -18,7 +18,7 @@ namespace CalreMex.EvneRo.Forms.Controls
             // the inner grid rather than on the control so the XAML binds to this control's own
             // properties, while bindings a page sets on the control still use the page's context.
             InitializeComponent();
-            ((Grid)LayoutRoot).BindingContext = this;
+            LayoutRoot.BindingContext = this;
         }
 
         #region Header Property
@@ -118,8 +118,7 @@ namespace CalreMex.EvneRo.Forms.Controls
                 String platform = Device.RuntimePlatform;
                 if (platform == Device.iOS)
                 {
-                    DataFieldType type = this.FieldType;
-                    switch (type)
+                    switch (this.FieldType)
                     {
                         case DataFieldType.Telephone: { return "Images/IconPhone.png"; }
                         case DataFieldType.WebAddress: { return "Images/IconGlobe.png"; }
@@ -129,8 +128,7 @@ namespace CalreMex.EvneRo.Forms.Controls
                 }
                 if (platform == Device.Android)
                 {
-                    DataFieldType type = this.FieldType;
-                    switch (type)
+                    switch (this.FieldType)
                     {
                         case DataFieldType.Telephone: { return "IconPhone.png"; }
                         case DataFieldType.WebAddress: { return "IconGlobe.png"; }

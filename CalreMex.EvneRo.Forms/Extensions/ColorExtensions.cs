@@ -13,8 +13,7 @@ namespace CalreMex.EvneRo.Forms.Extensions
             var red = (byte)(color.R * 255);
             var green = (byte)(color.G * 255);
             var blue = (byte)(color.B * 255);
-            var hex = $"#{red:X2}{green:X2}{blue:X2}";
-            return hex;
+            return $"#{red:X2}{green:X2}{blue:X2}";
         }
     }
 }

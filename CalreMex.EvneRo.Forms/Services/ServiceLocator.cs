@@ -46,7 +46,7 @@ namespace CalreMex.EvneRo.Forms.Services
         /// Lazy&lt;T&gt; defaults to thread-safe initialization, so concurrent first calls to
         /// Instance still build just one locator.
         /// </summary>
-        private static readonly Lazy<IServiceLocator> LazyInstance = new Lazy<IServiceLocator>(() => new ServiceLocator() as IServiceLocator);
+        private static readonly Lazy<IServiceLocator> LazyInstance = new Lazy<IServiceLocator>(() => new ServiceLocator());
 
         private UnityContainer container;
         private IPlatformServiceLocator platformServiceLocator;
