@@ -12,7 +12,6 @@ using CalreMex.EvneRo.Localization;
 using Java.IO;
 using Application = Android.App.Application;
 using File = Java.IO.File;
-using TaskService = CalreMex.EvneRo.Common.Interfaces.IPlatformTaskService;
 using Uri = Android.Net.Uri;
 
 namespace CalreMex.EvneRo.Forms.Android.Services
@@ -20,8 +19,8 @@ namespace CalreMex.EvneRo.Forms.Android.Services
     /// <summary>
     /// Provides platform task services.
     /// </summary>
-    /// <seealso cref="TaskService" />
-    public class PlatformTaskService : TaskService
+    /// <seealso cref="IPlatformTaskService" />
+    public class PlatformTaskService : IPlatformTaskService
     {
         private const string TelephoneProtocol = "tel";
         private const string SmsProtocol = "smsto";

@@ -5,8 +5,6 @@ using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Common.Logging;
 using CalreMex.EvneRo.Localization;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
-using DialogInterface = Android.Content.IDialogInterface;
-using DialogInterfaceOnDismissListener = Android.Content.IDialogInterfaceOnDismissListener;
 
 namespace CalreMex.EvneRo.Forms.Android.Services
 {
