@@ -36,8 +36,7 @@ namespace CalreMex.EvneRo.Forms.Android
             var navigationService = ServiceLocator.Instance.Resolve<IPlatformNavigationService>();
             // A null service or an unhandled press both fall through to the default back
             // behaviour.
-            var handled = navigationService?.HandleBackButtonPressed() ?? false;
-            if (handled)
+            if (navigationService?.HandleBackButtonPressed() ?? false)
                 return;
             base.OnBackPressed();
         }
@@ -111,11 +110,9 @@ namespace CalreMex.EvneRo.Forms.Android
                 return;
             }
 
-            var keys = extras.KeySet();
             // The key presence is checked first because GetBoolean returns false for a missing
             // key, which would overwrite an earlier value.
-            var hasKey = keys.Contains(IsLaunchedFromNotificationKey);
-            if (!hasKey)
+            if (!extras.KeySet().Contains(IsLaunchedFromNotificationKey))
             {
                 return;
             }

@@ -61,9 +61,7 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
                 return;
             }
 
-            var imageView = new ImageView(this.Context);
-
-            this.SetNativeControl(imageView);
+            this.SetNativeControl(new ImageView(this.Context));
         }
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
             this.voidTouchListener.CommandParameter = this.Element.CommandParameter;
             webView.SetOnTouchListener(this.voidTouchListener);
 
-            var validHtml = this.Element.Text.ToValidHtml(PlatformType.Android);
-            webView.LoadDataWithBaseURL(BaseUrl, validHtml, TextHtmlMimeType, Utf8Encoding, null);
+            webView.LoadDataWithBaseURL(BaseUrl, this.Element.Text.ToValidHtml(PlatformType.Android), TextHtmlMimeType, Utf8Encoding, null);
             this.SetNativeControl(webView);
         }
 
@@ -79,8 +78,7 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
             switch (e.PropertyName)
             {
                 case nameof(HtmlFieldLabel.Text):
-                    var validHtml = this.Element.Text.ToValidHtml(PlatformType.Android);
-                    this.Control.LoadDataWithBaseURL(BaseUrl, validHtml, TextHtmlMimeType, Utf8Encoding, null);
+                    this.Control.LoadDataWithBaseURL(BaseUrl, this.Element.Text.ToValidHtml(PlatformType.Android), TextHtmlMimeType, Utf8Encoding, null);
                     break;
                 case nameof(HtmlFieldLabel.Command):
                     this.voidTouchListener.Command = this.Element.Command;

@@ -49,9 +49,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
         {
             // A null url throws here, before the try in LaunchUrlAsync is reached, so the caller
             // sees the exception instead of a false result.
-            var result = await this.LaunchUrlAsync(url.ToWellFormedUrl());
-
-            return result;
+            return await this.LaunchUrlAsync(url.ToWellFormedUrl());
         }
 
         /// <summary>
@@ -68,17 +66,14 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             // as Wi-Fi-only tablets, report PhoneType.None and get false without an intent being
             // launched.
             var telephony = (TelephonyManager)this.context.GetSystemService(Context.TelephonyService);
-            var canOpenDialler = telephony.PhoneType != PhoneType.None;
 
-            if (!canOpenDialler)
+            if (telephony.PhoneType == PhoneType.None)
             {
                 return false;
             }
 
             // ACTION_DIAL only pre-fills the dialler, so no call permission is needed.
-            var result = await this.LaunchActionAsync(Intent.ActionDial, TelephoneProtocol, phoneNumber);
-
-            return result;
+            return await this.LaunchActionAsync(Intent.ActionDial, TelephoneProtocol, phoneNumber);
         }
 
         /// <summary>
@@ -90,9 +85,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
         /// </returns>
         public async Task<bool> ComposeSmsAsync(string phoneNumber)
         {
-            var result = await this.LaunchActionAsync(Intent.ActionSendto, SmsProtocol, phoneNumber);
-
-            return result;
+            return await this.LaunchActionAsync(Intent.ActionSendto, SmsProtocol, phoneNumber);
         }
 
         /// <summary>
@@ -104,9 +97,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
         /// </returns>
         public async Task<bool> ComposeEmailAsync(string emailAddress)
         {
-            var result = await this.LaunchActionAsync(Intent.ActionSendto, MailProtocol, emailAddress);
-
-            return result;
+            return await this.LaunchActionAsync(Intent.ActionSendto, MailProtocol, emailAddress);
         }
 
         /// <summary>
@@ -123,9 +114,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
                 var clipboardManager = (ClipboardManager)this.context.GetSystemService(Context.ClipboardService);
                 // The app name serves as the clip label shown by the system. The value itself is
                 // also written to the log on failure.
-                var clipData = ClipData.NewPlainText(LocalizedResources.View_AppName, value);
-
-                clipboardManager.PrimaryClip = clipData;
+                clipboardManager.PrimaryClip = ClipData.NewPlainText(LocalizedResources.View_AppName, value);
 
                 return Task.FromResult(true);
             }
@@ -153,9 +142,8 @@ namespace CalreMex.EvneRo.Forms.Android.Services
                 // The existence check gives a specific log message for a missing file. Without it,
                 // FileProvider would throw and the generic message below would be logged instead.
                 var file = new File(filePath);
-                var exists = file.Exists();
 
-                if (!exists)
+                if (!file.Exists())
                 {
                     Logger.Current.LogError($"PTS: Unable to open file: {fileName}. The file does not exist");
 
@@ -214,9 +202,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
         {
             try
             {
-                var result = await this.LaunchUriAsync(Intent.ActionView, Uri.Parse(url));
-
-                return result;
+                return await this.LaunchUriAsync(Intent.ActionView, Uri.Parse(url));
             }
             catch (Exception e)
             {
@@ -232,9 +218,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             {
                 // Uri.FromParts encodes the data as the scheme-specific part, so numbers or
                 // addresses with special characters are not parsed as URI syntax.
-                var result = await this.LaunchUriAsync(action, Uri.FromParts(protocol, data, null));
-
-                return result;
+                return await this.LaunchUriAsync(action, Uri.FromParts(protocol, data, null));
             }
             catch (Exception e)
             {

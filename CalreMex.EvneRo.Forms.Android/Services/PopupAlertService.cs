@@ -68,8 +68,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             {
                 try
                 {
-                    var dialog = alert.Create();
-                    dialog.Show();
+                    alert.Create().Show();
                 }
                 catch (Exception e)
                 {
@@ -129,8 +128,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
 
             this.dispatcherService.InvokeOnMainThread(() =>
             {
-                var dialog = alert.Create();
-                dialog.Show();
+                alert.Create().Show();
             });
 
             return tcs.Task;

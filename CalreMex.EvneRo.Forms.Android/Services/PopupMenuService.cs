@@ -47,9 +47,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             this.dispatcherService.InvokeOnMainThread(() =>
             {
                 // The dialog completes the task source itself when an item is chosen.
-                var dialog = new PopupMenuDialog(this.context, caption, menuItems, tcs);
-
-                dialog.Show();
+                new PopupMenuDialog(this.context, caption, menuItems, tcs).Show();
             });
 
             return tcs.Task;
