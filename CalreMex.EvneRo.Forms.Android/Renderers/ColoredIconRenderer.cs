@@ -109,9 +109,8 @@ namespace CalreMex.EvneRo.Forms.Android.Renderers
             // Using the colour as both multiply and add pushes every channel of the icon toward
             // the foreground colour.
             drawable.SetColorFilter(new LightingColorFilter((int)foreground, (int)foreground));
-            // Alpha is taken from Color.A, which is 0 to 1, and truncated to int. This gives 0 for
-            // anything below full opacity and 1 for fully opaque, not a value in the 0 to 255
-            // range.
+            // Alpha is taken from the Android colour's alpha byte, 0 to 255, the range the drawable
+            // takes.
             drawable.Alpha = (int)foreground.A;
 
             this.Control.SetImageDrawable(drawable);
