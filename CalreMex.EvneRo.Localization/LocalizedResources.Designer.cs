@@ -79,27 +79,27 @@ namespace CalreMex.EvneRo.Localization {
             }
         }
         
-        public static string AppLockoutViewView_ClearDataButtonLabel {
+        public static string AppLockoutView_ClearDataButtonLabel {
             get {
-                return ResourceManager.GetString("AppLockoutViewView_ClearDataButtonLabel", resourceCulture);
+                return ResourceManager.GetString("AppLockoutView_ClearDataButtonLabel", resourceCulture);
             }
         }
         
-        public static string AppLockoutViewView_Prompt1Message {
+        public static string AppLockoutView_Prompt1Message {
             get {
-                return ResourceManager.GetString("AppLockoutViewView_Prompt1Message", resourceCulture);
+                return ResourceManager.GetString("AppLockoutView_Prompt1Message", resourceCulture);
             }
         }
         
-        public static string AppLockoutViewView_Prompt2Message {
+        public static string AppLockoutView_Prompt2Message {
             get {
-                return ResourceManager.GetString("AppLockoutViewView_Prompt2Message", resourceCulture);
+                return ResourceManager.GetString("AppLockoutView_Prompt2Message", resourceCulture);
             }
         }
         
-        public static string AppLockoutViewView_Prompt3Message {
+        public static string AppLockoutView_Prompt3Message {
             get {
-                return ResourceManager.GetString("AppLockoutViewView_Prompt3Message", resourceCulture);
+                return ResourceManager.GetString("AppLockoutView_Prompt3Message", resourceCulture);
             }
         }
         
@@ -151,9 +151,9 @@ namespace CalreMex.EvneRo.Localization {
             }
         }
         
-        public static string DateTimerExtensions_YesterdayLabel {
+        public static string DateTimeExtensions_YesterdayLabel {
             get {
-                return ResourceManager.GetString("DateTimerExtensions_YesterdayLabel", resourceCulture);
+                return ResourceManager.GetString("DateTimeExtensions_YesterdayLabel", resourceCulture);
             }
         }
         

@@ -27,7 +27,7 @@ namespace CalreMex.EvneRo.Forms.Extensions
 
             if (dateTime.Date == utcNow.Date.AddDays(-1))
             {
-                return LocalizedResources.DateTimerExtensions_YesterdayLabel;
+                return LocalizedResources.DateTimeExtensions_YesterdayLabel;
             }
 
             // Covers two to seven days ago by weekday name; older dates fall to the short date

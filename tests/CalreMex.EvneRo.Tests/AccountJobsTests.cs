@@ -156,7 +156,7 @@ namespace CalreMex.EvneRo.Tests
             AppDriver.WaitForPage<AppLockoutView>();
             Assert.True(ServiceLocator.Instance.Resolve<ISettingsService>().AppSettings.IsLockedOut);
 
-            AppDriver.Tap(LocalizedResources.AppLockoutViewView_ClearDataButtonLabel);
+            AppDriver.Tap(LocalizedResources.AppLockoutView_ClearDataButtonLabel);
             AppDriver.WaitForPage<SiteUrlView>();
             Assert.False(ServiceLocator.Instance.Resolve<ISettingsService>().AppSettings.IsLockedOut);
         }
