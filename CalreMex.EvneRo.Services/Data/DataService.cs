@@ -11,7 +11,6 @@ using CalreMex.EvneRo.Common.Entities;
 using CalreMex.EvneRo.Common.Extensions;
 using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Localization;
-using EntityRef = CalreMex.EvneRo.Common.Entities.EntityRef;
 
 namespace CalreMex.EvneRo.Services.Data
 {
@@ -409,7 +408,7 @@ namespace CalreMex.EvneRo.Services.Data
                     // every entity here kept its position. So index i still matches
                     // newOrUpdatedDataItemRefs[i], and the ref id is copied onto each entity.
                     for (var i = 0; i < entities.Count; i++)
-                        ((EntityRef)entities[i]).Id = newOrUpdatedDataItemRefs[i].Id;
+                        entities[i].Id = newOrUpdatedDataItemRefs[i].Id;
 
                     // Missing views are filled in before transformation, while the entities still
                     // carry their ref ids.
