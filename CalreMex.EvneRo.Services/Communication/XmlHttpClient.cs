@@ -39,13 +39,11 @@ namespace CalreMex.EvneRo.Services.Communication
 		public async Task<bool> IsWebServiceAvailableAsync()
 		{
 			// A BaseUrl that is not an absolute URI counts as unreachable rather than throwing.
-			var success = Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri);
-			if (!success) { return false; }
+			if (!Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri)) { return false; }
 
-			var timeOut = TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout);
 			// The check is cancelled after NetworkCheckTimeout seconds, e.g. a value of 5 gives up
 			// after 5 seconds.
-			using (var cancellationTokenSource = new CancellationTokenSource(timeOut))
+			using (var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout)))
 			{
 				var response = await CheckBaseUrlAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token);
 				// IsSuccessful is called on the response as returned, which can be null when the url
@@ -82,8 +80,7 @@ namespace CalreMex.EvneRo.Services.Communication
 		/// </summary>
 		public async Task<NetworkResponse<SiteConfigResponse>> GetSiteConfigAsync(string baseUrl, CancellationToken cancellationToken = default)
 		{
-			var requestUrl = baseUrl + settingsService.AppConfiguration.LegacyApiPath;
-			var requestUri = new Uri(requestUrl + "siteconfig");
+			var requestUri = new Uri(baseUrl + settingsService.AppConfiguration.LegacyApiPath + "siteconfig");
 			var content = new SiteConfigRequest();
 
 			var request = GetApiRequest(HttpMethod.Post, requestUri, content);

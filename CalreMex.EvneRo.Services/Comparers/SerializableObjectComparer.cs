@@ -57,8 +57,7 @@ namespace CalreMex.EvneRo.Services.Comparers
         {
             try
             {
-                var serializable = jsonSerializer.Serialize(obj);
-                return serializable.GetHashCode();
+                return jsonSerializer.Serialize(obj).GetHashCode();
             }
             catch
             {

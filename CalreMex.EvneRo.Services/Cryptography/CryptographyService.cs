@@ -179,8 +179,7 @@ namespace CalreMex.EvneRo.Services.Cryptography
                 IHashAlgorithmProvider hasher = WinRTCrypto.HashAlgorithmProvider.OpenAlgorithm(HashAlgorithm.Sha256);
                 byte[] hashedBytes = hasher.HashData(bytesToHash);
 
-                var hash = Convert.ToBase64String(hashedBytes);
-                return hash;
+                return Convert.ToBase64String(hashedBytes);
             }
             catch (NotSupportedException)
             {

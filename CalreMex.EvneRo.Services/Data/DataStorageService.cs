@@ -243,21 +243,18 @@ namespace CalreMex.EvneRo.Services.Data
         {
             // Names here are bare file names, not full paths, since the folder filter compares
             // entry names.
-            string dataSet = this.storageNamingService.GetFileName(StorageFile.DataSet);
-            var filesToKeep = new List<string> {dataSet};
+            var filesToKeep = new List<string> {this.storageNamingService.GetFileName(StorageFile.DataSet)};
 
             if (dataInstance?.DataSet?.DataItemRefs != null)
             {
-                IEnumerable<string> dataItems = dataInstance.DataSet.DataItemRefs.Select(x => this.storageNamingService.GetDataItemFileName(x.Id));
-                filesToKeep.AddRange(dataItems);
+                filesToKeep.AddRange(dataInstance.DataSet.DataItemRefs.Select(x => this.storageNamingService.GetDataItemFileName(x.Id)));
             }
 
             if (dataInstance?.DataSet?.OfflineDocuments != null)
             {
                 // Offline documents are kept by their stored file name, so a document whose name
                 // differs from the saved path would be deleted.
-                IEnumerable<string> offlineDocuments = dataInstance.DataSet.OfflineDocuments.Select(x => x.FileName);
-                filesToKeep.AddRange(offlineDocuments);
+                filesToKeep.AddRange(dataInstance.DataSet.OfflineDocuments.Select(x => x.FileName));
             }
 
             // When notification history is off, the message box files are pruned as stale.

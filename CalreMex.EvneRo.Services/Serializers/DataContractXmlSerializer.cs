@@ -35,9 +35,7 @@ namespace CalreMex.EvneRo.Services.Serializers
                     serializer.WriteObject(memoryStream, data);
                     // Rewinds the stream so the reader starts at the first written byte.
                     memoryStream.Seek(0, SeekOrigin.Begin);
-                    var serializedString = new StreamReader(memoryStream).ReadToEnd();
-
-                    return serializedString;
+                    return new StreamReader(memoryStream).ReadToEnd();
                 }
             }
             catch (Exception ex)

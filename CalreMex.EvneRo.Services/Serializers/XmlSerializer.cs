@@ -35,9 +35,7 @@ namespace CalreMex.EvneRo.Services.Serializers
                     memoryStream.Seek(0, SeekOrigin.Begin);
                     // StreamReader detects the encoding from the byte order mark the serializer
                     // wrote.
-                    var serializedString = new StreamReader(memoryStream).ReadToEnd();
-
-                    return serializedString;
+                    return new StreamReader(memoryStream).ReadToEnd();
                 }
             }
             catch (Exception ex)

@@ -309,9 +309,7 @@ namespace CalreMex.EvneRo.Services.Storage
                     StorageFolder.Application
                 };
 
-                var result = await ClearStorageFoldersAsync(storageFolders).ConfigureAwait(false);
-
-                return result;
+                return await ClearStorageFoldersAsync(storageFolders).ConfigureAwait(false);
             }
             finally
             {

@@ -169,12 +169,11 @@ namespace CalreMex.EvneRo.Services.Storage
 
 			try
 			{
-				var stream = fileStream;
 				// The position moves to the end, so writes append. For a 120-byte file the
 				// position becomes 120.
-				stream.Position = fileStream.Length;
+				fileStream.Position = fileStream.Length;
 
-				return stream;
+				return fileStream;
 			}
 			catch (Exception ex)
 			{
