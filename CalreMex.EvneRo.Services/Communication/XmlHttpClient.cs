@@ -356,11 +356,11 @@ namespace CalreMex.EvneRo.Services.Communication
 			var request = new HttpRequestMessage(method, requestUri);
 			// Headers.Add validates values, so an empty or malformed culture or version string
 			// throws here.
-			request.Headers.Add("Accept-Language", deviceInformationService.CurrentCultureInfo.ToString());
-			request.Headers.Add("X-DeviceId", settingsService.AppSettings.AppInstanceId);
-			request.Headers.Add("X-DeviceOsType", deviceInformationService.PlatformType.ToString());
-			request.Headers.Add("X-DeviceOsVersion", deviceInformationService.OperatingSystemVersion);
-			request.Headers.Add("X-CodeBaseVersion", deviceInformationService.CodeBaseVersion);
+			request.Headers.Add(RequestHeaders.AcceptLanguageHeaderName, deviceInformationService.CurrentCultureInfo.ToString());
+			request.Headers.Add(RequestHeaders.DeviceIdHeaderName, settingsService.AppSettings.AppInstanceId);
+			request.Headers.Add(RequestHeaders.DeviceOsTypeHeaderName, deviceInformationService.PlatformType.ToString());
+			request.Headers.Add(RequestHeaders.DeviceOsVersionHeaderName, deviceInformationService.OperatingSystemVersion);
+			request.Headers.Add(RequestHeaders.CodeBaseVersionHeaderName, deviceInformationService.CodeBaseVersion);
 
 			return request;
 		}
