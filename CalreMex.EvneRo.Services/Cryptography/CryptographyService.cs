@@ -115,7 +115,7 @@ namespace CalreMex.EvneRo.Services.Cryptography
 
             try
             {
-                byte[] decryptedData;
+                byte[] encryptedData;
                 // Copies in 16 KB chunks because the stream length may be unknown or unsupported.
                 var buffer = new byte[16 * 1024];
 
@@ -127,10 +127,10 @@ namespace CalreMex.EvneRo.Services.Cryptography
                         ms.Write(buffer, 0, read);
                     }
 
-                    decryptedData = ms.ToArray();
+                    encryptedData = ms.ToArray();
                 }
 
-                return DecryptUsingAes(decryptedData, Password, Salt);
+                return DecryptUsingAes(encryptedData, Password, Salt);
             }
             catch (Exception e)
             {

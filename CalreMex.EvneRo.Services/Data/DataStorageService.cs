@@ -147,12 +147,12 @@ namespace CalreMex.EvneRo.Services.Data
         {
             // Message box files go through the same encrypted save as the data set; the flag
             // passed as true is what the load side expects.
-            return await this.EncryptAndSafeFileAsync(messageBox, this.messageBoxFileName, MessageBoxDisplayName).ConfigureAwait(false);
+            return await this.EncryptAndSaveFileAsync(messageBox, this.messageBoxFileName, MessageBoxDisplayName).ConfigureAwait(false);
         }
 
         public async Task<bool> SaveMessageBoxStateAsync(MessageBoxState messageBoxState)
         {
-            return await this.EncryptAndSafeFileAsync(messageBoxState, this.messageBoxStateFileName, MessageBoxStateDisplayName).ConfigureAwait(false);
+            return await this.EncryptAndSaveFileAsync(messageBoxState, this.messageBoxStateFileName, MessageBoxStateDisplayName).ConfigureAwait(false);
         }
 
         public async Task<DataInstance> LoadDataAsync()
@@ -281,7 +281,7 @@ namespace CalreMex.EvneRo.Services.Data
             return true;
         }
 
-        private async Task<bool> EncryptAndSafeFileAsync<T>(T data, string fileName, string fileDisplayName)
+        private async Task<bool> EncryptAndSaveFileAsync<T>(T data, string fileName, string fileDisplayName)
         {
             if (data == null)
             {

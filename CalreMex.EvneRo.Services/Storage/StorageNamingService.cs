@@ -170,15 +170,15 @@ namespace CalreMex.EvneRo.Services.Storage
         public string GetOfflineDocumentPath(OfflineDocument offlineDocument)
         {
             // A null document or a blank file name both give a null path.
-            var dataItemFileName = offlineDocument?.FileName;
+            var documentFileName = offlineDocument?.FileName;
 
-            if (string.IsNullOrWhiteSpace(dataItemFileName))
+            if (string.IsNullOrWhiteSpace(documentFileName))
             {
                 return null;
             }
 
             // The document's file name is used as given, with no trimming, unlike data item ids.
-            return Path.Combine(absoluteRootPath, GetFolderName(StorageFolder.Data), dataItemFileName).Replace("\\", "/");
+            return Path.Combine(absoluteRootPath, GetFolderName(StorageFolder.Data), documentFileName).Replace("\\", "/");
         }
     }
 }
