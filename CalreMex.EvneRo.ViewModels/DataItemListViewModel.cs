@@ -51,18 +51,18 @@ namespace CalreMex.EvneRo.ViewModels
 			RefreshViewModel = refreshViewModel;
 			// Pull-to-refresh only asks the data service for new data; the list itself is not
 			// reloaded here.
-			RefreshViewModel.LoadDataDelegate = new Func<Task>(async () =>
+			RefreshViewModel.LoadDataDelegate = async () =>
 			{
 				await dataService.CheckNewDataAsync();
-			});
+			};
 
 			SiblingNavigationViewModel = siblingNavigationViewModel;
 			// Sibling navigation swaps the shown item in place, so path, title, breadcrumb and
 			// sibling links are all recomputed through SetDataItem.
-			SiblingNavigationViewModel.ChangeDataItemAction = new Action<DataItem>(dataItem =>
+			SiblingNavigationViewModel.ChangeDataItemAction = dataItem =>
 			{
 				SetDataItem(dataItem);
-			});
+			};
 
 			// Set the commands
 			ItemSelectedCommand = new Common.Command<DataItem>(async dataItem => { await entityActionService.OpenDataItemAsync(dataItem, DataItemPath); });

@@ -61,12 +61,12 @@ namespace CalreMex.EvneRo.ViewModels
 			var menuItems = new List<MenuItem>();
 			// The last path entry is the current item and is added after the loop as the current,
 			// non-clickable entry using Title.
-			for (var i = 0; i < ((List<DataItemRef>)DataItemPath).Count - 1; i++)
+			for (var i = 0; i < DataItemPath.Count - 1; i++)
 			{
-				var dataItemRef = ((List<DataItemRef>)DataItemPath)[i];
+				var dataItemRef = DataItemPath[i];
 				// Example: with 4 entries, the first (i = 0) goes back 3 views and the third (i =
 				// 2) goes back 1.
-				var timesNavigateBack = ((List<DataItemRef>)DataItemPath).Count - i - 1;
+				var timesNavigateBack = DataItemPath.Count - i - 1;
 				var menuItem = new MenuItem
 				{
 					Index = menuItems.Count,

@@ -99,7 +99,7 @@ namespace CalreMex.EvneRo.ViewModels
             // one view model at a time gets busy notifications from it.
             BusyViewModel.OnStatusChanged = () =>
             {
-                (HideSideMenuInLandscapeCommand as Command)?.RaiseCanExecuteChanged();
+                HideSideMenuInLandscapeCommand?.RaiseCanExecuteChanged();
                 RefreshDataCommand?.RaiseCanExecuteChanged();
                 // Fire-and-forget: the push state is read again whenever the busy state changes,
                 // and the callback does not wait for it.
