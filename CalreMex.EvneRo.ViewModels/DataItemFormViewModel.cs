@@ -70,9 +70,7 @@ namespace CalreMex.EvneRo.ViewModels
                     instanceId = DataItemType.Invalid.ToString();
                 }
 
-                var pageId = $"{GetType()}({instanceId})";
-
-                return pageId;
+                return $"{GetType()}({instanceId})";
             }
         }
 

@@ -103,8 +103,7 @@ namespace CalreMex.EvneRo.ViewModels
 				// "-1" keeps the id stable when no path was passed, so such instances share one
 				// id.
 				var viewModelInfo = ViewArgs?.DataItemPath?.InstanceId ?? "-1";
-				var instanceId = $"{GetType()}({viewModelInfo})";
-				return instanceId;
+				return $"{GetType()}({viewModelInfo})";
 			}
 		}
 

@@ -87,8 +87,7 @@ namespace CalreMex.EvneRo.ViewModels
             {
                 // The busy indicator is only requested while the list is empty; a false result
                 // skips the load entirely.
-                var hasItems = await BusyViewModel.StartLoadingAsync(!Items.Any());
-                if (!hasItems)
+                if (!await BusyViewModel.StartLoadingAsync(!Items.Any()))
                 {
                     return;
                 }

@@ -89,8 +89,7 @@ namespace CalreMex.EvneRo.ViewModels
             {
                 // The busy indicator is only requested while no message is shown; a false result
                 // skips the load.
-                var hasMessage = await BusyViewModel.StartLoadingAsync(Message == null);
-                if (!hasMessage)
+                if (!await BusyViewModel.StartLoadingAsync(Message == null))
                 {
                     return;
                 }

@@ -254,8 +254,7 @@ namespace CalreMex.EvneRo.ViewModels
             {
                 // Always asks to start loading, waiting for a load already running; a false result
                 // means the view model was disposed, so navigation is skipped.
-                var hasContacts = await BusyViewModel.StartLoadingAsync(true);
-                if (!hasContacts)
+                if (!await BusyViewModel.StartLoadingAsync(true))
                 {
                     return;
                 }
