@@ -102,8 +102,8 @@ namespace CalreMex.EvneRo.ViewModels
 			{
 				// "-1" keeps the id stable when no path was passed, so such instances share one
 				// id.
-				var viewModelInfo = ViewArgs?.DataItemPath?.InstanceId ?? "-1";
-				return $"{GetType()}({viewModelInfo})";
+				var instanceId = ViewArgs?.DataItemPath?.InstanceId ?? "-1";
+				return $"{GetType()}({instanceId})";
 			}
 		}
 
@@ -238,9 +238,9 @@ namespace CalreMex.EvneRo.ViewModels
 			// IndexOf returns -1 if the item is not in the parent's list; then both lookups at -2
 			// and 0 use ElementAtOrDefault, giving null and the first item. For index 0 the
 			// previous lookup at -1 gives null.
-			var previousIndex = parentDataItem.Items.IndexOf(dataItem);
-			SiblingNavigationViewModel.PreviousDataItem = parentDataItem.Items.ElementAtOrDefault(previousIndex - 1);
-			SiblingNavigationViewModel.NextDataItem = parentDataItem.Items.ElementAtOrDefault(previousIndex + 1);
+			var index = parentDataItem.Items.IndexOf(dataItem);
+			SiblingNavigationViewModel.PreviousDataItem = parentDataItem.Items.ElementAtOrDefault(index - 1);
+			SiblingNavigationViewModel.NextDataItem = parentDataItem.Items.ElementAtOrDefault(index + 1);
 		}
 	}
 }

@@ -261,10 +261,10 @@ namespace CalreMex.EvneRo.ViewModels
                 if (!await this.BusyViewModel.StartLoadingAsync()) return;
 
                 // A null result, or one with null Items, produces an empty contact list.
-                var medicalReport = await this.dataService.GetDataItemForPathAsync(this.dataItemPath);
+                var dataItem = await this.dataService.GetDataItemForPathAsync(this.dataItemPath);
 
                 // Get the child data items and load them into the view items.
-                var dataItems = medicalReport?.Items ?? new List<DataItem>();
+                var dataItems = dataItem?.Items ?? new List<DataItem>();
                 // Only entries with a non-blank recipient id become contacts, and all of them
                 // start selected and enabled.
                 this.Items = dataItems
