@@ -39,15 +39,13 @@ namespace CalreMex.EvneRo.Forms
 			switch (Device.RuntimePlatform)
 			{
 				// iOS never gets suspend notifications here.
-				case "iOS":
+				case Device.iOS:
 					{
 						break;
 					}
 				default:
 					{
-						IAppLifetimeService appLifetimeService = Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>();
-
-						appLifetimeService?.RegisterApplicationSuspending();
+						Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>()?.RegisterApplicationSuspending();
 
 						break;
 					}
@@ -58,15 +56,13 @@ namespace CalreMex.EvneRo.Forms
 		{
 			switch (Device.RuntimePlatform)
 			{
-				case "iOS":
+				case Device.iOS:
 					{
 						break;
 					}
 				default:
 					{
-						IAppLifetimeService appLifetimeService = Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>();
-
-						appLifetimeService?.RegisterApplicationResuming();
+						Services.ServiceLocator.Instance.Resolve<IAppLifetimeService>()?.RegisterApplicationResuming();
 
 						break;
 					}

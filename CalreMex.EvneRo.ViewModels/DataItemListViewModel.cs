@@ -51,18 +51,18 @@ namespace CalreMex.EvneRo.ViewModels
 			RefreshViewModel = refreshViewModel;
 			// Pull-to-refresh only asks the data service for new data; the list itself is not
 			// reloaded here.
-			RefreshViewModel.LoadDataDelegate = new Func<Task>(async () =>
+			RefreshViewModel.LoadDataDelegate = async () =>
 			{
 				await dataService.CheckNewDataAsync();
-			});
+			};
 
 			SiblingNavigationViewModel = siblingNavigationViewModel;
 			// Sibling navigation swaps the shown item in place, so path, title, breadcrumb and
 			// sibling links are all recomputed through SetDataItem.
-			SiblingNavigationViewModel.ChangeDataItemAction = new Action<DataItem>(dataItem =>
+			SiblingNavigationViewModel.ChangeDataItemAction = dataItem =>
 			{
 				SetDataItem(dataItem);
-			});
+			};
 
 			// Set the commands
 			ItemSelectedCommand = new Common.Command<DataItem>(async dataItem => { await entityActionService.OpenDataItemAsync(dataItem, DataItemPath); });
@@ -102,9 +102,8 @@ namespace CalreMex.EvneRo.ViewModels
 			{
 				// "-1" keeps the id stable when no path was passed, so such instances share one
 				// id.
-				var viewModelInfo = ViewArgs?.DataItemPath?.InstanceId ?? "-1";
-				var instanceId = $"{GetType()}({viewModelInfo})";
-				return instanceId;
+				var instanceId = ViewArgs?.DataItemPath?.InstanceId ?? "-1";
+				return $"{GetType()}({instanceId})";
 			}
 		}
 
@@ -239,9 +238,9 @@ namespace CalreMex.EvneRo.ViewModels
 			// IndexOf returns -1 if the item is not in the parent's list; then both lookups at -2
 			// and 0 use ElementAtOrDefault, giving null and the first item. For index 0 the
 			// previous lookup at -1 gives null.
-			var previousIndex = parentDataItem.Items.IndexOf(dataItem);
-			SiblingNavigationViewModel.PreviousDataItem = parentDataItem.Items.ElementAtOrDefault(previousIndex - 1);
-			SiblingNavigationViewModel.NextDataItem = parentDataItem.Items.ElementAtOrDefault(previousIndex + 1);
+			var index = parentDataItem.Items.IndexOf(dataItem);
+			SiblingNavigationViewModel.PreviousDataItem = parentDataItem.Items.ElementAtOrDefault(index - 1);
+			SiblingNavigationViewModel.NextDataItem = parentDataItem.Items.ElementAtOrDefault(index + 1);
 		}
 	}
 }

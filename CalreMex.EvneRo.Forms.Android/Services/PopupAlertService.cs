@@ -5,8 +5,6 @@ using CalreMex.EvneRo.Common.Interfaces;
 using CalreMex.EvneRo.Common.Logging;
 using CalreMex.EvneRo.Localization;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
-using DialogInterface = Android.Content.IDialogInterface;
-using DialogInterfaceOnDismissListener = Android.Content.IDialogInterfaceOnDismissListener;
 
 namespace CalreMex.EvneRo.Forms.Android.Services
 {
@@ -70,8 +68,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
             {
                 try
                 {
-                    var dialog = alert.Create();
-                    dialog.Show();
+                    alert.Create().Show();
                 }
                 catch (Exception e)
                 {
@@ -131,8 +128,7 @@ namespace CalreMex.EvneRo.Forms.Android.Services
 
             this.dispatcherService.InvokeOnMainThread(() =>
             {
-                var dialog = alert.Create();
-                dialog.Show();
+                alert.Create().Show();
             });
 
             return tcs.Task;

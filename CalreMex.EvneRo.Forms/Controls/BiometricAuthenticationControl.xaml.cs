@@ -9,13 +9,13 @@ namespace CalreMex.EvneRo.Forms.Controls
     public partial class BiometricAuthenticationControl : ContentView
     {
         /// <summary>
-        /// Defaults to NotSupported, so neither sign-in button is visible until a supported type is
+        /// Defaults to None, so neither sign-in button is visible until a supported type is
         /// set.
         /// </summary>
         public static readonly BindableProperty BiometryTypeProperty =
             BindableProperty.Create(nameof(BiometryType), typeof(BiometryAuthenticationType),
                 typeof(BiometricAuthenticationControl), BiometryAuthenticationType.None, BindingMode.OneWay,
-                propertyChanged: OnBiometryTypeTypePropertyChanged);
+                propertyChanged: OnBiometryTypePropertyChanged);
 
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(BiometricAuthenticationControl),
@@ -50,7 +50,7 @@ namespace CalreMex.EvneRo.Forms.Controls
         /// IsTouchIdBiometryType and IsFaceIdBiometryType are computed, so nothing notifies for
         /// them on its own. Without these notifications the buttons' IsVisible would never update.
         /// </summary>
-        private static void OnBiometryTypeTypePropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnBiometryTypePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is BiometricAuthenticationControl biometricAuthenticationControl))
             {

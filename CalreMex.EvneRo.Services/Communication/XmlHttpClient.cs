@@ -39,13 +39,11 @@ namespace CalreMex.EvneRo.Services.Communication
 		public async Task<bool> IsWebServiceAvailableAsync()
 		{
 			// A BaseUrl that is not an absolute URI counts as unreachable rather than throwing.
-			var success = Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri);
-			if (!success) { return false; }
+			if (!Uri.TryCreate(settingsService.AppSettings.BaseUrl, UriKind.Absolute, out var baseUri)) { return false; }
 
-			var timeOut = TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout);
 			// The check is cancelled after NetworkCheckTimeout seconds, e.g. a value of 5 gives up
 			// after 5 seconds.
-			using (var cancellationTokenSource = new CancellationTokenSource(timeOut))
+			using (var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(settingsService.AppConfiguration.NetworkCheckTimeout)))
 			{
 				var response = await CheckBaseUrlAsync(baseUri.AbsoluteUri, cancellationTokenSource.Token);
 				// IsSuccessful is called on the response as returned, which can be null when the url
@@ -82,8 +80,7 @@ namespace CalreMex.EvneRo.Services.Communication
 		/// </summary>
 		public async Task<NetworkResponse<SiteConfigResponse>> GetSiteConfigAsync(string baseUrl, CancellationToken cancellationToken = default)
 		{
-			var requestUrl = baseUrl + settingsService.AppConfiguration.LegacyApiPath;
-			var requestUri = new Uri(requestUrl + "siteconfig");
+			var requestUri = new Uri(baseUrl + settingsService.AppConfiguration.LegacyApiPath + "siteconfig");
 			var content = new SiteConfigRequest();
 
 			var request = GetApiRequest(HttpMethod.Post, requestUri, content);
@@ -359,11 +356,11 @@ namespace CalreMex.EvneRo.Services.Communication
 			var request = new HttpRequestMessage(method, requestUri);
 			// Headers.Add validates values, so an empty or malformed culture or version string
 			// throws here.
-			request.Headers.Add("Accept-Language", deviceInformationService.CurrentCultureInfo.ToString());
-			request.Headers.Add("X-DeviceId", settingsService.AppSettings.AppInstanceId);
-			request.Headers.Add("X-DeviceOsType", deviceInformationService.PlatformType.ToString());
-			request.Headers.Add("X-DeviceOsVersion", deviceInformationService.OperatingSystemVersion);
-			request.Headers.Add("X-CodeBaseVersion", deviceInformationService.CodeBaseVersion);
+			request.Headers.Add(RequestHeaders.AcceptLanguageHeaderName, deviceInformationService.CurrentCultureInfo.ToString());
+			request.Headers.Add(RequestHeaders.DeviceIdHeaderName, settingsService.AppSettings.AppInstanceId);
+			request.Headers.Add(RequestHeaders.DeviceOsTypeHeaderName, deviceInformationService.PlatformType.ToString());
+			request.Headers.Add(RequestHeaders.DeviceOsVersionHeaderName, deviceInformationService.OperatingSystemVersion);
+			request.Headers.Add(RequestHeaders.CodeBaseVersionHeaderName, deviceInformationService.CodeBaseVersion);
 
 			return request;
 		}

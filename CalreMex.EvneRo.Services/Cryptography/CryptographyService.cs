@@ -115,7 +115,7 @@ namespace CalreMex.EvneRo.Services.Cryptography
 
             try
             {
-                byte[] decryptedData;
+                byte[] encryptedData;
                 // Copies in 16 KB chunks because the stream length may be unknown or unsupported.
                 var buffer = new byte[16 * 1024];
 
@@ -127,10 +127,10 @@ namespace CalreMex.EvneRo.Services.Cryptography
                         ms.Write(buffer, 0, read);
                     }
 
-                    decryptedData = ms.ToArray();
+                    encryptedData = ms.ToArray();
                 }
 
-                return DecryptUsingAes(decryptedData, Password, Salt);
+                return DecryptUsingAes(encryptedData, Password, Salt);
             }
             catch (Exception e)
             {
@@ -179,8 +179,7 @@ namespace CalreMex.EvneRo.Services.Cryptography
                 IHashAlgorithmProvider hasher = WinRTCrypto.HashAlgorithmProvider.OpenAlgorithm(HashAlgorithm.Sha256);
                 byte[] hashedBytes = hasher.HashData(bytesToHash);
 
-                var hash = Convert.ToBase64String(hashedBytes);
-                return hash;
+                return Convert.ToBase64String(hashedBytes);
             }
             catch (NotSupportedException)
             {

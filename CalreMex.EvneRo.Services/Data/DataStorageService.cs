@@ -147,12 +147,12 @@ namespace CalreMex.EvneRo.Services.Data
         {
             // Message box files go through the same encrypted save as the data set; the flag
             // passed as true is what the load side expects.
-            return await this.EncryptAndSafeFileAsync(messageBox, this.messageBoxFileName, MessageBoxDisplayName).ConfigureAwait(false);
+            return await this.EncryptAndSaveFileAsync(messageBox, this.messageBoxFileName, MessageBoxDisplayName).ConfigureAwait(false);
         }
 
         public async Task<bool> SaveMessageBoxStateAsync(MessageBoxState messageBoxState)
         {
-            return await this.EncryptAndSafeFileAsync(messageBoxState, this.messageBoxStateFileName, MessageBoxStateDisplayName).ConfigureAwait(false);
+            return await this.EncryptAndSaveFileAsync(messageBoxState, this.messageBoxStateFileName, MessageBoxStateDisplayName).ConfigureAwait(false);
         }
 
         public async Task<DataInstance> LoadDataAsync()
@@ -243,21 +243,18 @@ namespace CalreMex.EvneRo.Services.Data
         {
             // Names here are bare file names, not full paths, since the folder filter compares
             // entry names.
-            string dataSet = this.storageNamingService.GetFileName(StorageFile.DataSet);
-            var filesToKeep = new List<string> {dataSet};
+            var filesToKeep = new List<string> {this.storageNamingService.GetFileName(StorageFile.DataSet)};
 
             if (dataInstance?.DataSet?.DataItemRefs != null)
             {
-                IEnumerable<string> dataItems = dataInstance.DataSet.DataItemRefs.Select(x => this.storageNamingService.GetDataItemFileName(x.Id));
-                filesToKeep.AddRange(dataItems);
+                filesToKeep.AddRange(dataInstance.DataSet.DataItemRefs.Select(x => this.storageNamingService.GetDataItemFileName(x.Id)));
             }
 
             if (dataInstance?.DataSet?.OfflineDocuments != null)
             {
                 // Offline documents are kept by their stored file name, so a document whose name
                 // differs from the saved path would be deleted.
-                IEnumerable<string> offlineDocuments = dataInstance.DataSet.OfflineDocuments.Select(x => x.FileName);
-                filesToKeep.AddRange(offlineDocuments);
+                filesToKeep.AddRange(dataInstance.DataSet.OfflineDocuments.Select(x => x.FileName));
             }
 
             // When notification history is off, the message box files are pruned as stale.
@@ -284,7 +281,7 @@ namespace CalreMex.EvneRo.Services.Data
             return true;
         }
 
-        private async Task<bool> EncryptAndSafeFileAsync<T>(T data, string fileName, string fileDisplayName)
+        private async Task<bool> EncryptAndSaveFileAsync<T>(T data, string fileName, string fileDisplayName)
         {
             if (data == null)
             {
